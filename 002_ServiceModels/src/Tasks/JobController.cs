@@ -1,0 +1,32 @@
+using Newtonsoft.Json;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Service.Models.Tasks
+{
+    /// <summary>
+    /// Ответственные для использования в задачах и заданиях. Для 5.11. соответствует todo1Performer
+    /// </summary>
+    public class JobController
+    {
+        /// <summary>идентификатор Ответственные </summary>
+        [Key]
+        [JsonIgnore]
+        public long JobControllerId { get; set; }
+
+        /// <summary>уникальный идентификатор строки для определения объекта сервером</summary>
+        public long Rcd { get; set; }
+
+        /// <summary>Код</summary>
+        public string Code { get; set; }
+
+        /// <summary>Наименование</summary>
+        public string Name { get; set; }
+
+        #region Внешний ключ
+        // внешний ключ для обратной связи
+        [JsonIgnore]
+        public TaskJob TaskJob { get; set; }
+        #endregion
+    }
+}

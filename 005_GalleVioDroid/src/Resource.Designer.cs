@@ -1,0 +1,17 @@
+#pragma warning disable 1591
+
+namespace GalleVio.Droid {
+	
+	
+	/// <summary>
+	/// Class containing all references to resources in Resources.Resource
+	/// </summary>
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.1.0.5")]
+	public partial class Resource {
+		
+		static Resource() {
+			global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+		}
+	}
+}
+#pragma warning restore 1591

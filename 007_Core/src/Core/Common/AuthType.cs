@@ -1,0 +1,18 @@
+namespace Core.Common
+{
+    public enum TRoleType
+    {
+        SYS,
+        ORG
+    }
+    /// <summary>
+    /// Demo is -1 and the rest are Cert 0, Login 1 and Offline 2, so a default AuthType is Cert.
+    /// </summary>
+    public enum AuthType
+    {
+        Cert,
+        Login,
+        Offline,
+        Demo = -1,
+    }
+}
