@@ -432,7 +432,7 @@ namespace Core
             foreach (KeyItem item in UserCerts)
             {
                 result = item.Check(Encoding.UTF8.GetBytes(pass));
-                if (result == KeyItem.CheckResult.OK)
+                if (result == KeyItem.CheckResult.SUCCESS)
                 {
                     Cert = item;
                     Cert.Pass = pass;
@@ -529,7 +529,7 @@ namespace Core
 
                         result = item.Check(Encoding.UTF8.GetBytes(pass));
 
-                        if (result != KeyItem.CheckResult.OK)
+                        if (result != KeyItem.CheckResult.SUCCESS)
                             continue;
 
                         Cert = item;
@@ -553,7 +553,7 @@ namespace Core
 
                                 item.SetContBuf(keyFile, pair.Key);
                                 result = item.Check(byteSrc);
-                                if (result != KeyItem.CheckResult.OK)
+                                if (result != KeyItem.CheckResult.SUCCESS)
                                     continue;
 
                                 Cert = item;
@@ -578,7 +578,7 @@ namespace Core
 
                                 item.SetContBuf(converted[0], pair.Key);
                                 result = item.Check(byteSrc);
-                                if (result == KeyItem.CheckResult.OK)
+                                if (result == KeyItem.CheckResult.SUCCESS)
                                 {
                                     Cert = item;
                                     Cert.Pass = pass;
@@ -626,7 +626,7 @@ namespace Core
                 {
                     SecretKey sk = new SecretKey(keyBytes, pair.Key);
 
-                    if (sk.CheckPassword(pass) == KeyItem.CheckResult.OK)
+                    if (sk.CheckPassword(pass) == KeyItem.CheckResult.SUCCESS)
                     {
                         keylist.Add(sk);
                     }
@@ -954,8 +954,8 @@ namespace Core
             result.BasicConstraints = res.basicConstraints;
             result.CRLDistributionPoints = res.crlDistributionPoints;
             result.currencyCode = res.currencyCode;
-            result.dtBeg = res.validBefore;
-            result.dtEnd = res.validAfter;
+            result.dtBeg = res.validAfter;
+            result.dtEnd = res.validBefore;
             result.exponent = res.exponent;
             result.ExtKeyUsage = res.extKeyUsage;
             result.hasLimitValue = res.limitValue;
@@ -1136,7 +1136,7 @@ namespace Core
             byte[] bpass = Encoding.UTF8.GetBytes(pass);
             foreach (KeyItem key in UserCerts)
             {
-                if (key.Check(bpass) == KeyItem.CheckResult.OK && key.CanSign)
+                if (key.Check(bpass) == KeyItem.CheckResult.SUCCESS && key.CanSign)
                 {
                     matchkey = key;
                     break;
@@ -1154,7 +1154,7 @@ namespace Core
             byte[] bpass = Encoding.UTF8.GetBytes(pass);
             foreach (KeyItem key in UserCerts)
             {
-                if (key.Check(bpass) == KeyItem.CheckResult.OK && key.CanCrypt)
+                if (key.Check(bpass) == KeyItem.CheckResult.SUCCESS && key.CanCrypt)
                 {
                     matchkey = key;
                     break;

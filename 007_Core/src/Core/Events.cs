@@ -21,6 +21,7 @@ namespace Core
     {
         Yes,
         No,
-        Cancel
+        Cancel,
+        OK
     }
 }

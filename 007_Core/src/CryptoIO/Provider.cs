@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using CSPLibNET;
-using Core.Config;
+using static Core.Config;
 
 namespace CryptoIO
 {
@@ -222,7 +222,7 @@ namespace CryptoIO
 				List<UATSInfo> arrUATSInfo;
 				byte[] dataHash;
 				var res = Core.Crypto.CadesCheckSign (data, out certs, out arrUATSInfo, out dataHash);
-				if (res?.Code == Core.CryptoIO.CryptoCode.Success && certs != null && certs.Count > 0) {
+				if (res?.Code == CryptoServices.CPReturnCodes.USC_OK && certs != null && certs.Count > 0) {
 					int ind = 0;
 					int alreadyDeleted = 0;
 					// Signature indices shift down after each removal, so the index is reduced by

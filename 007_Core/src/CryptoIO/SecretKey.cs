@@ -134,7 +134,7 @@ namespace CryptoIO
             if (key == null)
                 return KeyItem.CheckResult.ERROR_DATA;
 
-            if ((type == pkContainerType.pkBZ) || (type == pkContainerType.pkQLEnvelope))
+            if ((type == pkContainerType.pkBZ) || (type == pkContainerType.pkQLB))
             {
 
                 byte[] keyInPKCS8 = null;                              

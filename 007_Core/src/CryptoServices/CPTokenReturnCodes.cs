@@ -102,6 +102,7 @@ namespace CryptoServices
         CKR_MUTEX_NOT_LOCKED            = 0x000001A1,
         CKR_NEW_PIN_MODE                = 0x000001B0,
         CKR_NEXT_OTP                    = 0x000001B1,
-        CKR_FUNCTION_REJECTED           = 0x00000200
+        CKR_FUNCTION_REJECTED           = 0x00000200,
+        CKR_VENDOR                      = unchecked((int)0x80000000)
     };
 }

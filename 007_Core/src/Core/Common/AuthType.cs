@@ -13,6 +13,15 @@ namespace Core.Common
         Cert,
         Login,
         Offline,
+        Online,
+        Self,
+        none,
+        enterprize,
+        intAndLDAP,
+        WWW,
+        PING,
+        PING_FAILED,
+        FAILED,
         Demo = -1,
     }
 }

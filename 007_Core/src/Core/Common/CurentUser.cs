@@ -47,6 +47,7 @@ namespace Core.Common
         public static string pwd;
         public static int FirmID;
         public static bool isSet;
+        public static bool IsDemo;
         public static List<string> Logins { get; set; }
         public static string DeviceUUID;
         static AuthType auth_type;

@@ -11,7 +11,6 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Core.Common;
-using Core.Menu.Backup;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 
