@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using Core;
 using Core.Common;
 using Core.ServerIO;
-using Core.Events;
+using static Core.Events;
 using Logic.DBContext;
 using System.Threading.Tasks;
 using IsPro.Hasher.PasswordEncoder;
@@ -69,7 +69,7 @@ namespace Authorization
         /// <param name="success">Событие ответа сервиса</param>
         public void SetLoginDemo( ModifyObjDelegate success )
         {
-            CurentUser.authType = AuthType.Inactive;//-1 - система отключена
+            CurentUser.authType = AuthType.Demo;//-1 - система отключена
             CurentUser.userid = Config.Values[ "DemoUser" ].ToString();
             Task.Run( async () => await GetLoginOffline( ( error, obj ) =>
             {
@@ -222,7 +222,7 @@ namespace Authorization
                 Dictionary<string , object> parameters = new Dictionary<string , object>()
                 {
                 };
-                ServerExchange.DoCmd( ServerCmd.CheckServer , ( responce ) =>
+                ServerExchange.DoCmd( ServerCmd.GetSystemVersion , ( responce ) =>
                 {
                     if ( responce.data != null && !responce.isError )
                     {
@@ -530,7 +530,7 @@ namespace Authorization
                 {
                     {"Firm" , firmId },
                 };
-                ServerExchange.DoCmd( ServerCmd.FirmSelect , ( responce ) =>
+                ServerExchange.DoCmd( ServerCmd.FirmSignin , ( responce ) =>
                 {
                     if ( responce.data != null && !responce.isError )
                     {
@@ -539,7 +539,7 @@ namespace Authorization
                         {
                             if ( result.statusCode == 200 )
                             {
-                                CurentUser.authType = AuthType.Autorize;//1 - Фирма выбрана
+                                CurentUser.authType = AuthType.Login;//1 - Фирма выбрана
                                 CurentUser.FirmID = (int)firmId;
                                 Config.Values[ "LastLoginDate" ] = DateTime.Now;
                                 Config.Values[ "LastUpdateDate" ] = DateTime.Now;
@@ -674,7 +674,7 @@ namespace Authorization
                         {
                             if ( result.statusCode == 200 )
                             {
-                                CurentUser.authType = CurentUser.authType == AuthType.Autorize || CurentUser.authType == AuthType.Online ? AuthType.Offline : AuthType.Inactive;
+                                CurentUser.authType = CurentUser.authType == AuthType.Login || CurentUser.authType == AuthType.Online ? AuthType.Offline : AuthType.Demo;
                                 CurentUser.FirmID = 0;
                                 success.Invoke( false , result );
                             }
@@ -845,7 +845,7 @@ namespace Authorization
         {
             try
             {
-                if ( CurentUser.authType == AuthType.Inactive || CurentUser.authType == AuthType.Offline )
+                if ( CurentUser.authType == AuthType.Demo || CurentUser.authType == AuthType.Offline )
                 {
                     success.Invoke( false , new ApiResponce() { result = "1" } );
                     return;
@@ -855,7 +855,7 @@ namespace Authorization
                 {
                     {"language" , languageID },
                 };
-                ServerExchange.DoCmd( ServerCmd.SetAppLanguage , ( responce ) =>
+                ServerExchange.DoCmd( ServerCmd.SetUserLanguage , ( responce ) =>
                 {
                     if ( responce.data != null && !responce.isError )
                     {
@@ -896,7 +896,7 @@ namespace Authorization
                 Dictionary<string , object> parameters = new Dictionary<string , object>()
                 {
                 };
-                ServerExchange.DoCmd( ServerCmd.GetAppLanguage , ( responce ) =>
+                ServerExchange.DoCmd( ServerCmd.GetUserLanguage , ( responce ) =>
                 {
                     if ( responce.data != null && !responce.isError )
                     {
@@ -1268,7 +1268,7 @@ namespace Authorization
                     { "oldPassword" , oldPwd },
                     { "newPassword" , newPwd },
                 };
-                ServerExchange.DoCmd( ServerCmd.AccountChangePassword , ( responce ) =>
+                ServerExchange.DoCmd( ServerCmd.ChangePassword , ( responce ) =>
                 {
                     if ( responce.data != null && !responce.isError )
                     {

@@ -52,5 +52,12 @@ namespace Service.Models
         GetDocumentFormWorkflow,
         AttachmentLinkWorkflow,
         BusinessProcessStampWorkflow,
+
+        /// <summary>
+        /// Directory members, appended so the stored numbers above stay as they are: the address
+        /// book under ID 0 and one contact's detail under its Rcd; the unit structure under ID 0.
+        /// </summary>
+        ContactsLink,
+        StructUnitsLink,
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using Service_Classifier;
 
 namespace Service.Models.InStock
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Service;
-using Service_Classifier;
 using Core;
 
 namespace Service.Models.InStock

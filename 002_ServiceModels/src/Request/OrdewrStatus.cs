@@ -1,4 +1,3 @@
-using Core.Constants;
 
 namespace Service.Models.Request
 {

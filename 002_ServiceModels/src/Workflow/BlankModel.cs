@@ -1,5 +1,6 @@
 using Service.Models.Profile;
-using Core.Common.JSON;
+using Core.Common;
+using static Core.Common.JSON;
 
 namespace Service.Models.Workflow
 {

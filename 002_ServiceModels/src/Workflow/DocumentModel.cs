@@ -1,4 +1,5 @@
-using Core.Common.JSON;
+using Core.Common;
+using static Core.Common.JSON;
 using Service.Models.Profile;
 using System;
 using System.Collections.Generic;

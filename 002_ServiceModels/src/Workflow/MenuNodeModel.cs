@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Service.Models.Profile;
-using Core.Common.JSON;
+using Core.Common;
+using static Core.Common.JSON;
 
 namespace Service.Models.Workflow
 {

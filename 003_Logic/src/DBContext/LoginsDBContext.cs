@@ -72,15 +72,14 @@ namespace Logic.DBContext
                 {
                     
 
-                    // If no row matches, update stays as the incoming record, or becomes null when
-                    // the table is non-empty and FirstOrDefault finds nothing. Update(null) then
-                    // throws, and the catch swallows it.
+                    // If no row matches, update stays as the incoming record, which Update then
+                    // inserts.
                     Autorize update = record;
                     if (context.Logins.Any())
                     {
                         update
                             = context.Logins
-                                .FirstOrDefault(f => f.Rcd == record.Rcd);
+                                .FirstOrDefault(f => f.Rcd == record.Rcd) ?? record;
                         if (update != null)
                         {
                             update.Rcd = record.Rcd;
@@ -119,8 +118,8 @@ namespace Logic.DBContext
             }
         }
         /// <summary>
-        /// Synchronous twin of AddOrUpdateRecordsAsync, with no try/catch: database and
-        /// Update(null) exceptions reach the caller.
+        /// Synchronous twin of AddOrUpdateRecordsAsync, with no try/catch: database exceptions
+        /// reach the caller.
         /// </summary>
         public void AddOrUpdateRecords(Autorize record)
         {
@@ -148,7 +147,7 @@ namespace Logic.DBContext
                 {
                     update
                         = context.Logins
-                            .FirstOrDefault(f => f.Rcd == record.Rcd);
+                            .FirstOrDefault(f => f.Rcd == record.Rcd) ?? record;
                     if (update != null)
                     {
                         update.Rcd = record.Rcd;

@@ -1,5 +1,6 @@
 using Core.Common;
-using Core.Events;
+using Core;
+using static Core.Events;
 using Service.Models.Link;
 using Service.Demo;
 using System;
@@ -8,6 +9,8 @@ using System.Threading.Tasks;
 using Core.ServerIO;
 using System.Linq;
 using Logic.DBContext;
+using Service.Models;
+using Service.Models.Profile;
 
 namespace Logic.Link
 {
@@ -33,16 +36,16 @@ namespace Logic.Link
             return _EnvrService;
         }
         /// <summary>
-        /// In trial mode the demo contacts are stored and no server call is made. Otherwise the
+        /// In demo mode the demo contacts are stored and no server call is made. Otherwise the
         /// server is asked for contacts with dismissed staff excluded.
         /// </summary>
         public void GetAddressBook(ModifyObjDelegate success)
         {
             try
             {
-                // The trial branch runs synchronously on the caller's thread. The server branch
+                // The demo branch runs synchronously on the caller's thread. The server branch
                 // completes later, inside the DoCmd callback.
-                if (Core.Common.CurentUser.authType == AuthType.Trial)
+                if (Core.Common.CurentUser.authType == AuthType.Demo)
                 {
                     SetAddressBookOffline(DemoLink.Instance().GetDemoContacts(), (errorOf, objOf) =>
                     {
@@ -71,7 +74,7 @@ namespace Logic.Link
                     // DoCmd takes the callback before the parameters. The outer try/catch only
                     // covers exceptions raised while issuing the command, not those thrown later
                     // inside the callback unless DoCmd runs it inline.
-                    ServerExchange.DoCmd(ServerCmd.CmdGetTContacts, (responce) =>
+                    ServerExchange.DoCmd(ServerCmd.GetAddressBook, (responce) =>
                     {
                         // A transport error and an empty body are reported separately further
                         // down, as a connection error versus a diagnostic text.
@@ -109,7 +112,7 @@ namespace Logic.Link
                                 {
                                     String msg = e.Message;
                                     Core.Logger.LogException(msg, e);
-                                    // Unlike the trial branch, this path invokes success without a
+                                    // Unlike the demo branch, this path invokes success without a
                                     // null check, so a null delegate throws here.
                                     success.Invoke(true, msg);
                                 }
@@ -184,22 +187,41 @@ namespace Logic.Link
         }
 
         /// <summary>
-        /// Declared async void, so callers cannot await it and exceptions inside it would not reach
-        /// the callers' try blocks. Its body is currently empty and it never invokes the callback.
+        /// Declared async void, so callers cannot await it. Stores the book under ID 0 and reports
+        /// its row count.
         /// </summary>
         private async void SetAddressBookOffline(List<ContactDetailInfo> res, ModifyObjDelegate success)
         {
+            await Store(StoreType.ContactsLink, 0, res, res.Count, success);
         }
 
         /// <summary>
-        /// Same flow as GetAddressBook, but for organisational units (TPdrData). In trial mode it
-        /// uses demo units, otherwise it calls CmdGetTPDR with no parameters.
+        /// Writes data as one StoreItem (type, id) and reports result once it is stored, as the
+        /// WorkflowEnv stores do; the callback fires before the save completes.
+        /// </summary>
+        private async Task Store(StoreType type, long id, object data, object result, ModifyObjDelegate success)
+        {
+            try
+            {
+                StoreItem item = new StoreItem() { data = JSON.Serialize(data), ID = id, RTYPE = type };
+                await StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(item, (bool itemError) => success?.Invoke(itemError, result));
+            }
+            catch (Exception e)
+            {
+                Core.Logger.LogException(e.Message, e);
+                success?.Invoke(true, e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Same flow as GetAddressBook, but for organisational units (TPdrData). In demo mode it
+        /// uses demo units, otherwise it calls GetStructUnits with no parameters.
         /// </summary>
         public void GetStructUnits(ModifyObjDelegate success)
         {
             try
             {
-                if (Core.Common.CurentUser.authType == AuthType.Trial)
+                if (Core.Common.CurentUser.authType == AuthType.Demo)
                 {
                     SetStructUnitsOffline(DemoLink.Instance().GetDemoStructUnits(), (errorOf, objOf) =>
                     {
@@ -223,7 +245,7 @@ namespace Logic.Link
                         {
                         };
 
-                    ServerExchange.DoCmd(ServerCmd.CmdGetTPDR, (responce) =>
+                    ServerExchange.DoCmd(ServerCmd.GetStructUnits, (responce) =>
                     {
                         if (responce.data != null && !responce.isError)
                         {
@@ -318,22 +340,23 @@ namespace Logic.Link
         }
 
         /// <summary>
-        /// async void with an empty body, so the store callback, and therefore success, is never
-        /// invoked from here.
+        /// async void, like SetAddressBookOffline: stores the units under ID 0 and reports their
+        /// row count.
         /// </summary>
         private async void SetStructUnitsOffline(List<TPdrData> res, ModifyObjDelegate success)
         {
+            await Store(StoreType.StructUnitsLink, 0, res, res.Count, success);
         }
 
         /// <summary>
-        /// Requests one contact by record id, including its photo. In trial mode nothing is sent
-        /// and success is never called, so callers must not wait on it.
+        /// Requests one contact by record id, including its photo. In demo mode the demo contact
+        /// with this Rcd is used. The list is stored under the Rcd and reported to success.
         /// </summary>
         public void GetDetail(long rcd, ModifyObjDelegate success)
         {
             try
             {
-                if (Core.Common.CurentUser.authType != AuthType.Trial)
+                if (Core.Common.CurentUser.authType != AuthType.Demo)
                 {
                     Dictionary<String, Object> cmdParams
                         = new Dictionary<String, Object>
@@ -342,7 +365,7 @@ namespace Logic.Link
                             { "IncludePhoto", true }
                         };
 
-                    ServerExchange.DoCmd(ServerCmd.CmdGetTContactDetail, (responce) =>
+                    ServerExchange.DoCmd(ServerCmd.GetDetail, (responce) =>
                     {
                         if (responce.data != null && !responce.isError)
                         {
@@ -351,13 +374,8 @@ namespace Logic.Link
                             {
                                 try
                                 {
-                                    // The parsed list is discarded, and the success path below
-                                    // never invokes the callback. Only the error paths report
-                                    // back.
-                                    JSON.Deserialize<List<ContactDetailInfo>>(apiResponce.data).ToList();
-
-                                    Task.Run(() => { return; });
-
+                                    List<ContactDetailInfo> res = JSON.Deserialize<List<ContactDetailInfo>>(apiResponce.data).ToList();
+                                    Task.Run(() => Store(StoreType.ContactsLink, rcd, res, res, success));
                                 }
                                 catch (Exception e)
                                 {
@@ -417,6 +435,11 @@ namespace Logic.Link
 
                     }, cmdParams);
                 }
+                else
+                {
+                    List<ContactDetailInfo> res = DemoLink.Instance().GetDemoContacts().Where(c => c.Rcd == rcd).ToList();
+                    _ = Store(StoreType.ContactsLink, rcd, res, res, success);
+                }
             }
             catch (Exception e)
             {
@@ -426,15 +449,15 @@ namespace Logic.Link
         }
 
         /// <summary>
-        /// Photos are fetched only for users whose auth type is neither Trial nor Self. For those
+        /// Photos are fetched only for users whose auth type is neither Demo nor Offline. For those
         /// two, the method returns without invoking success.
         /// </summary>
         public void GetPhoto(long rcd, ModifyObjDelegate success)
         {
             try
             {
-                if (Core.Common.CurentUser.authType != AuthType.Trial
-                    && Core.Common.CurentUser.authType != AuthType.Self)
+                if (Core.Common.CurentUser.authType != AuthType.Demo
+                    && Core.Common.CurentUser.authType != AuthType.Offline)
                 {
                     Dictionary<String, Object> cmdParams
                         = new Dictionary<String, Object>
@@ -443,7 +466,7 @@ namespace Logic.Link
                             { "IncludePhoto", true }
                         };
 
-                    ServerExchange.DoCmd(ServerCmd.CmdGetTContactPhoto, (responce) =>
+                    ServerExchange.DoCmd(ServerCmd.GetPhoto, (responce) =>
                     {
                         if (responce.data != null && !responce.isError)
                         {

@@ -2,16 +2,12 @@ using Core.Common;
 using Core.ServerIO;
 using Logic;
 using Logic.DBContext;
-using Logic.NavigationEnvr;
-using Logic.UserAccount;
-using Logic.Views;
-using Logic.WorkflowDocContext;
 using Service.Models.Workflow;
 using Service;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Core.Events;
+using static Core.Events;
 using Service.Models.Profile;
 using Core;
 using Xamarin.Forms;
@@ -19,14 +15,12 @@ using Service.Models;
 using static Core.ServerIO.ServerExchange;
 using Service.Demo;
 using System.Net.WebSockets;
-using static Logic.UserRegistry.UserRegistryEnv;
-using Logic.Workflow.WorkflowDocContext;
 
 namespace Logic.Workflow
 {
     /// <summary>
     /// Entry point for all document-workflow calls. Each method branches on CurentUser.authType
-    /// into Demo (bundled data), Local (cached data only) or online (server request plus cache
+    /// into Demo (bundled data), Offline (cached data only) or online (server request plus cache
     /// write). Each reports through a ModifyObjDelegate as (isError, payload), where the payload is
     /// the data on success and a message string on failure.
     /// </summary>
@@ -93,13 +87,13 @@ namespace Logic.Workflow
                     return;
                 }
 
-                if (CurentUser.authType == AuthType.Local)
+                if (CurentUser.authType == AuthType.Offline)
                 {
                     Device.BeginInvokeOnMainThread(async () =>
                     {
                         // Local mode serves the last cached tree only. It does not go to the
                         // network, so data is as fresh as the last online load.
-                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.BuildTaskTree, (bool error, object data) =>
+                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.MenuTreeWorkflow, (bool error, object data) =>
                             {
                                 if (!error)
                                 {
@@ -147,7 +141,7 @@ namespace Logic.Workflow
                 // The tree request takes no parameters. The server decides the tree from the
                 // session of the current user.
                 Dictionary<string, object> parameters = new Dictionary<string, object>();
-                ServerExchange.DoCmd(ServerCmd.BuildTaskTree, async (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.BuildTaskTree_Workflow, async (ServerResponce responce) =>
                     {
                         // A server reply is treated as usable only when the transport reported no
                         // error and a body arrived. Each failure case maps to its own message
@@ -204,12 +198,14 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    // Also reached when res is null (the body is not an
+                                    // ApiResponce), so it is read with ?. as in LinkEnv.
+                                    string responceError = res?.message;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -277,13 +273,13 @@ namespace Logic.Workflow
                     return;
                 }
 
-                if (CurentUser.authType == AuthType.Local)
+                if (CurentUser.authType == AuthType.Offline)
                 {
                     Device.BeginInvokeOnMainThread(async () =>
                     {
                         // Local mode ignores node and returns the one cached list, so switching
                         // nodes offline shows the same documents.
-                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.Documents, (bool error, object data) =>
+                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.GetDocumentsWorkflow, (bool error, object data) =>
                             {
                                 if (!error)
                                 {
@@ -354,7 +350,7 @@ namespace Logic.Workflow
                     { "columnFilters", new ColumnFilters() 
                         },
                 };
-                ServerExchange.DoCmd(ServerCmd.GetDocuments, async (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.GetDocuments_Workflow, async (ServerResponce responce) =>
                 {
                     if (responce.data != null && !responce.isError)
                     {
@@ -403,12 +399,12 @@ namespace Logic.Workflow
                             }
                             else
                             {
-                                string responceError = res.message;
-                                if (res.result == "-1002")
+                                string responceError = res?.message;
+                                if (res?.result == "-1002")
                                 {
                                     responceError = Errors.UnknownWorker;
                                 }
-                                if (res.result == "-1001")
+                                if (res?.result == "-1001")
                                 {
                                     responceError = Errors.UnknownFirm;
                                 }
@@ -470,11 +466,11 @@ namespace Logic.Workflow
                     return;
                 }
 
-                if (CurentUser.authType == AuthType.Local)
+                if (CurentUser.authType == AuthType.Offline)
                 {
                     Device.BeginInvokeOnMainThread(async () =>
                     {
-                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.Document, (bool error, object data) =>
+                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.GetDocumentWorkflow, (bool error, object data) =>
                             {
                                 if (!error)
                                 {
@@ -532,7 +528,7 @@ namespace Logic.Workflow
                     { "DocumentType" , 0 },
                     { "CustomRcd" , 0 },
                 };
-                ServerExchange.DoCmd(ServerCmd.GetDocument, async (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.DocumentGet_Workflow, async (ServerResponce responce) =>
                 {
                     if (responce.data != null && !responce.isError)
                     {
@@ -581,12 +577,12 @@ namespace Logic.Workflow
                             }
                             else
                             {
-                                string responceError = res.message;
-                                if (res.result == "-1002")
+                                string responceError = res?.message;
+                                if (res?.result == "-1002")
                                 {
                                     responceError = Errors.UnknownWorker;
                                 }
-                                if (res.result == "-1001")
+                                if (res?.result == "-1001")
                                 {
                                     responceError = Errors.UnknownFirm;
                                 }
@@ -648,11 +644,11 @@ namespace Logic.Workflow
                 }
 
 
-                if (CurentUser.authType == AuthType.Local)
+                if (CurentUser.authType == AuthType.Offline)
                 {
                     Device.BeginInvokeOnMainThread(async () =>
                     {
-                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.DocumentForm, (bool error, object data) =>
+                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.GetDocumentFormWorkflow, (bool error, object data) =>
                             {
                                 if (!error)
                                 {
@@ -707,7 +703,7 @@ namespace Logic.Workflow
                     { "documentId", 225 },
                     { "templateKey", document.DocumentTemplateRcd },
                 };
-                ServerExchange.DoCmd(ServerCmd.GetDocumentForm, async (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.GetDocumentForm_Workflow, async (ServerResponce responce) =>
                     {
                         if (responce.data != null && !responce.isError)
                         {
@@ -758,12 +754,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -834,7 +830,7 @@ namespace Logic.Workflow
                     { "documentCode", 225 },
                     { "customRcd", 213 },
                 };
-                ServerExchange.DoCmd(ServerCmd.GetDocumentFields, async (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.DocumentPrepare_Workflow, async (ServerResponce responce) =>
                 {
                     if (responce.data != null && !responce.isError)
                     {
@@ -884,12 +880,12 @@ namespace Logic.Workflow
                             }
                             else
                             {
-                                string responceError = res.message;
-                                if (res.result == "-1002")
+                                string responceError = res?.message;
+                                if (res?.result == "-1002")
                                 {
                                     responceError = Errors.UnknownWorker;
                                 }
-                                if (res.result == "-1001")
+                                if (res?.result == "-1001")
                                 {
                                     responceError = Errors.UnknownFirm;
                                 }
@@ -954,11 +950,11 @@ namespace Logic.Workflow
                     return;
                 }
 
-                if (CurentUser.authType == AuthType.Local)
+                if (CurentUser.authType == AuthType.Offline)
                 {
                     Device.BeginInvokeOnMainThread(async () =>
                     {
-                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.DocumentRoutes, (bool error, object data) =>
+                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.DocumentRoutesWorkflow, (bool error, object data) =>
                             {
                                 if (!error)
                                 {
@@ -1010,7 +1006,7 @@ namespace Logic.Workflow
                 {
                     { "docRcd", DocFlw_Rcd },//DocFlw_Rcd
                 };
-                ServerExchange.DoCmd(ServerCmd.GetHistoryProcess, async (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.GetHistoryProcess_Workflow, async (ServerResponce responce) =>
                     {
                         if (responce.data != null && !responce.isError)
                         {
@@ -1060,12 +1056,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -1129,11 +1125,11 @@ namespace Logic.Workflow
                     return;
                 }
 
-                if (CurentUser.authType == AuthType.Local)
+                if (CurentUser.authType == AuthType.Offline)
                 {
                     Device.BeginInvokeOnMainThread(async () =>
                     {
-                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.MessageDiscuss, (bool error, object data) =>
+                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.MessageDiscussWorkflow, (bool error, object data) =>
                             {
                                 if (!error)
                                 {
@@ -1185,7 +1181,7 @@ namespace Logic.Workflow
                     { "sDocId", documentCode },
                     { "commentId", 0 },
                 };
-                ServerExchange.DoCmd(ServerCmd.GetMessagesForDiscuss, async (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.DiscussGetComments_Workflow, async (ServerResponce responce) =>
                     {
                         if (responce.data != null && !responce.isError)
                         {
@@ -1233,12 +1229,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -1296,7 +1292,7 @@ namespace Logic.Workflow
                     { "commentDataTime", messageDiscuss.CommentDataTime },
                     { "commentText", messageDiscuss.CommentText },
                 };
-                ServerExchange.DoCmd(ServerCmd.UpdateMessagesForDiscuss, async (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.DiscussUpdateComment_Workflow, async (ServerResponce responce) =>
                 {
                     if (responce.data != null && !responce.isError)
                     {
@@ -1309,7 +1305,7 @@ namespace Logic.Workflow
 
                                 // The cache is read only after the server accepts the edit, so a
                                 // rejected edit leaves the stored discussion untouched.
-                                await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.MessageDiscuss, async (bool error, object data) =>
+                                await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.MessageDiscussWorkflow, async (bool error, object data) =>
                                 {
                                     if (!error)
                                     {
@@ -1431,12 +1427,12 @@ namespace Logic.Workflow
                             }
                             else
                             {
-                                string responceError = res.message;
-                                if (res.result == "-1002")
+                                string responceError = res?.message;
+                                if (res?.result == "-1002")
                                 {
                                     responceError = Errors.UnknownWorker;
                                 }
-                                if (res.result == "-1001")
+                                if (res?.result == "-1001")
                                 {
                                     responceError = Errors.UnknownFirm;
                                 }
@@ -1494,7 +1490,7 @@ namespace Logic.Workflow
                     { "commentDataTime", messageDiscuss.CommentDataTime },
                     { "commentText", messageDiscuss.CommentText },
                 };
-                ServerExchange.DoCmd(ServerCmd.AddMessagesForDiscuss, async (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.DiscussAddComment_Workflow, async (ServerResponce responce) =>
                 {
                     if (responce.data != null && !responce.isError)
                     {
@@ -1505,7 +1501,7 @@ namespace Logic.Workflow
                             {
                                 MessageDiscuss messages = Core.Common.JSON.Deserialize<MessageDiscuss>(res.data);
 
-                                await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.MessageDiscuss, async (bool error, object data) =>
+                                await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.MessageDiscussWorkflow, async (bool error, object data) =>
                                     {
                                         if (!error)
                                         {
@@ -1607,12 +1603,12 @@ namespace Logic.Workflow
                             }
                             else
                             {
-                                string responceError = res.message;
-                                if (res.result == "-1002")
+                                string responceError = res?.message;
+                                if (res?.result == "-1002")
                                 {
                                     responceError = Errors.UnknownWorker;
                                 }
-                                if (res.result == "-1001")
+                                if (res?.result == "-1001")
                                 {
                                     responceError = Errors.UnknownFirm;
                                 }
@@ -1666,7 +1662,7 @@ namespace Logic.Workflow
                     { "sDocId", messageDiscuss.TypeDocumentId },
                     { "docId", messageDiscuss.DocumentId },
                 };
-                ServerExchange.DoCmd(ServerCmd.DeleteMessagesForDiscuss, async (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.DiscussDeleteComment_Workflow, async (ServerResponce responce) =>
                     {
                         if (responce.data != null && !responce.isError)
                         {
@@ -1675,7 +1671,7 @@ namespace Logic.Workflow
                             {
                                 try
                                 {
-                                    await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.MessageDiscuss, async (bool error, object data) =>
+                                    await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.MessageDiscussWorkflow, async (bool error, object data) =>
                                     {
                                         if (!error)
                                         {
@@ -1778,12 +1774,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -1846,11 +1842,11 @@ namespace Logic.Workflow
                 }
 
 
-                if (CurentUser.authType == AuthType.Local)
+                if (CurentUser.authType == AuthType.Offline)
                 {
                     Device.BeginInvokeOnMainThread(async () =>
                     {
-                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.Blank, (bool error, object data) =>
+                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.BlancWorkflow, (bool error, object data) =>
                             {
                                 if (!error)
                                 {
@@ -1903,9 +1899,9 @@ namespace Logic.Workflow
                     { "id", document.DocumentLinks[0].Id },
                     { "idParent", document.DocumentLinks[0].IdParent },
                     { "rcd", document.DocumentLinks[0].Rcd },
-                    { "streamType", BinaryStreamType.Template },
+                    { "streamType", BinaryStreamType.AdobePDF },
                 };
-                ServerExchange.DoCmd(ServerCmd.GetBlanc, async (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.DocumentTemplates_Workflow, async (ServerResponce responce) =>
                     {
                         if (responce.data != null && !responce.isError)
                         {
@@ -1952,12 +1948,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2003,7 +1999,7 @@ namespace Logic.Workflow
                     return;
                 }
 
-                if (CurentUser.authType == AuthType.Local)
+                if (CurentUser.authType == AuthType.Offline)
                 {
                     success?.Invoke(false, document);
                     return;
@@ -2017,7 +2013,7 @@ namespace Logic.Workflow
                     { "documentRcdDoc", document.DocumentRcdDoc },
                     { "documentTemplateRcd", document.DocumentTemplateRcd },
                 };
-                ServerExchange.DoCmd(ServerCmd.Routes, async (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.GetRoutes_Workflow, async (ServerResponce responce) =>
                     {
                         if (responce.data != null && !responce.isError)
                         {
@@ -2071,12 +2067,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2123,7 +2119,7 @@ namespace Logic.Workflow
                     return;
                 }
 
-                if (CurentUser.authType == AuthType.Local)
+                if (CurentUser.authType == AuthType.Offline)
                 {
                     success?.Invoke(false, document);
                     return;
@@ -2167,7 +2163,7 @@ namespace Logic.Workflow
                     { "documentTypeDoc", document.DocumentTypeDoc },
                     { "documentRcdDoc", document.DocumentRcdDoc },
                 };
-                ServerExchange.DoCmd(ServerCmd.UpdateRoutes, async (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.UpdateRoutes_Workflow, async (ServerResponce responce) =>
                     {
                         if (responce.data != null && !responce.isError)
                         {
@@ -2219,12 +2215,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2287,11 +2283,11 @@ namespace Logic.Workflow
                 }
 
 
-                if (CurentUser.authType == AuthType.Local)
+                if (CurentUser.authType == AuthType.Offline)
                 {
                     Device.BeginInvokeOnMainThread(async () =>
                     {
-                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.AttachmentLink, (bool error, object data) =>
+                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.AttachmentLinkWorkflow, (bool error, object data) =>
                             {
                                 if (!error)
                                 {
@@ -2341,7 +2337,7 @@ namespace Logic.Workflow
                     { "rcd", attach.Id },
                     { "includingContent",true },
                 };
-                ServerExchange.DoCmd(ServerCmd.AttachmentGet, async (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.AttachmentGet_Workflow, async (ServerResponce responce) =>
                     {
                         if (responce.data != null && !responce.isError)
                         {
@@ -2388,12 +2384,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2440,7 +2436,7 @@ namespace Logic.Workflow
                 }
 
 
-                if (CurentUser.authType == AuthType.Local)
+                if (CurentUser.authType == AuthType.Offline)
                 {
                     success?.Invoke(false, new CspDocument());
                     return;
@@ -2457,7 +2453,7 @@ namespace Logic.Workflow
                 };
                 // Signature replies are never cached. They only make sense while the server
                 // session is live.
-                ServerExchange.DoCmd(ServerCmd.CspGetDocument, (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.CspGetDocument_Workflow, (ServerResponce responce) =>
                     {
                         if (responce.data != null && !responce.isError)
                         {
@@ -2494,12 +2490,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2545,7 +2541,7 @@ namespace Logic.Workflow
                 }
 
 
-                if (CurentUser.authType == AuthType.Local)
+                if (CurentUser.authType == AuthType.Offline)
                 {
                     success?.Invoke(false, new CspDocument());
                     return;
@@ -2560,7 +2556,7 @@ namespace Logic.Workflow
                     { "blankRcd",blancRcd },
                     { "digest",digest },
                 };
-                ServerExchange.DoCmd(ServerCmd.CspSignDocument, (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.CspSignDocument_Workflow, (ServerResponce responce) =>
                     {
                         if (responce.data != null && !responce.isError)
                         {
@@ -2600,12 +2596,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2638,8 +2634,8 @@ namespace Logic.Workflow
         }
 
         /// <summary>
-        /// Removes a signature for the given subject. The offline branches return CspDocument,
-        /// while the online path returns SignatureWorkflowModel.
+        /// Removes a signature for the given subject. Every branch returns SignatureWorkflowModel,
+        /// the type the caller casts to; the demo and offline ones return an empty one.
         /// </summary>
         public void CspRemoveSignature(DocumentModel document, long attachRcd, long blancRcd, string subjectIdentifier, ModifyObjDelegate success)
         {
@@ -2647,14 +2643,14 @@ namespace Logic.Workflow
             {
                 if (CurentUser.authType == AuthType.Demo)
                 {
-                    success?.Invoke(false, new CspDocument());
+                    success?.Invoke(false, new SignatureWorkflowModel());
                     return;
                 }
 
 
-                if (CurentUser.authType == AuthType.Local)
+                if (CurentUser.authType == AuthType.Offline)
                 {
-                    success?.Invoke(false, new CspDocument());
+                    success?.Invoke(false, new SignatureWorkflowModel());
                     return;
                 }
 
@@ -2667,7 +2663,7 @@ namespace Logic.Workflow
                     { "blankRcd",blancRcd },
                     { "subjectIdentifier",subjectIdentifier },
                 };
-                ServerExchange.DoCmd(ServerCmd.CspRemoveSignature, (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.CspRemoveSignature_Workflow, (ServerResponce responce) =>
                     {
                         if (responce.data != null && !responce.isError)
                         {
@@ -2704,12 +2700,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2756,7 +2752,7 @@ namespace Logic.Workflow
                 }
 
 
-                if (CurentUser.authType == AuthType.Local)
+                if (CurentUser.authType == AuthType.Offline)
                 {
                     success?.Invoke(false, new VerifyDocumentWorkflowModel());
                     return;
@@ -2770,7 +2766,7 @@ namespace Logic.Workflow
                     { "attachmentRcd",attachRcd },
                     { "blankRcd",blancRcd },
                 };
-                ServerExchange.DoCmd(ServerCmd.CspVerifyDocument, (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.CspVerifyDocument_Workflow, (ServerResponce responce) =>
                     {
                         if (responce.data != null && !responce.isError)
                         {
@@ -2807,12 +2803,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2875,11 +2871,11 @@ namespace Logic.Workflow
                 }
 
 
-                if (CurentUser.authType == AuthType.Local)
+                if (CurentUser.authType == AuthType.Offline)
                 {
                     Device.BeginInvokeOnMainThread(async () =>
                     {
-                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.ProcessStamps, (bool error, object data) =>
+                        await DBContext.StoreItemDBContext.Instance().GetStoreDataAsync(StoreType.BusinessProcessStampWorkflow, (bool error, object data) =>
                             {
                                 if (!error)
                                 {
@@ -2929,7 +2925,7 @@ namespace Logic.Workflow
                 Dictionary<string, object> parameters = new Dictionary<string, object>()
             {
             };
-                ServerExchange.DoCmd(ServerCmd.GetProcessStamps, async (ServerResponce responce) =>
+                ServerExchange.DoCmd(ServerCmd.BusinessProcessStamp_Workflow, async (ServerResponce responce) =>
                     {
                         if (responce.data != null && !responce.isError)
                         {
@@ -2983,12 +2979,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }

@@ -101,10 +101,10 @@ namespace Service.Demo
                 Status = new JobStatus() { Rcd = 1, Code = "00", Name = "Протерміновано" },
                 Project = new JobProject() { Rcd = 3, Name = "Проєкт №1" },
                 ParentId = 0, Flags = 0, ReminderDays = 0, ReminderHours = 0, ReminderMinutes = 0, StructuralUnit = new JobStructuralUnit(), UserId = 17, CalendarColor = 0, EventNumber = "", InitiatorId = 17, InitiatorCreateDate = DateTime.Now.AddDays(-3),
-                TemplateName = "", Comment = "Відкрити склади товарів", Discussion = null, State = StateTask.Added,
+                TemplateName = "", Comment = "Відкрити склади товарів", Discussion = null, State = StateTask.Created,
                 Performers = new List<PerformerJob>() {
                     new PerformerJob(){ Rcd = 7, DocumentId = 1, PerformerType = new JobPerformerType() { Rcd = 1, Name = "Співробітник", Code = "" }, PerformerId = 9, Performer = new JobPerformer() { Rcd = 1, Name = "Неділя Яна Янівна", Code = "" }, StartDate = DateTime.Now.AddDays(-3), FinishDate = DateTime.Now.AddDays(-3).AddHours(3), Finished = DateTime.MinValue,
-                        Status = new JobStatus() { Rcd = 1, Code = "00", Name = "Протерміновано" }, Comment = "", ComplyPercentage = 0, ComplySpentHours = 0, State = StateTask.Added
+                        Status = new JobStatus() { Rcd = 1, Code = "00", Name = "Протерміновано" }, Comment = "", ComplyPercentage = 0, ComplySpentHours = 0, State = StateTask.Created
                     }
                 },
                 Histories = null, Reminders = null, Repeats = null, Dependencies = null
@@ -143,10 +143,10 @@ namespace Service.Demo
                 TemplateName = "",
                 Comment = "Зробити налаштування по перевизначенню бух-обліку",
                 Discussion = null,
-                State = StateTask.Added,
+                State = StateTask.Created,
                 Performers = new List<PerformerJob>() {
                     new PerformerJob(){ Rcd = 5, DocumentId = 2, PerformerType = new JobPerformerType() { Rcd = 1, Name = "Співробітник", Code = "" }, PerformerId = 9, Performer = new JobPerformer() { Rcd = 9, Name = "Вівторок Іван Іванович", Code = "" }, StartDate = DateTime.Now.AddDays(-3).AddHours(1), FinishDate = DateTime.Now.AddDays(-3).AddHours(4), Finished = DateTime.MinValue,
-                        Status = new JobStatus() { Rcd = 2, Code = "03", Name = "Виконано" }, Comment = "", ComplyPercentage = 100, ComplySpentHours = 2.3, State = StateTask.Added
+                        Status = new JobStatus() { Rcd = 2, Code = "03", Name = "Виконано" }, Comment = "", ComplyPercentage = 100, ComplySpentHours = 2.3, State = StateTask.Created
                     }
                 },
                 Histories = null,
@@ -192,10 +192,10 @@ namespace Service.Demo
                 TemplateName = "",
                 Comment = "Налаштувати систему, для розвантаження продукції на склад",
                 Discussion = null,
-                State = StateTask.Added,
+                State = StateTask.Created,
                 Performers = new List<PerformerJob>() {
                     new PerformerJob(){ Rcd = 4, DocumentId = 3, PerformerType = new JobPerformerType() { Rcd = 1, Name = "Співробітник", Code = "" }, PerformerId = 9, Performer = new JobPerformer() { Rcd = 9, Name = "Середа Петро Петрович", Code = "" }, StartDate = DateTime.Now.AddDays(-2), FinishDate = DateTime.Now.AddDays(-2).AddHours(3), Finished = DateTime.MinValue,
-                        Status = new JobStatus() { Rcd = 2, Code = "03", Name = "Виконано" }, Comment = "", ComplyPercentage = 100, ComplySpentHours = 1, State = StateTask.Added
+                        Status = new JobStatus() { Rcd = 2, Code = "03", Name = "Виконано" }, Comment = "", ComplyPercentage = 100, ComplySpentHours = 1, State = StateTask.Created
                     }
                 },
                 Histories = null,
@@ -241,10 +241,10 @@ namespace Service.Demo
                 TemplateName = "",
                 Comment = "Зміна двох останніх знаків в нумерації складу",
                 Discussion = null,
-                State = StateTask.Added,
+                State = StateTask.Created,
                 Performers = new List<PerformerJob>() {
                     new PerformerJob(){ Rcd = 6, DocumentId = 4, PerformerType = new JobPerformerType() { Rcd = 1, Name = "Співробітник", Code = "" }, PerformerId = 9, Performer = new JobPerformer() { Rcd = 9, Name = "П'ятниця Неля Олександрівна", Code = "" }, StartDate = DateTime.Now.AddDays(-2).AddHours(1), FinishDate = DateTime.Now.AddDays(-2).AddHours(4), Finished = DateTime.MinValue,
-                        Status = new JobStatus() { Rcd = 2, Code = "03", Name = "Виконано" }, Comment = "", ComplyPercentage = 100, ComplySpentHours = 5.3, State = StateTask.Added
+                        Status = new JobStatus() { Rcd = 2, Code = "03", Name = "Виконано" }, Comment = "", ComplyPercentage = 100, ComplySpentHours = 5.3, State = StateTask.Created
                     }
                 },
                 Histories = null,
@@ -288,10 +288,10 @@ namespace Service.Demo
                 TemplateName = "",
                 Comment = "Нарада щодо протоколу ФАТ",
                 Discussion = null,
-                State = StateTask.Added,
+                State = StateTask.Created,
                 Performers = new List<PerformerJob>() {
                     new PerformerJob(){ Rcd = 8, DocumentId = 1, PerformerType = new JobPerformerType() { Rcd = 1, Name = "Співробітник", Code = "" }, PerformerId = 9, Performer = new JobPerformer() { Rcd = 9, Name = "Неділя Яна Янівна", Code = "" }, StartDate = DateTime.Now.AddDays(-1).AddHours(1), FinishDate = DateTime.Now.AddDays(-1).AddHours(2), Finished = DateTime.MinValue,
-                        Status = new JobStatus() { Rcd = 2, Code = "03", Name = "Виконано" }, Comment = "", ComplyPercentage = 100, ComplySpentHours = 2.3, State = StateTask.Added
+                        Status = new JobStatus() { Rcd = 2, Code = "03", Name = "Виконано" }, Comment = "", ComplyPercentage = 100, ComplySpentHours = 2.3, State = StateTask.Created
                     }
                 },
                 Histories = null,
@@ -337,10 +337,10 @@ namespace Service.Demo
                 TemplateName = "",
                 Comment = "Організувати переїзд зі складу №1 на склад №2",
                 Discussion = null,
-                State = StateTask.Added,
+                State = StateTask.Created,
                 Performers = new List<PerformerJob>() {
                     new PerformerJob(){ Rcd = 8, DocumentId = 6, PerformerType = new JobPerformerType() { Rcd = 1, Name = "Співробітник", Code = "" }, PerformerId = 9, Performer = new JobPerformer() { Rcd = 9, Name = "Неділя Яна Янівна", Code = "" }, StartDate = DateTime.Now.AddHours(-1), FinishDate = DateTime.Now.AddHours(3), Finished = DateTime.MinValue,
-                        Status = new JobStatus() { Rcd = 0, Code = "01", Name = "Поставлена задача" }, Comment = "", ComplyPercentage = 20, ComplySpentHours = 1, State = StateTask.Added
+                        Status = new JobStatus() { Rcd = 0, Code = "01", Name = "Поставлена задача" }, Comment = "", ComplyPercentage = 20, ComplySpentHours = 1, State = StateTask.Created
                     }
                 },
                 Histories = null,
@@ -386,10 +386,10 @@ namespace Service.Demo
                 TemplateName = "",
                 Comment = "Нарада",
                 Discussion = null,
-                State = StateTask.Added,
+                State = StateTask.Created,
                 Performers = new List<PerformerJob>() {
                     new PerformerJob(){ Rcd = 6, DocumentId = 7, PerformerType = new JobPerformerType() { Rcd = 1, Name = "Співробітник", Code = "" }, PerformerId = 9, Performer = new JobPerformer() { Rcd = 9, Name = "П'ятниця Неля Олександрівна", Code = "" }, StartDate = DateTime.Now.AddHours(1), FinishDate = DateTime.Now.AddHours(2), Finished = DateTime.MinValue,
-                        Status = new JobStatus() { Rcd = 0, Code = "01", Name = "Поставлена задача" }, Comment = "", ComplyPercentage = 0, ComplySpentHours = 0, State = StateTask.Added
+                        Status = new JobStatus() { Rcd = 0, Code = "01", Name = "Поставлена задача" }, Comment = "", ComplyPercentage = 0, ComplySpentHours = 0, State = StateTask.Created
                     }
                 },
                 Histories = null,
@@ -435,10 +435,10 @@ namespace Service.Demo
                 TemplateName = "",
                 Comment = "Налаштування маршруту перевезення вантажу на склад №2",
                 Discussion = null,
-                State = StateTask.Added,
+                State = StateTask.Created,
                 Performers = new List<PerformerJob>() {
                     new PerformerJob(){ Rcd = 6, DocumentId = 8, PerformerType = new JobPerformerType() { Rcd = 1, Name = "Співробітник", Code = "" }, PerformerId = 9, Performer = new JobPerformer() { Rcd = 9, Name = "П'ятниця Неля Олександрівна", Code = "" }, StartDate = DateTime.Now.AddHours(2), FinishDate = DateTime.Now.AddHours(4), Finished = DateTime.MinValue,
-                        Status = new JobStatus() { Rcd = 0, Code = "01", Name = "Поставлена задача" }, Comment = "", ComplyPercentage = 0, ComplySpentHours = 0, State = StateTask.Added
+                        Status = new JobStatus() { Rcd = 0, Code = "01", Name = "Поставлена задача" }, Comment = "", ComplyPercentage = 0, ComplySpentHours = 0, State = StateTask.Created
                     }
                 },
                 Histories = null,
@@ -484,10 +484,10 @@ namespace Service.Demo
                 TemplateName = "",
                 Comment = "Внести зміну до накладної №454323",
                 Discussion = null,
-                State = StateTask.Added,
+                State = StateTask.Created,
                 Performers = new List<PerformerJob>() {
                     new PerformerJob(){ Rcd = 6, DocumentId = 9, PerformerType = new JobPerformerType() { Rcd = 1, Name = "Співробітник", Code = "" }, PerformerId = 9, Performer = new JobPerformer() { Rcd = 9, Name = "П'ятниця Неля Олександрівна", Code = "" }, StartDate = DateTime.Now.AddHours(4), FinishDate = DateTime.Now.AddHours(5), Finished = DateTime.MinValue,
-                        Status = new JobStatus() { Rcd = 0, Code = "01", Name = "Поставлена задача" }, Comment = "", ComplyPercentage = 0, ComplySpentHours = 0, State = StateTask.Added
+                        Status = new JobStatus() { Rcd = 0, Code = "01", Name = "Поставлена задача" }, Comment = "", ComplyPercentage = 0, ComplySpentHours = 0, State = StateTask.Created
                     }
                 },
                 Histories = null,
@@ -532,10 +532,10 @@ namespace Service.Demo
                 TemplateName = "",
                 Comment = "Нарада з питань зміни графіка перевезення",
                 Discussion = null,
-                State = StateTask.Added,
+                State = StateTask.Created,
                 Performers = new List<PerformerJob>() {
                     new PerformerJob(){ Rcd = 8, DocumentId = 10, PerformerType = new JobPerformerType() { Rcd = 1, Name = "Співробітник", Code = "" }, PerformerId = 9, Performer = new JobPerformer() { Rcd = 9, Name = "Неділя Яна Янівна", Code = "" }, StartDate = DateTime.Now.AddDays(1), FinishDate = DateTime.Now.AddDays(1).AddHours(3), Finished = DateTime.MinValue,
-                        Status = new JobStatus() { Rcd = 0, Code = "01", Name = "Поставлена задача" }, Comment = "", ComplyPercentage = 0, ComplySpentHours = 0, State = StateTask.Added
+                        Status = new JobStatus() { Rcd = 0, Code = "01", Name = "Поставлена задача" }, Comment = "", ComplyPercentage = 0, ComplySpentHours = 0, State = StateTask.Created
                     }
                 },
                 Histories = null,

@@ -2,7 +2,6 @@ using System.IO;
 using System.Collections.Generic;
 using System.Reflection;
 using Core.Common;
-using Core.Constants;
 using Service.Models;
 using Service.Models.Workflow;
 
