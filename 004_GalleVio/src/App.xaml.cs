@@ -6,7 +6,6 @@ using Xamarin.Forms;
 using Authorization;
 using Core;
 using Core.Common;
-using Core.ViewModel;
 using DevExpress.XamarinForms.Core.Themes;
 using GalleVio.Language;
 using GalleVio.Pages;
@@ -35,8 +34,8 @@ namespace GalleVio
             DevExpress.XamarinForms.DataGrid.Initializer.Init();
             DevExpress.XamarinForms.Popup.Initializer.Init();
             ISBaseContentPage.Logo = StyleColor.DeviceTheme == Theme.Light ?
-                ImageSource.FromResource("GalleVio.Images.logo2.png", null) :
-                ImageSource.FromResource("GalleVio.Images.logo2_d.png", null);
+                ImageSource.FromResource("GalleVio.Images.logo2.png") :
+                ImageSource.FromResource("GalleVio.Images.logo2_d.png");
             MenuPage = new MainMenuPage();
 
 
@@ -101,12 +100,12 @@ namespace GalleVio
                 if (StyleColor.DeviceTheme == Theme.Light)
                 {
                     ThemeManager.ThemeName = "Light";
-                    ISBaseContentPage.Logo = ImageSource.FromResource("GalleVio.Images.logo2.png", null);
+                    ISBaseContentPage.Logo = ImageSource.FromResource("GalleVio.Images.logo2.png");
                 }
                 else
                 {
                     ThemeManager.ThemeName = "Dark";
-                    ISBaseContentPage.Logo = ImageSource.FromResource("GalleVio.Images.logo2_d.png", null);
+                    ISBaseContentPage.Logo = ImageSource.FromResource("GalleVio.Images.logo2_d.png");
                 }
                 // Both pages are created in the constructor, so they exist whenever this runs
                 // after OnStart or OnResume.

@@ -196,15 +196,17 @@ namespace Logic.Link
         }
 
         /// <summary>
-        /// Writes data as one StoreItem (type, id) and reports result once it is stored, as the
-        /// WorkflowEnv stores do; the callback fires before the save completes.
+        /// Writes data as one StoreItem (type, id), as the WorkflowEnv stores do, and reports result
+        /// once the save is done, so a caller can read the stored data back.
         /// </summary>
         private async Task Store(StoreType type, long id, object data, object result, ModifyObjDelegate success)
         {
             try
             {
                 StoreItem item = new StoreItem() { data = JSON.Serialize(data), ID = id, RTYPE = type };
-                await StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(item, (bool itemError) => success?.Invoke(itemError, result));
+                bool itemError = false;
+                await StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(item, (bool error) => itemError = error);
+                success?.Invoke(itemError, result);
             }
             catch (Exception e)
             {

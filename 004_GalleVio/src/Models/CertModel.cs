@@ -1,6 +1,4 @@
 using CryptoIO;
-using GalleVio.Is;
-using GalleVio.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using GalleVio.DragonHtml;
 using System.Runtime.CompilerServices;
 using System.Text.Json.Serialization;
 using Xamarin.Forms;
@@ -39,7 +38,7 @@ namespace GalleVio.Models
 
 
         [JsonIgnore]
-        public ImageSource BackPhoto { get; } = (StyleColor.DeviceTheme == Theme.light) ? ImageSource.FromResource("GalleVio.Images.photo_back.png", null) : ImageSource.FromResource("GalleVio.Images.photo_back_d.png", null);
+        public ImageSource BackPhoto { get; } = (StyleColor.DeviceTheme == Theme.Light) ? ImageSource.FromResource("GalleVio.Images.photo_back.png") : ImageSource.FromResource("GalleVio.Images.photo_back_d.png");
 
         [JsonIgnore]
         public Color ButtonColor 

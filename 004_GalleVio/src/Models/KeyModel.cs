@@ -1,5 +1,3 @@
-using GalleVio.Is;
-using GalleVio.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -5,28 +5,20 @@ using Xamarin.Forms;
 using Xamarin.Forms.Shapes;
 
 using Core;
-using Core.Events;
+using static Core.Events;
 
-using Service.Models.StructUnits;
-using Service.Models.Information;
 using Service.Models.Workflow;
-using Service.Auth;
-using Service.Authentication.Auth;
 
-using Logic.StructUnits;
 
 using Authorization;
 
 using static Xamarin.Essentials.Permissions;
 
-using GalleVio.Logic;
-using GalleVio.Storage;
 
 using GalleVio.Style;
 
 using GalleVio.Resources;
 using GalleVio.Models;
-using GalleVio.Tools;
 
 namespace GalleVio.Pages
 {

@@ -176,7 +176,7 @@ namespace GalleVio.ViewModels
             }
             catch (Exception e)
             {
-                Logger.Write(LogLevel.Error, e.Message);
+                Logger.Write(LogLevel.ERROR, e.Message);
             }
         }
 
@@ -455,25 +455,25 @@ namespace GalleVio.ViewModels
                                                 else
                                                     CurrentAnswer.Photo = ImageSource.FromResource("GalleVio.Images.user_photo.png");
 
-                                                // Inserting at the parent's index puts the reply
-                                                // above its parent, e.g. parent at 3 means the reply
-                                                // becomes row 3 and the parent moves to 4.
+                                                // DiscussionView.AddAnswer has set the parent's
+                                                // Iterator to its index plus one, so the reply goes
+                                                // right under its parent, e.g. parent at 3 gives
+                                                // row 4.
                                                 Items.Insert(iterator, CurrentAnswer);
                                                 if (_requestList == null)
                                                     _requestList = new List<MessageDiscuss>();
 
                                                 _requestList.Add(responceAnswer);
 
-                                                // Under file authorization the Id is replaced by the
-                                                // lowest Id in Items plus one, e.g. ids {5, 9, 12}
-                                                // give 6.
-                                                if (Common.CurentUser.authType == Common.CurentUser.AssType.File)
+                                                // In demo mode the echo carries no Id, so the new row
+                                                // and its request get the highest Id in Items plus
+                                                // one, e.g. ids {5, 9, 12} give 13.
+                                                if (Core.Common.CurentUser.authType == Core.Common.AuthType.Demo)
                                                 {
-                                                    // Items already holds CurrentAnswer here, so its own
-                                                    // Id takes part in Min.
                                                     CurrentAnswer.Id = Items != null && Items.Count > 0
-                                                            ? Items.Min(o => o.Id) + 1
+                                                            ? Items.Max(o => o.Id) + 1
                                                             : 1;
+                                                    responceAnswer.Id = CurrentAnswer.Id;
                                                 }
 
                                                 Page.HideMask();
@@ -574,11 +574,12 @@ namespace GalleVio.ViewModels
 
                                             _requestList.Add(responceComment);
 
-                                            if (Common.CurentUser.authType == Common.CurentUser.AssType.File)
+                                            if (Core.Common.CurentUser.authType == Core.Common.AuthType.Demo)
                                             {
                                                 CurrentAnswer.Id = Items != null && Items.Count > 0
-                                                        ? Items.Min(o => o.Id) + 1
+                                                        ? Items.Max(o => o.Id) + 1
                                                         : 1;
+                                                responceComment.Id = CurrentAnswer.Id;
                                             }
 
                                             Page.HideMask();

@@ -2,7 +2,7 @@ using System;
 using GalleVio.Models;
 using Logic.Workflow;
 using Core;
-using Core.Events;
+using static Core.Events;
 using Core.Common;
 using Xamarin.Forms;
 
@@ -62,7 +62,7 @@ namespace GalleVio.ViewModels
         public FormViewModel(Pages.Workflow.PostDetailPage page, Views.FormView view)
         {
             MainTitle = Lang.Text("Бланк", "Бланк");
-            IconSignMenu = ImageSource.FromResource("GalleVio.Images.icon.menu_sign.png", null);
+            IconSignMenu = ImageSource.FromResource("GalleVio.Images.icon.menu_sign.png");
             IsVisibleIconSignMenu = true;
             Page = page;
             View = view;
@@ -159,7 +159,7 @@ namespace GalleVio.ViewModels
         /// </summary>
         public void SetPDF()
         {
-            var baseUrl = DependencyService.Get<Components.Interfaces.IBaseUrl>().Get();
+            var baseUrl = DependencyService.Get<global::Components.Interfaces.IBaseUrl>().Get();
             var html = @"
 <html>
 <head>

@@ -1,7 +1,6 @@
 using Authorization;
 using Core;
 using Core.Common;
-using Core.ViewModel;
 using Logic;
 using Service.Models.Workflow;
 using System;

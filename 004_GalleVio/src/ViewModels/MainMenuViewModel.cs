@@ -6,7 +6,7 @@ using Xamarin.Forms;
 using Service.Models.Workflow;
 using Logic.Workflow;
 using Core;
-using Core.Events;
+using static Core.Events;
 using Core.Common;
 using System.Linq;
 

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using Xamarin.Forms;
 using Logic.Workflow;
 using Core;
-using Core.Events;
+using static Core.Events;
 using Core.Common;
 
 namespace GalleVio.ViewModels

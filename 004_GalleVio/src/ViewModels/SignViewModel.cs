@@ -5,7 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Core.Config;
+using static Core.Config;
 using CryptoIO;
 using GalleVio.Components.Carousel;
 using GalleVio.Models;
@@ -482,7 +482,7 @@ namespace GalleVio.ViewModels
             }
             // Nothing is signed or removed unless the password opens the key. Any other result
             // skips to the "wrong secret key password" message.
-            if (key.CheckPassword(Pass) == CheckResult.NoError)
+            if (key.CheckPassword(Pass) == CheckResult.SUCCESS)
             {
                 SignKey = key;
                 // Asymmetric, PFX and PKCS#12 keys carry their own public key id. The certificate
@@ -490,9 +490,9 @@ namespace GalleVio.ViewModels
                 // compare), so a mismatched pair leaves the key without this certificate.
                 if (SignCert.HasCont())
                 {
-                    if (SignKey.ContainerType == pkContainerType.pkAsymmetric ||
-                        SignKey.ContainerType == pkContainerType.pkPfx ||
-                        SignKey.ContainerType == pkContainerType.ksPkcs12)
+                    if (SignKey.ContainerType == pkContainerType.pkQLB ||
+                        SignKey.ContainerType == pkContainerType.pkBZ ||
+                        SignKey.ContainerType == pkContainerType.pkASN)
                     {
                         if (String.Compare(SignCert.SubjectKeyId, SignKey.PublicKeyId) == 0)
                         {
@@ -505,7 +505,7 @@ namespace GalleVio.ViewModels
                 // read as parallel lists with the same index, and the certificate is bound to each
                 // entry whose identifier equals its SubjectKeyId. The Contains check stops the
                 // certificate from being added twice when it was already attached above.
-                if (key.ContainerType == pkContainerType.ksPkcs12)
+                if (key.ContainerType == pkContainerType.pkASN)
                 {
                     for (int i = 0; i < key.Keys.Count; i++)
                     {
@@ -687,7 +687,7 @@ namespace GalleVio.ViewModels
                     {
                         // An exception thrown while starting either request is only logged at Info
                         // level, and no message is shown to the user.
-                        Core.Logger.Write(Core.LogLevel.Info, e.Message);
+                        Core.Logger.Write(Core.LogLevel.INFO, e.Message);
                     }
                 }
                 else

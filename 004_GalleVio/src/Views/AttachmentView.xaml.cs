@@ -14,7 +14,7 @@ using Components;
 using Core;
 using Logic;
 using Logic.Workflow;
-using Core.Events;
+using static Core.Events;
 
 
 namespace GalleVio.Views
@@ -349,4 +349,19 @@ namespace GalleVio.Views
             }
         }
     }
+}
+
+namespace GalleVio.Views
+{
+	/// <summary>
+	/// Row model for the attachment grid; the grid binds to its property names through each
+	/// column's FieldName.
+	/// </summary>
+	class AttachData
+	{
+		public object Item { get; set; }
+		public string Name { get; set; }
+		public string File { get; set; }
+		public string Type { get; set; }
+	}
 }

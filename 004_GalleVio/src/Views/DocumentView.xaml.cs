@@ -1,8 +1,6 @@
 using Components;
 using Core;
 using Core.Common;
-using Core.Data.Sources;
-using GalleVio.Data.Sources;
 using GalleVio.Extensions;
 using GalleVio.Pages.Workflow;
 using GalleVio.ViewModels;
@@ -109,7 +107,7 @@ namespace GalleVio.Views
                             }
                             catch (Exception ex)
                             {
-                                Logger.Write(LogLevel.Error, ex.Message);
+                                Logger.Write(LogLevel.ERROR, ex.Message);
                             }
                         }
                     }

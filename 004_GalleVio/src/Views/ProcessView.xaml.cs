@@ -7,7 +7,7 @@ using GalleVio.Views;
 using Logic.Workflow;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Core.Events;
+using static Core.Events;
 using Service.Models.Workflow;
 using System;
 using Core;

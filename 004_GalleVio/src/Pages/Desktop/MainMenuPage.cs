@@ -2,53 +2,19 @@ using System;
 using System.Threading.Tasks;
 
 using Xamarin.Forms;
-using GalleVio.Pages.Container;
 using Components;
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using GalleVio.Menu;
-using Logic.Objects;
 using System.Runtime.CompilerServices;
 using Core;
-using GalleVio.Pages.VideoPlayer;
-using GalleVio.Pages.Meetings;
-using GalleVio.Pages.Documents.Statuses;
 using GalleVio.Pages.Documents;
-using GalleVio.ConsolidatedRegistries;
 using GalleVio.Pages.Login;
-using GalleVio.Pages.WorkNotesLog.Employees;
-using GalleVio.Pages.StructUnits.Roles;
-using GalleVio.Pages.Documents.Employees;
-using GalleVio.Pages.Reclamations;
-using GalleVio.Pages.KPI;
-using GalleVio.Pages.Reports;
-using GalleVio.Pages.Documents.ExtendedLabels;
-using GalleVio.Pages.Documents.ProtocolChoice;
-using GalleVio.Pages.Documents.ProtocolPlan;
-using GalleVio.Pages.Documents.Document.ProductionLogs.WorkSessions;
-using GalleVio.Pages.Documents.Document.ProductionLogs.Prod;
-using GalleVio.Pages.Documents.Document.ProductionLogs.Techno;
-using GalleVio.Pages.Documents.Document.ProductionLogs;
-using GalleVio.Pages.Documents.Document.ProductionLogs.Defect;
 using GalleVio.Pages.StructUnits;
-using GalleVio.Pages.WorkNotesLog;
-using GalleVio.Pages.WorkNotesLog.Ntf;
 using GalleVio.Pages.Info;
-using GalleVio.Pages.Info.CameraPage;
-using GalleVio.Pages.Documents.Document.ProductionLogs.Details;
-using GalleVio.Pages.Documents.Document.BPMN;
-using GalleVio.Services.FileServise;
 using System.Net;
-using GalleVio.Pages.Questionaries;
-using GalleVio.Pages.MRH;
 using Xamarin.Essentials;
 using GalleVio.Style;
-using GalleVio.Pages.HR.Subordinate;
-using GalleVio.Pages.HR;
 using GalleVio.Language;
-using GalleVio.Pages.Documents.ChatDocument;
-using GalleVio.ConsolidatedRegistries.ListForms;
-using DevExpress.XamarinForms.Grid;
 
 namespace GalleVio.Pages.Desktop
 {
@@ -59,10 +25,14 @@ namespace GalleVio.Pages.Desktop
     public class MainMenuPage : ISBaseContentPage
     {
         public GalleVio.Views.MainMenuView ViewMainMenu;
+        public ImageButton ContactsIcon, StructUnitsIcon, SynchronizationIcon;
         public MainMenuPage()
         {
             SetHeaderBackButton(false);
             SetHeaderMenuButton(true);
+            ContactsIcon = AddHeaderIcon(ImageSource.FromResource("GalleVio.Images.menu.process.png"), ContactsIcon_Click);
+            StructUnitsIcon = AddHeaderIcon(ImageSource.FromResource("GalleVio.Images.menu.projects.png"), StructUnitsIcon_Click);
+            SynchronizationIcon = AddHeaderIcon(ImageSource.FromResource("GalleVio.Images.icon.down.png"), SynchronizationIcon_Click);
             SetView();
         }
 
@@ -212,7 +182,7 @@ namespace GalleVio.Pages.Desktop
                     case "Exit":             
                             // Only these two authentication types log out on the server; every
                             // other type just resets local state.
-                            if (Core.Common.CurentUser.authType == Common.AuthType.netAndLDAP || Core.Common.CurentUser.authType == Common.AuthType.intAndIS)
+                            if (Core.Common.CurentUser.authType == Core.Common.AuthType.Login)
                             {
 
                                 ShowMask();
@@ -308,7 +278,7 @@ namespace GalleVio.Pages.Desktop
             // The name is host with dots as underscores, user id and FirmID, plus "_" and CdSte
             // only when CdSte is above 0. Host a.b, user u, firm 5, unit 12 gives "a_b_u_5_12.db";
             // unit 0 gives "a_b_u_5.db".
-            Core.Config.Values["DataBaseName"] = new Uri(Preferences.Get("ServerURL", "")).Host.Replace(".", "_") + "_" + Common.CurentUser.userid + "_" + Config.Values["FirmID"].ToString() + (CdSte > 0 ? ("_" + CdSte.ToString()) : "") + ".db";
+            Core.Config.Values["DataBaseName"] = new Uri(Preferences.Get("ServerURL", "")).Host.Replace(".", "_") + "_" + Core.Common.CurentUser.userid + "_" + Config.Values["FirmID"].ToString() + (CdSte > 0 ? ("_" + CdSte.ToString()) : "") + ".db";
             Core.Config.Save();
             DBAddPage.SetDatabasePath();
 
@@ -317,11 +287,11 @@ namespace GalleVio.Pages.Desktop
                 await Authorization.Auth.Instance().GetLoginOffline(new Events.ModifyObjDelegate((bool errorOf, object objOf) =>
                 {
                     //if offline login
-                    if (objOf is Common.Autorize user)
+                    if (objOf is Core.Common.Autorize user)
                     {
                         Preferences.Set("IsDemo", false);
                         Config.Values["LastUpdateDate"] = DateTime.Now;
-                        Config.Values["OfflineUser"] = Common.CurentUser.userid;
+                        Config.Values["OfflineUser"] = Core.Common.CurentUser.userid;
                         Config.Save();
 
                         Authorization.Auth.Instance().AutorizeUser = user;
@@ -351,7 +321,7 @@ namespace GalleVio.Pages.Desktop
                     Authorization.Auth.Instance().GetPersonPhoto(new Events.ModifyObjDelegate((bool errorPhoto, object objPhoto) =>
                      {
                          // A photo error is ignored and the login goes on without a picture.
-                         if (errorPhoto == false && objPhoto is Common.PersonPhoto pp)
+                         if (errorPhoto == false && objPhoto is Core.Common.PersonPhoto pp)
                              Authorization.Auth.Instance().AutorizeUser.Photo = pp.Body;
 
                          Task.Run(async () =>
@@ -361,7 +331,7 @@ namespace GalleVio.Pages.Desktop
 
                          Preferences.Set("IsDemo", false);
                          Config.Values["LastUpdateDate"] = DateTime.Now;
-                         Config.Values["OfflineUser"] = Common.CurentUser.userid;
+                         Config.Values["OfflineUser"] = Core.Common.CurentUser.userid;
                          Config.Save();
 
                          Device.BeginInvokeOnMainThread(() =>
@@ -384,7 +354,7 @@ namespace GalleVio.Pages.Desktop
 
             // The unit button shows only with a named unit above 0 and an authentication type
             // other than none or intAndLDAP.
-            if (!string.IsNullOrEmpty(Core.Common.CurentUser.CdSteName) && Core.Common.CurentUser.CdSte > 0 && Core.Common.CurentUser.authType != Common.AuthType.none && Core.Common.CurentUser.authType != Common.AuthType.intAndLDAP && SlideMenu.View.StructUnitButton != null)
+            if (!string.IsNullOrEmpty(Core.Common.CurentUser.CdSteName) && Core.Common.CurentUser.CdSte > 0 && Core.Common.CurentUser.authType != Core.Common.AuthType.none && Core.Common.CurentUser.authType != Core.Common.AuthType.intAndLDAP && SlideMenu.View.StructUnitButton != null)
             {
                 this.SlideMenu.View.StructUnitButton.IsVisible = true;
                 this.SlideMenu.View.StructUnitButton.Descr = Core.Common.CurentUser.CdSteName;

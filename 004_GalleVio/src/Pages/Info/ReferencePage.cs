@@ -1,19 +1,13 @@
-using DevExpress.XamarinForms.Editors;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
 
-using Service.Models.StructUnits;
-using Service.Models.Information;
 
-using Logic.StructUnits;
 
 using GalleVio.Language;
-using GalleVio.Components.ActionSheet;
 
 using GalleVio.Style;
 
-using GalleVio.Logic.Information;
 using GalleVio.Resources;
 
 namespace GalleVio.Pages.Info

@@ -80,13 +80,13 @@ namespace GalleVio.Pages.Info
 
             App.MenuPage.SetTheme();
 
-            if (StyleColor.DeviceTheme == Theme.light)
+            if (StyleColor.DeviceTheme == Theme.Light)
             {
-                ISBaseContentPage.Logo = ImageSource.FromResource("GalleVio.Images.logo2.png", null);
+                ISBaseContentPage.Logo = ImageSource.FromResource("GalleVio.Images.logo2.png");
             }
             else
             {
-                ISBaseContentPage.Logo = ImageSource.FromResource("GalleVio.Images.logo2_d.png", null);
+                ISBaseContentPage.Logo = ImageSource.FromResource("GalleVio.Images.logo2_d.png");
             }
             LogoImage.Source = ISBaseContentPage.Logo;
         }

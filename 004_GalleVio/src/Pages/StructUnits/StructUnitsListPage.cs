@@ -1,15 +1,8 @@
 using Xamarin.Forms;
-using Core.Events;
-using Core.Lib;
-using Core.Tools;
+using static Core.Events;
 
-using Service.Requests.StructUnits;
-using Service.Responces.StructUnits;
-using Service.Models.StructUnits;
 
 using GalleVio.Language;
-using GalleVio.Tools;
-using GalleVio.Logic;
 using GalleVio.Models;
 using GalleVio.Components.Carousel;
 using GalleVio.Resources;

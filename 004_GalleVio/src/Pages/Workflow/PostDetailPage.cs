@@ -2,24 +2,19 @@ using System;
 using System.Collections.Generic;
 using GalleVio.Language;
 
-using DevExpress.XamarinForms.Editors;
 
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
 using Core;
-using Core.Events;
+using static Core.Events;
 
 using Logic.Workflow;
 using Service.Models.Workflow;
 
 using GalleVio.Resources;
-using GalleVio.Logic;
-using GalleVio.Components.ActionSheet;
 using GalleVio.Components.Carousel;
-using GalleVio.Tools;
 using GalleVio.Views;
-using EmptyView = GalleVio.Components.EmptyView;
 
 namespace GalleVio.Pages.Workflow
 {

@@ -6,24 +6,18 @@ using Xamarin.Forms;
 using Components;
 
 using Core;
-using Core.Events;
+using static Core.Events;
 using GalleVio.Language;
 using GalleVio.Models;
-using GalleVio.Logic;
 using GalleVio.Components;
 
 using Service.Models.Workflow;
-using Service.Models.Requests;
-using Service.Models.Responces;
-using Service.Requests.Workflow;
-using Service.Responces.Workflow;
 using System.Data;
 using System.Collections.Generic;
 using Logic.Workflow;
 
 using GalleVio.Resources;
 using GalleVio.Style;
-using GalleVio.Storage;
 
 namespace GalleVio.Pages.Workflow
 {

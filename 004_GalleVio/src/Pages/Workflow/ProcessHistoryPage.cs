@@ -4,11 +4,9 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 
 using Core;
-using Core.Events;
+using static Core.Events;
 
 using Service.Models.Workflow;
-using Service.Requests.Workflow;
-using Service.Responces.Workflow;
 
 using Logic.Workflow;
 using GalleVio.Components;

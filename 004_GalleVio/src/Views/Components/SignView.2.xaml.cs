@@ -1,9 +1,7 @@
 using GalleVio.Models;
-using GalleVio.Services;
 using GalleVio.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static GalleVio.Enums.Enums;
 
 namespace GalleVio.Views.Components
 {
@@ -71,15 +69,6 @@ namespace GalleVio.Views.Components
             item.Children.Add(deleteIcon);
 
             return item;
-        }
-
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            // Falls back to the app-wide resources when this view lacks the key; the indexer
-            // throws if neither has it.
-            return Application.Current.Resources[key];
         }
     }
 }

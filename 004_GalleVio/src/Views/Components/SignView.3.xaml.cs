@@ -1,5 +1,3 @@
-using DevExpress.XamarinForms.Core;
-using DevExpress.XamarinForms.Editors;
 using GalleVio.ViewModels;
 using System.Security.Cryptography.X509Certificates;
 using Xamarin.Forms;

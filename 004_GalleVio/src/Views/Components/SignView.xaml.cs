@@ -1,20 +1,15 @@
 using CryptoIO;
 using Components;
-using Components.Workflow;
 using Core;
-using Core.Config;
-using Core.Events;
+using static Core.Config;
+using static Core.Events;
 using DevExpress.XamarinForms.Popup;
 using GalleVio.Components;
 using GalleVio.Components.Carousel;
-using GalleVio.Helpers;
 using GalleVio.Models;
 using GalleVio.Pages;
-using GalleVio.Views.Chat;
 using Newtonsoft.Json;
-using Service.Enums;
 using Service.Models.Workflow;
-using Service.Requests;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -24,7 +19,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using static Service.Models.Workflow.VerifyDocumentWorkflowModel;
-using ISAccess = Core.Entity.ISAccess;
 using DevExpress.XamarinForms.DataGrid;
 using GalleVio.Views.Components;
 using GalleVio.ViewModels;
@@ -32,7 +26,6 @@ using Logic.Workflow;
 
 namespace GalleVio.Views.Components
 {
-    [XamlFilePath("Views/Components/SignView.xaml")]
     public partial class SignView:ContentView
     {
         public SignViewModel ViewModel;
@@ -62,6 +55,8 @@ namespace GalleVio.Views.Components
         public SignView(ISCarouselViewsContentPage page, ISBasePageView view)
         {
             InitializeComponent();
+            CertsList.ItemTemplate = CertItemTemplate;
+            KeysList.ItemTemplate = CreateKeyItemTemplate();
 
             View = view;
             Page = page;

@@ -1,0 +1,6 @@
+using Xamarin.Forms;
+
+namespace GalleVio.Views.Components
+{
+    public class FixedSpeedDataScrollView : ListView { }
+}
