@@ -5,9 +5,7 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
-using Android.Runtime;
 using AndroidX.AppCompat.App;
-using AndroidX.Core.App;
 using AndroidX.Core.Content;
 using Core;
 using Plugin.CurrentActivity;
@@ -47,6 +45,9 @@ namespace GalleVio.Droid
                 base.OnCreate(savedInstanceState);
 
                 Xamarin.Forms.Forms.Init( this, savedInstanceState);
+                // Once, right after Forms.Init (DependencyService needs the platform services) and
+                // before the App loads: the platform services, defaults, logger and config file.
+                Config.init(Xamarin.Forms.DependencyService.Get<IPlatformInfo>(), () => { });
                 // Runtime permissions exist only from API 23 (Marshmallow), and
                 // CheckSelfPermission needs that level; older devices get permissions at install
                 // time.

@@ -52,6 +52,9 @@ namespace Android.App
 
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { }
 
+        /// <summary>The system back key: by default it finishes the activity.</summary>
+        public virtual void OnBackPressed() => Finish();
+
         /// <summary>The user grants every permission asked; the result comes back through the main loop.</summary>
         public void RequestPermissions(string[] permissions, int requestCode)
         {

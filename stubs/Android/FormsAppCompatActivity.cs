@@ -40,6 +40,13 @@ namespace Xamarin.Forms.Platform.Android
             paused = false;
         }
 
+        /// <summary>Back goes to the app's pages first; when none of them takes it, the activity finishes.</summary>
+        public override void OnBackPressed()
+        {
+            if (application?.MainPage?.SendBackButtonPressed() != true)
+                base.OnBackPressed();
+        }
+
         void OnApplicationPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == nameof(Application.MainPage))

@@ -23,9 +23,10 @@ namespace Tests
             Environment.SetEnvironmentVariable("HOME", AppFolder);
         }
 
-        /// <summary>Config.init on a fresh app folder; returns the platform.</summary>
+        /// <summary>Config.init on a fresh app folder, after the program's own start (MainLoop); returns the platform.</summary>
         public static TestPlatform Init()
         {
+            MainLoop.Start();
             var p = new TestPlatform();
             Config.init(p, () => { });
             return p;

@@ -1,5 +1,5 @@
-using System;
 using System.IO;
+[assembly: Xamarin.Forms.Dependency(typeof(GalleVio.Droid.AndroidDbPath))]
 
 namespace GalleVio.Droid
 {

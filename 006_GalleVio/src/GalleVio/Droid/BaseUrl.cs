@@ -1,4 +1,5 @@
 using Components.Interfaces;
+[assembly: Xamarin.Forms.Dependency(typeof(GalleVio.Droid.BaseUrl))]
 
 namespace GalleVio.Droid
 {

@@ -1,10 +1,9 @@
 using Android.Content;
 using Android.Views;
 using GalleVio.Components;
-using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-
+[assembly: ExportRenderer(typeof(GalleVio.Components.ISCarouselViewsContent), typeof(GalleVio.Droid.ISCarouselViewsContentRenderer))]
 namespace GalleVio.Droid
 {
     /// <summary>

@@ -1,4 +1,5 @@
 using Android.Content;
+using Core.UI;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Views;

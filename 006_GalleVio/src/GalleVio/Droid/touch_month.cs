@@ -1,8 +1,4 @@
-using System;
 using Android.Content;
-using Android.Content.PM;
-using Android.Graphics.Drawables;
-using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Core.UI;

@@ -1,4 +1,3 @@
-using Android.App;
 using Android.Content;
 
 namespace YourTime.Droid
@@ -11,7 +10,7 @@ namespace YourTime.Droid
 	{
 		public static Android.Net.ConnectivityManager GetConnectivityManager(this Context self) 
                 {
-			return (Android.Net.ConnectivityManager)self.GetSystemService(Service.ConnectivityService);
+			return (Android.Net.ConnectivityManager)self.GetSystemService(Context.ConnectivityService);
 		}
 
 		public static Android.Locations.LocationManager GetLocationManager(this Context self)

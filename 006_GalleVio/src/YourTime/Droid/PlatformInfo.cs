@@ -7,23 +7,19 @@ using ZXing.Mobile;
 using ZXing.Common;
 using System.IO;
 using Android.Graphics;
-using Android.Locations;
 using Android.OS;
 using System.Text;
 using System;
-using System.Collections.Generic;
 using Core;
-using Core.Events;
+using static Core.Events;
 using System.IO.Compression;
-using System.Linq;
-using Android.Content.PM;
 using System.Threading.Tasks;
-using Core.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms.Platform.Android;
 using Path = System.IO.Path;
 using Environment = System.Environment;
 
+[assembly: Xamarin.Forms.Dependency(typeof(YourTime.Droid.PlatformInfo))]
 namespace YourTime.Droid
 {
     /// <summary>
@@ -101,7 +97,7 @@ namespace YourTime.Droid
 
         public PlatformType Platform
         {
-            get { return PlatformType.Android; }
+            get { return PlatformType.Adnroid; }
         }
 
         public string PlatformVersion
@@ -399,6 +395,11 @@ namespace YourTime.Droid
             Activity activity = CrossCurrentActivity.Current.Activity;
             activity.Finish();
         }
+
+        /// <summary>
+        /// Whether some app can open the URI, as OpenURL and CallNumberPhone would.
+        /// </summary>
+        public bool IsOpenUri(string url) => Launcher.CanOpenAsync(new Uri(url, UriKind.RelativeOrAbsolute)).Result;
 
         public void CallNumberPhone(string strNumbPhone)
         {

@@ -2,11 +2,8 @@ using Android.Content;
 using GalleVio.Droid.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using Android.Runtime;
 using System.ComponentModel;
-using Android.Content.Res;
 using Android.Util;
-using Android.Graphics;
 
 [assembly: ExportRenderer(typeof(Button), typeof(ISButtonRenderer))]
 namespace GalleVio.Droid.Renderers

@@ -4,14 +4,8 @@ using Xamarin.Forms;
 using System.ComponentModel;
 using Android.Content;
 using GalleVio.Language;
-using Java.Util;
-using Android;
 using Android.Content.Res;
-using Android.App;
 using Android.Util;
-using Android.Views;
-using Android.Graphics;
-using Forms = Xamarin.Forms.Forms;
 [assembly: ExportRenderer(typeof(DatePicker), typeof(ISDatePickerRenderer))]
 namespace GalleVio.Droid.Renderers
 {

@@ -6,7 +6,6 @@ using Xamarin.Forms.Platform.Android;
 using System.ComponentModel;
 using Components;
 using Android.Util;
-using Android.Views.InputMethods;
 [assembly: ExportRenderer(typeof(Entry), typeof(ISEntryRenderer))]
 namespace GalleVio.Droid.Renderers
 {

@@ -4,10 +4,7 @@ using GalleVio.Droid.Renderers;
 using System.ComponentModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using Java.Util;
 using Android.Util;
-using static Android.Content.Res.Resources;
-using GalleVio.Style;
 [assembly: ExportRenderer(typeof(Picker), typeof(ISPickerRenderer))]
 namespace GalleVio.Droid.Renderers
 {
