@@ -14,7 +14,9 @@ namespace DroidHost
         {
             Looper.PrepareMainLooper();
             var activity = Start(args.Length > 0 ? args[0] : null);
-            new TextScreen(activity).Attach();
+            var screen = new TextScreen(activity);
+            screen.Attach();
+            new System.Threading.Thread(screen.ReadCommands) { IsBackground = true, Name = "stdin" }.Start();
             Looper.Loop();
         }
 

@@ -14,15 +14,16 @@ using Xamarin.Forms;
 namespace DroidHost
 {
     /// <summary>
-    /// Commands, one a line: "tap TEXT" (a button, row or cell whose text is, or else contains, TEXT), "type FIELD=TEXT"
-    /// (the entry whose placeholder is, or else contains, FIELD), "back", "quit". Each waits until the screen has settled.
+    /// Commands, one a line: "tap TEXT" (a button, row, cell or switch whose text is, or else contains, TEXT), "type
+    /// FIELD=TEXT" (the entry whose placeholder, or the picker whose title, is or else contains FIELD), "back", "quit".
+    /// Each waits until the screen has settled.
     /// </summary>
-    sealed class TextScreen
+    public sealed class TextScreen
     {
         readonly Activity activity;
         readonly Handler main = new Handler(Looper.MainLooper);
         readonly List<(string Text, Action Act)> taps = new List<(string, Action)>();
-        readonly List<(string Text, InputView Field)> fields = new List<(string, InputView)>();
+        readonly List<(string Text, Action<string> Type)> fields = new List<(string, Action<string>)>();
         readonly ConditionalWeakTable<object, View> rows = new ConditionalWeakTable<object, View>();
         string shown;
         int icons, still;
@@ -30,30 +31,35 @@ namespace DroidHost
 
         public TextScreen(Activity activity) { this.activity = activity; }
 
-        /// <summary>Refreshes the screen every 100 ms on the main thread and reads commands on a thread of its own.</summary>
+        /// <summary>Refreshes the screen every 100 ms on the main thread.</summary>
         public void Attach()
         {
             main.Post(() => Device.StartTimer(TimeSpan.FromMilliseconds(100), () => { Refresh(); return true; }));
-            new Thread(ReadCommands) { IsBackground = true, Name = "stdin" }.Start();
         }
 
-        void ReadCommands()
+        /// <summary>Runs the commands of standard input; its end closes the app.</summary>
+        public void ReadCommands()
         {
             string line;
             while ((line = Console.ReadLine()) != null)
-            {
-                if (line.Trim().Length == 0)
-                    continue;
-                WaitSettled();
-                Console.WriteLine("> " + line);
-                using (var done = new ManualResetEventSlim())
-                {
-                    main.Post(() => { Run(line.Trim()); settled = false; still = 0; done.Set(); });
-                    done.Wait();
-                }
-            }
+                if (line.Trim().Length > 0)
+                    Do(line);
             WaitSettled();
             main.Post(activity.Finish);
+        }
+
+        /// <summary>Runs one command once the screen has settled, as the user does, and returns the screen it leads to.</summary>
+        public string Do(string command)
+        {
+            WaitSettled();
+            Console.WriteLine("> " + command);
+            using (var done = new ManualResetEventSlim())
+            {
+                main.Post(() => { Run(command.Trim()); settled = false; still = 0; done.Set(); });
+                done.Wait();
+            }
+            WaitSettled();
+            return shown;
         }
 
         // The screen has not changed for 0.4 s and no page is busy (at most a minute).
@@ -78,7 +84,7 @@ namespace DroidHost
                 if (field == null)
                     Console.WriteLine("no such field: " + arg);
                 else
-                    field.Text = arg.Substring(arg.IndexOf('=') + 1);
+                    field(arg.Substring(arg.IndexOf('=') + 1));
             }
             else
                 Console.WriteLine("commands: tap TEXT | type FIELD=TEXT | back | quit");
@@ -202,9 +208,12 @@ namespace DroidHost
             if (text.Length == 0)
                 return;
             parts.Add(text);
-            var act = e is Button b && b.IsEnabled ? b.SendClicked : e is ImageButton ib && ib.IsEnabled ? ib.SendClicked : tap;
+            var act = e is Button b && b.IsEnabled ? b.SendClicked : e is ImageButton ib && ib.IsEnabled ? ib.SendClicked
+                : e is Switch sw && sw.IsEnabled ? () => sw.IsToggled = !sw.IsToggled : tap;
             if (e is InputView input)
-                fields.Add((input.Placeholder ?? "", input));
+                fields.Add((input.Placeholder ?? "", value => input.Text = value));
+            else if (e is Picker picker)
+                fields.Add((picker.Title ?? "", value => picker.SelectedItem = picker.Items.FirstOrDefault(i => i == value)));
             else if (act != null)
             {
                 taps.Add((text.Trim('(', ')'), act));
