@@ -31,10 +31,14 @@ namespace DroidHost
 
         public TextScreen(Activity activity) { this.activity = activity; }
 
-        /// <summary>Refreshes the screen every 100 ms on the main thread.</summary>
+        /// <summary>Refreshes the screen every 100 ms on the main thread while the app it was attached to runs.</summary>
         public void Attach()
         {
-            main.Post(() => Device.StartTimer(TimeSpan.FromMilliseconds(100), () => { Refresh(); return true; }));
+            main.Post(() =>
+            {
+                var app = Application.Current;
+                Device.StartTimer(TimeSpan.FromMilliseconds(100), () => { Refresh(); return Application.Current == app; });
+            });
         }
 
         /// <summary>Runs the commands of standard input; its end closes the app.</summary>
