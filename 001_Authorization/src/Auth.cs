@@ -390,7 +390,7 @@ namespace Authorization
                     }
                     else
                     {
-                        success.Invoke( true , responce );
+                        success.Invoke( true , responce.errorMsg );
                     }
                 } , parameters );
             }
@@ -1071,9 +1071,16 @@ namespace Authorization
         /// Отправить PING на сервер
         /// </summary>
         /// <param name="success">Событие ответа сервиса</param>
-        public void StartPing( ModifyObjDelegate success = null )
+        public void StartPing( ModifyObjDelegate success = null ) => Ping( ++pingLoop , success );
+
+        /// <summary>
+        /// Номер текущего цикла PING: новый StartPing (вход, возврат приложения) заканчивает прежний цикл
+        /// </summary>
+        private static int pingLoop;
+
+        private void Ping( int loop , ModifyObjDelegate success )
         {
-            if ( CurentUser.stationId > 0 && IsActiveApp ) //Если станция зарегистрирована и приложение на переднем плане
+            if ( loop == pingLoop && CurentUser.stationId > 0 && IsActiveApp ) //Если станция зарегистрирована и приложение на переднем плане
             {
                 CheckSession( async ( error , res ) =>
                 {
@@ -1081,7 +1088,7 @@ namespace Authorization
                     if ( !error )
                     {
                         await Task.Delay( DelayPing );
-                        StartPing( success );
+                        Ping( loop , success );
                     }
                     else
                     {

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using Activity = Android.App.Activity;
+using Instrumentation = Android.App.Instrumentation;
 using Handler = Android.OS.Handler;
 using Looper = Android.OS.Looper;
 using Xamarin.Forms;
@@ -15,8 +16,9 @@ namespace DroidHost
 {
     /// <summary>
     /// Commands, one a line: "tap TEXT" (a button, row, cell or switch whose text is, or else contains, TEXT), "type
-    /// FIELD=TEXT" (the entry whose placeholder, or the picker whose title, is or else contains FIELD), "back", "quit".
-    /// Each waits until the screen has settled.
+    /// FIELD=TEXT" (the entry whose placeholder, or the picker whose title, is or else contains FIELD), "swipe left|right"
+    /// (a pan over the first view that takes one), "back", "quit".
+    /// "pause" and "resume" send the app to the background and back. Each waits until the screen has settled.
     /// </summary>
     public sealed class TextScreen
     {
@@ -80,9 +82,13 @@ namespace DroidHost
                 activity.Finish();
             else if (verb == "back")
                 activity.OnBackPressed();
+            else if (verb == "pause")
+                new Instrumentation().CallActivityOnPause(activity);
+            else if (verb == "resume")
+                new Instrumentation().CallActivityOnResume(activity);
             else if (verb == "tap")
                 (Find(taps, arg) ?? (() => Console.WriteLine("nothing to tap: " + arg)))();
-            else if (verb == "type" && arg.IndexOf('=') > 0)
+            else if (verb == "type" && arg.IndexOf('=') >= 0)
             {
                 var field = Find(fields, arg.Substring(0, arg.IndexOf('=')).Trim());
                 if (field == null)
@@ -90,9 +96,18 @@ namespace DroidHost
                 else
                     field(arg.Substring(arg.IndexOf('=') + 1));
             }
+            else if (verb == "swipe" && Pan(Top(Application.Current?.MainPage)) is View view)
+            {
+                IPanGestureController pan = view.GestureRecognizers.OfType<PanGestureRecognizer>().First();
+                pan.SendPan(view, arg == "left" ? -100 : 100, 0, 1);
+                pan.SendPanCompleted(view, 1);
+            }
             else
-                Console.WriteLine("commands: tap TEXT | type FIELD=TEXT | back | quit");
+                Console.WriteLine("commands: tap TEXT | type FIELD=TEXT | swipe left|right | pause | resume | back | quit");
         }
+
+        static View Pan(Element e) => e is View v && v.GestureRecognizers.OfType<PanGestureRecognizer>().Any() ? v
+            : e?.LogicalChildren.Select(Pan).FirstOrDefault(p => p != null);
 
         static T Find<T>(List<(string Text, T Value)> list, string text) where T : class =>
             list.FirstOrDefault(t => string.Equals(t.Text, text, StringComparison.CurrentCultureIgnoreCase)).Value
@@ -146,7 +161,7 @@ namespace DroidHost
             else if (e is Grid grid && grid.ColumnDefinitions.Count > 1)
                 foreach (var row in grid.Children.Where(c => !Hidden(c)).GroupBy(Grid.GetRow).OrderBy(g => g.Key))
                     Line(lines, row.OrderBy(Grid.GetColumn), tap, false);
-            else if (Leaf(e) != null || e is StackLayout { Orientation: StackOrientation.Horizontal })
+            else if (e is Image || Leaf(e) != null || e is StackLayout { Orientation: StackOrientation.Horizontal })
                 Line(lines, new[] { e }, tap, false);
             else
                 foreach (var child in e.LogicalChildren)
@@ -242,7 +257,7 @@ namespace DroidHost
                 case Picker p: return "<" + p.Title + ": " + p.SelectedItem + ">";
                 case DatePicker d: return "<" + d.Date.ToString(d.Format) + ">";
                 case ActivityIndicator a: return a.IsRunning ? "(busy)" : "";
-                case Image _: return "";
+                case Image i: return TapOf(i, null) != null || i.Parent is ContentView c && TapOf(c, null) != null ? "(icon" + ++icons + ")" : "";
                 default: return null;
             }
         }

@@ -37,11 +37,18 @@ namespace Tests
         /// <summary>
         /// Starts the program as DroidHost does, in the app folder given (a new temp folder if none; HOME is set to it),
         /// and waits until MainActivity is created. Each start stands for a new process, so the PlatformInfo that an
-        /// earlier start made (it keeps the HOME it was made with) is dropped first.
+        /// earlier start made (it keeps the HOME it was made with) is dropped first, and so are its registered station
+        /// and session ping, its encrypted exchange, its language, and its settings, which Config.init would write into
+        /// the new app folder.
         /// </summary>
         public static MainActivity StartProgram(string folder = null)
         {
             Start();
+            Core.Common.CurentUser.stationId = 0;
+            Core.Common.CurentUser.IsCript = false;
+            Authorization.Auth.Instance().StartPing();
+            GalleVio.Language.Settings.ChangeCurrentCultureInfo(GalleVio.Language.Settings.Languages["UA"]);
+            new Handler(Looper.MainLooper).Post(Config.Values.Settings.Clear);
             DependencyService.Register<IPlatformInfo, YourTime.Droid.PlatformInfo>();
             var activity = DroidHost.Program.Start(folder);
             TestPlatform.Wait<bool>(done => new Handler(Looper.MainLooper).Post(() => done(true)));

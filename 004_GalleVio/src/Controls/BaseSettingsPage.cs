@@ -85,7 +85,7 @@ namespace GalleVio.Controls
         void SetCaptions()
         {
             PageTitle = Lang.Text("Налаштування", "Настройки");
-            languageLabel.Text = Lang.Text("Мова", "Язык");
+            languageLabel.Text = LanguagePicker.Title = Lang.Text("Мова", "Язык");
             ChangeLanguageButton.Text = Lang.Text("Змінити мову", "Изменить язык");
             themeLabel.Text = Lang.Text("Темна тема", "Темная тема");
             ClearDataButton.Text = Lang.Text("Очистити локальні дані", "Очистить локальные данные");

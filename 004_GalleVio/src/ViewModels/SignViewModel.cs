@@ -522,7 +522,9 @@ namespace GalleVio.ViewModels
                         }
                     }
                 }
-                else if (SignCert.SetCont(key.Key, key.FileName))
+                // SetCont reads the key file as stored (header, key, key id); after CheckPassword
+                // key.Key holds only the inner key.
+                else if (SignCert.SetCont(PairKey.Value, key.FileName))
                 {
                     key.SetCertificate(SignCert.CertBuf);
                     if (!key.Certificates.Contains(SignCert))
@@ -722,6 +724,9 @@ namespace GalleVio.ViewModels
                             // The file is deleted before the list entry is removed, so the entry
                             // stays visible when the delete throws.
                             PlatformInfo.FileDelete(item.Path);
+                            // The loaded certificates are read again, so the sign view does not
+                            // list the deleted one the next time it opens.
+                            init(() => { }, true);
 
                             Certs.Remove(item);
 

@@ -64,14 +64,15 @@ namespace GalleVio.Views
                                         case "date":
                                             // A stored date on or before 1 January 1900 is shown
                                             // as an empty locked text box rather than a picker, so
-                                            // placeholder dates never display as real values. The
-                                            // cast throws if the stored value is not a DateTime;
-                                            // the outer catch then logs and skips only this field,
-                                            // leaving its caption already added.
-                                            if ((DateTime) Page.DocumentModel.ViewModel[field.Id] > new DateTime(1900, 01, 01))
+                                            // placeholder dates never display as real values. A
+                                            // document read back from the offline cache holds the
+                                            // date as text, which is converted too; a value that is
+                                            // neither throws, and the outer catch then logs and skips
+                                            // only this field, leaving its caption already added.
+                                            if (Convert.ToDateTime(Page.DocumentModel.ViewModel[field.Id]) > new DateTime(1900, 01, 01))
                                                 this.FieldsStack.Children.Add(new ISDatePicker
                                                 {
-                                                    Date = (DateTime) Page.DocumentModel.ViewModel[field.Id],
+                                                    Date = Convert.ToDateTime(Page.DocumentModel.ViewModel[field.Id]),
                                                     IsDisabled = true
                                                 });
                                             else

@@ -20,7 +20,7 @@ namespace GalleVio.Pages.Info
                     Children =
                     {
                         new ISLabel { Text = App.AppName, FontSize = 18, FontAttributes = FontAttributes.Bold },
-                        new ISLabel { Text = Lang.Text("Версія: ", "Версия: ") + Config.Values["Version"] }
+                        new ISLabel { Text = Lang.Text("Версія: ", "Версия: ") + Config.PlatformInfo.GetVersion() }
                     }
                 }
             };
