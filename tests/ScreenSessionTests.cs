@@ -50,6 +50,7 @@ namespace Tests
             Assert.Equal(12, CurentUser.CdSte);
             Assert.EndsWith("_demo_1_12.db", AppDatabaseContext.DatabasePath);
             Assert.True(Cached() > 0);
+            TestPlatform.Until(() => LoginsDBContext.Instance().getRecords().Any(r => r.Rcd == Auth.Instance().AutorizeUser.Rcd));
         }
 
         [Fact]

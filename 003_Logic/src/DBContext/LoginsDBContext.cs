@@ -73,7 +73,8 @@ namespace Logic.DBContext
                     
 
                     // If no row matches, update stays as the incoming record, which Update then
-                    // inserts.
+                    // inserts: its key is cleared, since a record read from another database
+                    // (another unit's) keeps that database's key.
                     Autorize update = record;
                     if (context.Logins.Any())
                     {
@@ -108,6 +109,8 @@ namespace Logic.DBContext
                     // Tracking is switched off only after the lookup, so the found entity is
                     // already tracked. Update then marks every column as modified.
                     context.ChangeTracker.QueryTrackingBehavior = QueryTrackingBehavior.NoTracking;
+                    if (update == record)
+                        update.AutorizeId = 0;
                     context.Logins.Update(update);
                     await context.SaveChangesAsync();
                 }
