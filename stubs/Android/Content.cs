@@ -21,8 +21,6 @@ namespace Android.Content
 
         public Resources Resources => resources;
 
-        public Context ApplicationContext => Android.App.Application.Context;
-
         public PackageManager PackageManager { get; } = new PackageManager();
 
         public string PackageName => System.Reflection.Assembly.GetEntryAssembly()?.GetName().Name?.ToLowerInvariant();

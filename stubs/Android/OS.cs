@@ -47,8 +47,6 @@ namespace Android.OS
 
         public bool IsCurrentThread => thread == Thread.CurrentThread;
 
-        public static Looper MyLooper() => current;
-
         public static void Prepare()
         {
             if (current != null)
