@@ -28,7 +28,7 @@ namespace Tests
             var user = new User(online);
             user.Login();
             if (online)
-                user.Do("tap Підрозділ 1");
+                user.Do("tap Демо Підприємство", "tap Підрозділ 1");
             user.Do("tap " + node, "tap " + document);
             return user;
         }
@@ -110,7 +110,7 @@ namespace Tests
             user.Login();
             // Popups stack in the order Actions, Information, Sign; "Закрити" closes the first one open. The sign view
             // drops its mask while the server answers, so the answer's message is awaited.
-            user.Do("tap Підрозділ 1", "tap Службова записка", "tap СЗ-001", "swipe left", "tap icon1", "tap Підписати", "tap Закрити");
+            user.Do("tap Демо Підприємство", "tap Підрозділ 1", "tap Службова записка", "tap СЗ-001", "swipe left", "tap icon1", "tap Підписати", "tap Закрити");
             user.Do("tap Test Signer", "tap signer.zs2", "type =secret", "tap Підписати");
             Answered("Вкладення підписано");
             user.Do("tap OK", "tap icon1", "tap Інформація про підпис");

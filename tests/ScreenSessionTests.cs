@@ -31,11 +31,15 @@ namespace Tests
         {
             using var user = new User(online: true);
             user.Login("demo");
-            user.Sees("Оберіть підрозділ", "Підприємство", "Підрозділ 1", "Підрозділ 2");
-            user.Do("tap Підрозділ 1");
-            user.Sees("ВСІ ДОКУМЕНТИ  8", "ВХІДНІ  3");
+            user.Sees("Оберіть підприємство", "Демо Підприємство", "Друге Підприємство");
+            user.Do("back");
+            user.Sees("Вхід", "[Логін: demo]", "(Увійти)");
+            user.Do("tap Увійти", "tap Друге Підприємство");
+            user.Sees("Оберіть підрозділ", "Головний офіс", "Філія");
+            user.Do("tap Філія");
+            user.Sees("ВСІ ДОКУМЕНТИ  0");
             Assert.True(CurentUser.isSet);
-            Assert.Equal((11L, AuthType.Login), (CurentUser.CdSte, CurentUser.authType));
+            Assert.Equal((2, 22L, AuthType.Login), (CurentUser.FirmID, CurentUser.CdSte, CurentUser.authType));
         }
 
         [Fact]
@@ -43,7 +47,7 @@ namespace Tests
         {
             using var user = new User(online: true);
             user.Login("demo");
-            user.Do("tap Підрозділ 1", "tap ≡", "tap Підрозділ");
+            user.Do("tap Демо Підприємство", "tap Підрозділ 1", "tap ≡", "tap Підрозділ");
             user.Sees("Оберіть підрозділ");
             user.Do("tap Підрозділ 2");
             user.Sees("ВСІ ДОКУМЕНТИ  8", "Підрозділ 2");

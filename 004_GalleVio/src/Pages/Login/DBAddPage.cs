@@ -76,8 +76,8 @@ namespace GalleVio.Pages.Login
         }
 
         /// <summary>
-        /// Register (which signs in and lists the firms), sign in to the first firm, then pick the
-        /// structural unit: the only one at once, one of several on SelectStructUnitPage.
+        /// Register (which signs in and lists the firms), sign in to the firm: the only one at once,
+        /// one of several on a choice page.
         /// </summary>
         void LoginOnline()
         {
@@ -97,38 +97,61 @@ namespace GalleVio.Pages.Login
                     Fail(this, error ? obj : Errors.UnknownFirm);
                     return;
                 }
-                Auth.Instance().FirmSignin(firms[0].Cd, (errorFirm, objFirm) =>
+                if (firms.Count == 1)
                 {
-                    if (errorFirm)
+                    SelectFirm(firms[0], this);
+                    return;
+                }
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    HideMask();
+                    Navigation.PushAsync(new SelectPage<AvailableFirmDTO>(Lang.Text("Оберіть підприємство", "Выберите предприятие"), firms, (errorSelect, objSelect) =>
                     {
-                        Fail(this, objFirm);
+                        var page = (SelectPage<AvailableFirmDTO>)objSelect;
+                        page.ShowMask();
+                        SelectFirm(page.SelectedItem, page);
+                    }), true);
+                });
+            });
+        }
+
+        /// <summary>
+        /// Sign in to the firm, then pick the structural unit: the only one at once, one of several
+        /// on SelectStructUnitPage.
+        /// </summary>
+        void SelectFirm(AvailableFirmDTO firm, ISBaseContentPage page)
+        {
+            Auth.Instance().FirmSignin(firm.Cd, (errorFirm, objFirm) =>
+            {
+                if (errorFirm)
+                {
+                    Fail(page, objFirm);
+                    return;
+                }
+                Auth.Instance().GetAvailableToUserStructuralUnits((errorUnits, objUnits) => Device.BeginInvokeOnMainThread(() =>
+                {
+                    if (errorUnits)
+                    {
+                        Fail(page, objUnits);
                         return;
                     }
-                    Auth.Instance().GetAvailableToUserStructuralUnits((errorUnits, objUnits) => Device.BeginInvokeOnMainThread(() =>
+                    var units = objUnits as List<StructuralUnit>;
+                    SelectStructUnitPage.StructuralUnits = units;
+                    if (units == null || units.Count == 0)
+                        FinishLogin(0, page);
+                    else if (units.Count == 1)
+                        SelectUnit(units[0], page);
+                    else
                     {
-                        if (errorUnits)
+                        page.HideMask();
+                        Navigation.PushAsync(new SelectStructUnitPage(units, (errorSelect, objSelect) =>
                         {
-                            Fail(this, objUnits);
-                            return;
-                        }
-                        var units = objUnits as List<StructuralUnit>;
-                        SelectStructUnitPage.StructuralUnits = units;
-                        if (units == null || units.Count == 0)
-                            FinishLogin(0, this);
-                        else if (units.Count == 1)
-                            SelectUnit(units[0], this);
-                        else
-                        {
-                            HideMask();
-                            Navigation.PushAsync(new SelectStructUnitPage(units, (errorSelect, objSelect) =>
-                            {
-                                var page = (SelectStructUnitPage)objSelect;
-                                page.ShowMask();
-                                SelectUnit(page.SelectedItem, page);
-                            }), true);
-                        }
-                    }));
-                });
+                            var unitPage = (SelectStructUnitPage)objSelect;
+                            unitPage.ShowMask();
+                            SelectUnit(unitPage.SelectedItem, unitPage);
+                        }), true);
+                    }
+                }));
             });
         }
 
@@ -184,7 +207,7 @@ namespace GalleVio.Pages.Login
                     {
                         page.HideMask();
                         if (page != this)
-                            await Navigation.PopAsync(false);
+                            await Navigation.PopToRootAsync(false);
                         Enter();
                         App.Ping();
                     });
