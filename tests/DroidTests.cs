@@ -17,6 +17,7 @@ using Components;
 using Components.Interfaces;
 using Core;
 using Core.Interfaces;
+using DroidHost;
 using GalleVio.Components;
 using GalleVio.Droid;
 using GalleVio.Pages;
@@ -114,6 +115,11 @@ namespace Tests
         public void Offline_login_after_a_demo_login_shows_the_tree_from_the_cache()
         {
             Start();
+            // With nothing cached yet the menu opens empty, with no error.
+            var screen = new TextScreen(activity);
+            screen.Attach();
+            Assert.DoesNotContain(Errors.Error, screen.Do("tap Офлайн"));
+            screen.Do("back");
             Login(page => page.DemoButton);
             TestPlatform.Until(() => LoginsDBContext.Instance().getRecords().Any(r => r.Fio == "Demo") && StoreItemDBContext.Instance().getRecordsAsync().Result.Count > 0);
             Start(folder);

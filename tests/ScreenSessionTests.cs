@@ -100,8 +100,11 @@ namespace Tests
             Assert.Equal(Color.FromHex("#454545"), page.BackgroundColor);
 
             Assert.True(Cached() > 0);
+            Autorize Stored() => LoginsDBContext.Instance().getRecords().Single(r => r.WorkerRcd == CurentUser.KpuRcd);
+            TestPlatform.Until(() => Stored().Photo != null && Stored().DateSync > DateTime.MinValue);
             user.Do("tap Очистить", "tap Да");
             Assert.Equal(0, Cached());
+            Assert.Equal((null, DateTime.MinValue), (Stored().Photo, Stored().DateSync));
         }
 
         [Fact]

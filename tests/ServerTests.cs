@@ -175,6 +175,8 @@ namespace Tests
             Assert.StartsWith("%PDF-", Encoding.ASCII.GetString(Convert.FromBase64String(blank.Model)));
             var attach = (AttachmentLink)Call(s => env.AttachmentGet(doc.AttachmentLinks[0], s));
             Assert.Equal("PNG", Encoding.ASCII.GetString(Convert.FromBase64String(attach.Content), 1, 3));
+            var prepared = (RespDocumentModel)Call(s => env.CreateDocumentFields(s));
+            Assert.Equal(new[] { "DocumentNumber", "DocumentDate", "Note" }, prepared.ResultFields.Select(f => f.AliasName));
         }
 
         [Fact]

@@ -101,7 +101,8 @@ namespace Android.Content.Res
 
     public class Configuration : Java.Lang.Object
     {
-        public UiMode UiMode { get; set; } = UiMode.NightNo | UiMode.TypeNormal;
+        /// <summary>The device's night mode: on when ANDROID_NIGHT_MODE is "yes".</summary>
+        public UiMode UiMode { get; set; } = (Environment.GetEnvironmentVariable("ANDROID_NIGHT_MODE") == "yes" ? UiMode.NightYes : UiMode.NightNo) | UiMode.TypeNormal;
         public float FontScale { get; set; } = 1;
         public Java.Util.Locale Locale { get; set; } = new Java.Util.Locale(System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName);
 

@@ -17,6 +17,7 @@ namespace Server
             r["/api/documentflow/document/Get"] = c => DocReply(c, c.Long("Rcd"));
             r["/api/documentflow/document/getroutes"] = c => DocReply(c, c.Long("rcd"));
             r["/api/formgenerator/GetDocument"] = c => c.Require(Level.Worker) ?? Found(c.S.Find("forms", "ScreenForm", c.Long("templateKey")), "Форму не знайдено");
+            r["/api/documentflow/document/prepare"] = Prepare;
             r["/api/core/documenttemplates/get"] = Blank;
             r["/api/documentflow/document/updateroutes"] = UpdateRoutes;
             r["/api/documentflow/routeuserstatus/filter"] = History;
@@ -95,6 +96,31 @@ namespace Server
                 ["VisibleFields"] = new JArray(fields.Where((f, i) => Columns[i].visible)),
                 ["Paging"] = new JObject { ["Page"] = page, ["PerPage"] = size, ["PageCount"] = (list.Count + size - 1) / size, ["TotalCount"] = list.Count },
                 ["Records"] = records,
+                ["SummaryRow"] = null,
+            });
+        }
+
+        /// <summary>A new document's fields: those of the form for the document code and template asked for, with no records yet.</summary>
+        static object Prepare(Call c)
+        {
+            var fail = c.Require(Level.Worker);
+            if (fail != null) return fail;
+            var form = c.S.Items("forms").FirstOrDefault(f => (long)f["CodeDocument"] == c.Long("documentCode") && (long)f["ScreenForm"] == c.Long("customRcd"));
+            if (form == null) return Fail(404, "Форму не знайдено");
+            var formFields = form.SelectTokens("UiComponent.Tabs[*].Fields[*]").ToList();
+            var fields = new JArray(formFields.Select((f, i) => new JObject
+            {
+                ["Index"] = i, ["Name"] = f["Caption"], ["AliasName"] = f["Id"], ["Type"] = f["TypeUI"], ["Scale"] = 0,
+                ["ColWidth"] = 150, ["IsGroup"] = false, ["Parent"] = null,
+            }));
+            return Ok(new JObject
+            {
+                ["Name"] = form["UiComponent"]["Caption"],
+                ["ResultFields"] = fields,
+                ["UniqueKeyFields"] = new JArray(fields[0]),
+                ["VisibleFields"] = new JArray(fields.Where((f, i) => !(bool)formFields[i]["Hide"])),
+                ["Paging"] = new JObject { ["Page"] = 1, ["PerPage"] = 0, ["PageCount"] = 0, ["TotalCount"] = 0 },
+                ["Records"] = new JArray(),
                 ["SummaryRow"] = null,
             });
         }

@@ -94,13 +94,15 @@ namespace Logic.DBContext
                             update.WorkerRcd = record.WorkerRcd;
                             // DateSync is kept unless the new record has a real value, where
                             // MinValue means unset. Likewise the photo is kept unless the new one
-                            // is non-empty.
-                            if (record.DateSync != DateTime.MinValue)
+                            // is non-empty. A record read from this row (its own key) is written
+                            // as it is, so a reset takes effect.
+                            bool sameRow = record.AutorizeId == update.AutorizeId;
+                            if (record.DateSync != DateTime.MinValue || sameRow)
                             {
                                 update.DateSync = record.DateSync;
                             }
 
-                            if (record.Photo != null && record.Photo.Length > 0)
+                            if (record.Photo != null && record.Photo.Length > 0 || sameRow)
                             {
                                 update.Photo = record.Photo;
                             }

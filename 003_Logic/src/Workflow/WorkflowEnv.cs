@@ -98,7 +98,7 @@ namespace Logic.Workflow
                                 if (!error)
                                 {
                                     List<StoreItem> myList = data as List<StoreItem>;
-                                    if (myList != null)
+                                    if (myList != null && myList.Count > 0)
                                     {
                                         try
                                         {
@@ -284,7 +284,7 @@ namespace Logic.Workflow
                                 if (!error)
                                 {
                                     List<StoreItem> myList = data as List<StoreItem>;
-                                    if (myList != null)
+                                    if (myList != null && myList.Count > 0)
                                     {
                                         try
                                         {

@@ -101,7 +101,7 @@ namespace GalleVio.Controls
         {
             base.OnAppearing();
             LanguagePicker.SelectedItem = Settings.Languages.First(l => l.Value == Settings.CurrentCulture).Key;
-            UserFind = LoginsDBContext.Instance().getRecords().FirstOrDefault(m => m.Login == CurentUser.userid);
+            UserFind = LoginsDBContext.Instance().getRecords().FirstOrDefault(m => m.WorkerRcd == CurentUser.KpuRcd);
         }
 
         /// <summary>Clears the local data; the base only reports that it is done.</summary>
