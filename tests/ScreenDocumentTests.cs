@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Core;
+using GalleVio.Pages.Documents;
 using GalleVio.Pages.Workflow;
 using GalleVio.ViewModels;
 using GalleVio.Views;
@@ -132,6 +134,14 @@ namespace Tests
             string html = null;
             TestPlatform.Until(() => (html = OnPage(p => (((FormView)p.Carousel.Pages[3]).MyWebView.Source as HtmlWebViewSource)?.Html)) != null);
             Assert.Contains("atob('" + DemoWorkflow.Instance().GetBlanc().Model + "')", html);
+
+            // Each script the form's and the diagram's pages load (comments aside) is among the head's built assets.
+            var diagram = TestPlatform.Wait<string>(done => new Handler(Looper.MainLooper)
+                .Post(() => done(((HtmlWebViewSource)((WebView)((StackLayout)new DocumentPage().PageContent).Children[0]).Source).Html)));
+            var assets = Path.Combine(Path.GetDirectoryName(typeof(GalleVio.Droid.MainActivity).Assembly.Location), "Assets");
+            var scripts = Regex.Matches(Regex.Replace(html + diagram, "<!--.*?-->", "", RegexOptions.Singleline), "(?:<script src=\"|workerSrc = ')([^\"']+)")
+                .Select(m => m.Groups[1].Value).ToList();
+            Assert.All(scripts, script => Assert.True(File.Exists(Path.Combine(assets, script)), script));
         }
 
         [Fact]

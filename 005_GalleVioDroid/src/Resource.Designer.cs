@@ -15,11 +15,11 @@ namespace GalleVio.Droid {
 		
 		public partial class Layout {
 			
-			// aapt resource value: 0x7f0b0000
-			public const int Tabbar = 2131427328;
+			// aapt resource value: 0x7f030000
+			public const int Tabbar = 2130903040;
 			
-			// aapt resource value: 0x7f0b0001
-			public const int Toolbar = 2131427329;
+			// aapt resource value: 0x7f030001
+			public const int Toolbar = 2130903041;
 			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Xml.Linq;
 using Android.Content.PM;
 using Android.Content.Res;
 
@@ -89,8 +90,14 @@ namespace Android.Content.PM
 
     public class PackageManager : Java.Lang.Object
     {
-        // No manifest in the tree: the template defaults.
-        public PackageInfo GetPackageInfo(string packageName, int flags) => new PackageInfo { VersionName = "1.0", VersionCode = 1 };
+        static readonly XNamespace android = "http://schemas.android.com/apk/res/android";
+
+        // The head's AndroidManifest.xml, which its build puts beside the output.
+        public PackageInfo GetPackageInfo(string packageName, int flags)
+        {
+            var manifest = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml")).Root;
+            return new PackageInfo { VersionName = (string)manifest.Attribute(android + "versionName"), VersionCode = (int)manifest.Attribute(android + "versionCode") };
+        }
     }
 }
 
