@@ -141,6 +141,7 @@ namespace Tests
             var assets = Path.Combine(Path.GetDirectoryName(typeof(GalleVio.Droid.MainActivity).Assembly.Location), "Assets");
             var scripts = Regex.Matches(Regex.Replace(html + diagram, "<!--.*?-->", "", RegexOptions.Singleline), "(?:<script src=\"|workerSrc = ')([^\"']+)")
                 .Select(m => m.Groups[1].Value).ToList();
+            Assert.Equal(4, scripts.Count);
             Assert.All(scripts, script => Assert.True(File.Exists(Path.Combine(assets, script)), script));
         }
 
