@@ -115,9 +115,9 @@ namespace Tests
             user.Do("tap ≡", "tap Контакти");
             user.Sees("Контакти", "Неділя Яна Янівна  Економіст", "Середа Петро Іванович");
             user.Do("back", "tap Про додаток");
-            user.Sees("ISpro", "Версія: 1.0");
+            user.Sees(GalleVio.App.AppName, "Версія: 1.0");
             user.Do("back", "tap Додатки");
-            user.Sees("Додатки", "ISpro");
+            user.Sees("Додатки", GalleVio.App.AppName);
             user.Do("back", "back", "tap icon1");
             user.Sees("Документ");
             user.Do("back", "tap icon2");
