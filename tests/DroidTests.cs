@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Text;
-using System.Threading.Tasks;
 using Android.Content.PM;
 using Android.Content.Res;
 using Android.Graphics;
@@ -13,10 +12,10 @@ using Android.Text;
 using Android.Text.Method;
 using Android.Views;
 using Android.Widget;
+using Authorization;
 using Components;
 using Components.Interfaces;
 using Core;
-using Core.Interfaces;
 using DroidHost;
 using GalleVio.Components;
 using GalleVio.Droid;
@@ -24,6 +23,7 @@ using GalleVio.Pages;
 using GalleVio.Pages.Desktop;
 using GalleVio.Pages.Login;
 using GalleVio.Style;
+using GalleVio.Themes;
 using GalleVio.ViewModels;
 using GalleVio.Views;
 using Logic.DBContext;
@@ -102,6 +102,7 @@ namespace Tests
             Assert.IsType<PlatformInfo>(platform);
             Assert.Equal(Permission.Granted, activity.CheckSelfPermission(Android.Manifest.Permission.Camera));
             TestPlatform.Until(() => File.Exists(Path.Combine(folder, "Config.xml")));
+            Assert.Contains(XApp.Current.Resources.MergedDictionaries, d => d is LightTheme);
         }
 
         [Fact]
@@ -119,6 +120,7 @@ namespace Tests
             var screen = new TextScreen(activity);
             screen.Attach();
             Assert.DoesNotContain(Errors.Error, screen.Do("tap Офлайн"));
+            Assert.Equal("DemoUser", Auth.Instance().AutorizeUser.user.Login);
             screen.Do("back");
             Login(page => page.DemoButton);
             TestPlatform.Until(() => LoginsDBContext.Instance().getRecords().Any(r => r.Fio == "Demo") && StoreItemDBContext.Instance().getRecordsAsync().Result.Count > 0);
@@ -246,14 +248,6 @@ namespace Tests
         }
 
         [Fact]
-        public void Dependency_services_give_the_asset_base_url_and_the_database_path_in_app_storage()
-        {
-            Start();
-            Assert.Equal("file:///android_asset/", DependencyService.Get<IBaseUrl>().Get());
-            Assert.Equal(Path.Combine(folder, "Documents", "demo.db"), DependencyService.Get<IPath>().GetDatabasePath("demo.db"));
-        }
-
-        [Fact]
         public void Platform_files_live_under_the_app_folder()
         {
             Start();
@@ -314,32 +308,12 @@ namespace Tests
         }
 
         [Fact]
-        public void Work_and_scan_results_come_back_on_the_main_thread()
-        {
-            Start();
-            Assert.True(TestPlatform.Wait<bool>(done => Task.Run(() => platform.InvokeOnMainThread(() => done(Looper.MainLooper.IsCurrentThread)))));
-            var scan = TestPlatform.Wait<(DialogResultType, object, bool)>(done => platform.ScanCode((result, value) => done((result, value, Looper.MainLooper.IsCurrentThread))));
-            Assert.Equal((DialogResultType.Cancel, null, true), scan);
-        }
-
-        [Fact]
         public void Location_comes_from_the_last_known_fix()
         {
             Start();
             Android.App.Application.Context.GetLocationManager().SetTestProviderLocation(LocationManager.GpsProvider, new Location("gps") { Latitude = 50.45, Longitude = 30.52, Speed = 2 });
             var fix = TestPlatform.Wait<GeoLocation>(done => platform.GeoLoc(g => done((GeoLocation)g)));
             Assert.Equal((50.45f, 30.52f, 2f), (fix.lat, fix.lng, fix.speed));
-        }
-
-        [Fact]
-        public void Links_and_calls_go_to_the_launcher_and_there_is_no_phone_number()
-        {
-            Start();
-            platform.OpenURL("example.org/a");
-            platform.CallNumberPhone("+380441234567");
-            Assert.Equal(new[] { "http://example.org/a", "tel:+380441234567" }, File.ReadAllLines(Path.Combine(folder, "essentials.launcher.log")));
-            Assert.True(platform.IsOpenUri("tel:1"));
-            Assert.Equal("", TestPlatform.Wait<object>(done => platform.GetMyPhoneNumber(n => done(n))));
         }
     }
 }

@@ -133,8 +133,9 @@ namespace Tests
         }
 
         [Fact]
-        public void DemoBPM_answers_with_its_tasks_history_variables_users_and_process()
+        public void Demo_classes_answer_with_their_bundled_data()
         {
+            TestPlatform.Init();
             var bpm = DemoBPM.Instance();
             Assert.Equal(10, bpm.GetDemoTaskBPM().Count);
             Assert.Equal(12, bpm.GetDemoHistoryTasks().Count);
@@ -145,40 +146,22 @@ namespace Tests
             var process = bpm.GetDemoProcessTask();
             Assert.Equal("process1", process.Id);
             Assert.Contains("userTask", process.Bpmn20Xml);
-        }
 
-        [Fact]
-        public void DemoCabinet_answers_with_an_entry_of_each_cabinet_type()
-        {
-            TestPlatform.Init();
-            var data = DemoCabinet.Instance().GetDemoData();
-            Assert.Equal(35, data.Count);
-            Assert.Equal(10, data.Select(i => i.RTYPE).Distinct().Count());
-            Assert.All(data, i => Assert.False(string.IsNullOrEmpty(i.data)));
-        }
+            var cabinet = DemoCabinet.Instance().GetDemoData();
+            Assert.Equal(35, cabinet.Count);
+            Assert.Equal(10, cabinet.Select(i => i.RTYPE).Distinct().Count());
+            Assert.All(cabinet, i => Assert.False(string.IsNullOrEmpty(i.data)));
 
-        [Fact]
-        public void DemoRequest_answers_with_its_groups_orders_and_clients()
-        {
-            var demo = DemoRequest.Instance();
-            Assert.Equal(new[] { 4, 6, 2, 6 }, new IList[] { demo.GetOrderGroups(), demo.GetOrders(), demo.GetShortInfoClient(), demo.GetFullInfoClient() }.Select(l => l.Count));
-        }
+            var request = DemoRequest.Instance();
+            Assert.Equal(new[] { 4, 6, 2, 6 }, new IList[] { request.GetOrderGroups(), request.GetOrders(), request.GetShortInfoClient(), request.GetFullInfoClient() }.Select(l => l.Count));
 
-        [Fact]
-        public void DemoStock_answers_with_its_stock_and_fixed_asset_lists()
-        {
-            TestPlatform.Init();
-            var s = DemoStock.Instance();
-            Filled(s.GetDemoNomenclature(), s.GetUnits(), s.GetUnitsTree(), s.GetNumGroup(), s.GetNumGroupTree(), s.GetDemoStores(),
-                s.GetDemoMOL(), s.GetDemoStorCards(), s.GetDemoStorInventory(), s.GetDemoInventoryHeader(), s.GetDemoCardsOS(),
-                s.GetDemoMolOS(), s.GetDemoTerritorialDivisionOS(), s.GetDemoOSInventiry(), s.GetDemoOSInventoryStr(), s.GetDemoOSInventoryNums());
-        }
+            var stock = DemoStock.Instance();
+            Filled(stock.GetDemoNomenclature(), stock.GetUnits(), stock.GetUnitsTree(), stock.GetNumGroup(), stock.GetNumGroupTree(), stock.GetDemoStores(),
+                stock.GetDemoMOL(), stock.GetDemoStorCards(), stock.GetDemoStorInventory(), stock.GetDemoInventoryHeader(), stock.GetDemoCardsOS(),
+                stock.GetDemoMolOS(), stock.GetDemoTerritorialDivisionOS(), stock.GetDemoOSInventiry(), stock.GetDemoOSInventoryStr(), stock.GetDemoOSInventoryNums());
 
-        [Fact]
-        public void DemoTask_answers_with_its_projects_statuses_priorities_jobs_and_clients()
-        {
-            var t = DemoTask.Instance();
-            Filled(t.GetDemoTaskProjects(), t.GetDemoJobStatuses(), t.GetDemoJobPriority(), t.GetDemoTaskJobs(), t.GetShortInfoClient(), t.GetFullInfoClient());
+            var task = DemoTask.Instance();
+            Filled(task.GetDemoTaskProjects(), task.GetDemoJobStatuses(), task.GetDemoJobPriority(), task.GetDemoTaskJobs(), task.GetShortInfoClient(), task.GetFullInfoClient());
         }
     }
 }

@@ -40,6 +40,11 @@ namespace Tests
         {
             using var user = Open("Службова записка", "СЗ-002", online: true);
             user.Sees("Документ номер: СЗ-002", "Номер", "[: СЗ-002]", "<20.01.2025>", "[: Середа Петро Іванович]", "[: Кошторис додано]");
+            // The attachment and the blank come from the server too.
+            user.Do("swipe left", "tap Кошторис");
+            Assert.IsType<Image>(OnPage(p => ((AttachmentView)p.Carousel.Pages[1]) is var v && v.ViewModel.IsOpenAttach ? v.ContainerZoom.Content : null));
+            user.Do("swipe left", "swipe left");
+            TestPlatform.Until(() => OnPage(p => (((FormView)p.Carousel.Pages[3]).MyWebView.Source as HtmlWebViewSource)?.Html)?.Contains("atob('JVBERi0") == true);
             user.Do("back", "back", "tap ≡", "tap Вихід", "tap Офлайн", "tap Службова записка", "tap СЗ-002");
             user.Sees("Документ номер: СЗ-002", "[: СЗ-002]", "<20.01.2025>", "[: Середа Петро Іванович]", "[: Кошторис додано]");
         }

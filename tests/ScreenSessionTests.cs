@@ -30,6 +30,9 @@ namespace Tests
         public void Online_login_offers_the_units_and_the_chosen_one_opens_the_menu()
         {
             using var user = new User(online: true);
+            user.Do("type Адреса сервера=" + user.Url, "type Логін=demo", "type Пароль=wrong", "tap Увійти");
+            user.Sees("Невірний користувач / пароль");
+            user.Do("tap OK");
             user.Login("demo");
             user.Sees("Оберіть підприємство", "Демо Підприємство", "Друге Підприємство");
             user.Do("back");
@@ -82,7 +85,7 @@ namespace Tests
             user.Do("tap OK");
             user.Sees("Вхід", "(Увійти)");
             Assert.False(CurentUser.isSet);
-            Assert.Equal(("", 0L, AuthType.FAILED), (CurentUser.userid, CurentUser.FirmID, CurentUser.authType));
+            Assert.Equal(("", 0L, 0L, AuthType.FAILED), (CurentUser.userid, CurentUser.FirmID, CurentUser.stationId, CurentUser.authType));
         }
 
         [Fact]

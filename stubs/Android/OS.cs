@@ -31,7 +31,7 @@ namespace Android.OS
     }
 
     /// <summary>
-    /// A message queue bound to one thread. Loop runs it until Quit; RunPending runs what is queued now (for hosts that pump).
+    /// A message queue bound to one thread. Loop runs it until Quit.
     /// </summary>
     public sealed class Looper : Java.Lang.Object
     {
@@ -72,23 +72,6 @@ namespace Android.OS
             {
                 foreach (var action in looper.queue.GetConsumingEnumerable())
                     action();
-            }
-            finally { SynchronizationContext.SetSynchronizationContext(previous); }
-        }
-
-        /// <summary>Runs the actions queued now on the looper's own thread; returns how many ran.</summary>
-        public int RunPending()
-        {
-            if (!IsCurrentThread)
-                throw new InvalidOperationException("RunPending must be called on the looper's thread.");
-            var previous = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(context);
-            try
-            {
-                int count = 0;
-                for (int n = queue.Count; n > 0 && queue.TryTake(out var action); n--, count++)
-                    action();
-                return count;
             }
             finally { SynchronizationContext.SetSynchronizationContext(previous); }
         }

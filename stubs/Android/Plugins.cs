@@ -55,9 +55,7 @@ namespace Plugin.Fingerprint
 {
     public static class CrossFingerprint
     {
-        static Func<Activity> activityResolver;
-
-        public static void SetCurrentActivityResolver(Func<Activity> resolver) => activityResolver = resolver;
+        public static void SetCurrentActivityResolver(Func<Activity> resolver) { }
     }
 }
 

@@ -198,14 +198,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    // Also reached when res is null (the body is not an
-                                    // ApiResponce), so it is read with ?. as in LinkEnv.
-                                    string responceError = res?.message;
-                                    if (res?.result == "-1002")
+                                    string responceError = res.message;
+                                    if (res.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res?.result == "-1001")
+                                    if (res.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -399,12 +397,12 @@ namespace Logic.Workflow
                             }
                             else
                             {
-                                string responceError = res?.message;
-                                if (res?.result == "-1002")
+                                string responceError = res.message;
+                                if (res.result == "-1002")
                                 {
                                     responceError = Errors.UnknownWorker;
                                 }
-                                if (res?.result == "-1001")
+                                if (res.result == "-1001")
                                 {
                                     responceError = Errors.UnknownFirm;
                                 }
@@ -577,12 +575,12 @@ namespace Logic.Workflow
                             }
                             else
                             {
-                                string responceError = res?.message;
-                                if (res?.result == "-1002")
+                                string responceError = res.message;
+                                if (res.result == "-1002")
                                 {
                                     responceError = Errors.UnknownWorker;
                                 }
-                                if (res?.result == "-1001")
+                                if (res.result == "-1001")
                                 {
                                     responceError = Errors.UnknownFirm;
                                 }
@@ -754,12 +752,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res?.message;
-                                    if (res?.result == "-1002")
+                                    string responceError = res.message;
+                                    if (res.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res?.result == "-1001")
+                                    if (res.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -880,12 +878,12 @@ namespace Logic.Workflow
                             }
                             else
                             {
-                                string responceError = res?.message;
-                                if (res?.result == "-1002")
+                                string responceError = res.message;
+                                if (res.result == "-1002")
                                 {
                                     responceError = Errors.UnknownWorker;
                                 }
-                                if (res?.result == "-1001")
+                                if (res.result == "-1001")
                                 {
                                     responceError = Errors.UnknownFirm;
                                 }
@@ -1056,12 +1054,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res?.message;
-                                    if (res?.result == "-1002")
+                                    string responceError = res.message;
+                                    if (res.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res?.result == "-1001")
+                                    if (res.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -1229,12 +1227,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res?.message;
-                                    if (res?.result == "-1002")
+                                    string responceError = res.message;
+                                    if (res.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res?.result == "-1001")
+                                    if (res.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -1427,12 +1425,12 @@ namespace Logic.Workflow
                             }
                             else
                             {
-                                string responceError = res?.message;
-                                if (res?.result == "-1002")
+                                string responceError = res.message;
+                                if (res.result == "-1002")
                                 {
                                     responceError = Errors.UnknownWorker;
                                 }
-                                if (res?.result == "-1001")
+                                if (res.result == "-1001")
                                 {
                                     responceError = Errors.UnknownFirm;
                                 }
@@ -1603,12 +1601,12 @@ namespace Logic.Workflow
                             }
                             else
                             {
-                                string responceError = res?.message;
-                                if (res?.result == "-1002")
+                                string responceError = res.message;
+                                if (res.result == "-1002")
                                 {
                                     responceError = Errors.UnknownWorker;
                                 }
-                                if (res?.result == "-1001")
+                                if (res.result == "-1001")
                                 {
                                     responceError = Errors.UnknownFirm;
                                 }
@@ -1774,12 +1772,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res?.message;
-                                    if (res?.result == "-1002")
+                                    string responceError = res.message;
+                                    if (res.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res?.result == "-1001")
+                                    if (res.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -1948,12 +1946,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res?.message;
-                                    if (res?.result == "-1002")
+                                    string responceError = res.message;
+                                    if (res.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res?.result == "-1001")
+                                    if (res.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2067,12 +2065,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res?.message;
-                                    if (res?.result == "-1002")
+                                    string responceError = res.message;
+                                    if (res.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res?.result == "-1001")
+                                    if (res.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2215,12 +2213,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res?.message;
-                                    if (res?.result == "-1002")
+                                    string responceError = res.message;
+                                    if (res.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res?.result == "-1001")
+                                    if (res.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2384,12 +2382,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res?.message;
-                                    if (res?.result == "-1002")
+                                    string responceError = res.message;
+                                    if (res.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res?.result == "-1001")
+                                    if (res.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2490,12 +2488,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res?.message;
-                                    if (res?.result == "-1002")
+                                    string responceError = res.message;
+                                    if (res.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res?.result == "-1001")
+                                    if (res.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2596,12 +2594,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res?.message;
-                                    if (res?.result == "-1002")
+                                    string responceError = res.message;
+                                    if (res.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res?.result == "-1001")
+                                    if (res.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2700,12 +2698,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res?.message;
-                                    if (res?.result == "-1002")
+                                    string responceError = res.message;
+                                    if (res.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res?.result == "-1001")
+                                    if (res.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2803,12 +2801,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res?.message;
-                                    if (res?.result == "-1002")
+                                    string responceError = res.message;
+                                    if (res.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res?.result == "-1001")
+                                    if (res.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2979,12 +2977,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res?.message;
-                                    if (res?.result == "-1002")
+                                    string responceError = res.message;
+                                    if (res.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res?.result == "-1001")
+                                    if (res.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }

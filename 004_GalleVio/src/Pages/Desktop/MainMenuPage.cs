@@ -180,8 +180,8 @@ namespace GalleVio.Pages.Desktop
                         Navigation.PushAsync(new AppsPage(), true);
                         break;
                     case "Exit":             
-                            // Only these two authentication types log out on the server; every
-                            // other type just resets local state.
+                            // Only an online login logs out on the server; every other type
+                            // just resets local state.
                             if (Core.Common.CurentUser.authType == Core.Common.AuthType.Login)
                             {
 
