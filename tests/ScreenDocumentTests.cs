@@ -73,6 +73,7 @@ namespace Tests
                 TestPlatform.Until(() => OnPage(p => ((DiscussionViewModel)p.Carousel.Pages[2].BindingContext).Items.Count) == count);
                 return user.Do("swipe left", "swipe left").Split(Environment.NewLine).Where(l => l.Contains("Відповісти")).Select(l => l.Split("  ")[2]).ToArray();
             }
+            TestPlatform.Until(() => OnPage(p => ((DiscussionViewModel)p.Carousel.Pages[2].BindingContext).Items.Count) == 2);
             user.Do("swipe left", "swipe left");
             user.Sees("Додав рахунок постачальника", "Чи є інші пропозиції?");
             user.Do("tap icon1", "type =Нове повідомлення", "tap icon1", "tap Відповісти", "type =Відповідь", "tap icon1",
