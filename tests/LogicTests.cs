@@ -47,7 +47,8 @@ namespace Tests
         {
             Start(AuthType.Demo);
             var env = WorkflowEnv.Instance();
-            var tree = (List<MenuNode>)Call(s => env.BuildTaskTree(s));
+            // The tree is in the cache by the time it is reported.
+            var tree = (List<MenuNode>)Call(s => env.BuildTaskTree((e, d) => s(e, Cache().Count == 1 ? d : "not saved")));
             Assert.Equal(new[] { 1, 2, 3, 4, 5 }, tree.Select(n => n.NodeType));
             var docs = (RespDocumentModel)Call(s => env.GetDocuments(tree[0].Children[0], s));
             var rcdIndex = docs.ResultFields.Find(f => f.AliasName == "DocFlw_Rcd").Index;
@@ -65,11 +66,11 @@ namespace Tests
             Assert.StartsWith("%PDF-", Encoding.ASCII.GetString(Convert.FromBase64String(blank.Model)));
             var attach = (AttachmentLink)Call(s => env.AttachmentGet(doc.AttachmentLinks[0], s));
             Assert.Equal("PNG", Encoding.ASCII.GetString(Convert.FromBase64String(attach.Content), 1, 3));
-            var stamps = (BusinessProcessStamp)Call(s => env.GetProcessStamps(s));
-            Assert.NotEmpty(stamps.Result);
+            var stamps = (List<BusinessProcessStampModel>)Call(s => env.GetProcessStamps(s));
+            Assert.NotEmpty(stamps);
             Same(docs.Records, ((RespDocumentModel)Call(s => env.CreateDocumentFields(s))).Records);
 
-            // The store reports before it saves: wait for the nine rows (the list is written twice under 0).
+            // Nine rows: the list is written twice under 0.
             TestPlatform.Until(() => Cache().Count == 9);
             CurentUser.authType = AuthType.Offline;
             Same(tree, Call(s => env.BuildTaskTree(s)));
@@ -80,7 +81,7 @@ namespace Tests
             Same(messages, Call(s => env.GetMessagesForDiscuss(doc.Rcd, doc.DocumentCode, s)));
             Same(blank, Call(s => env.GetBlank(doc, s)));
             Same(attach, Call(s => env.AttachmentGet(doc.AttachmentLinks[0], s)));
-            Same(stamps.Result, Call(s => env.GetProcessStamps(s)));
+            Same(stamps, Call(s => env.GetProcessStamps(s)));
         }
 
         [Fact]

@@ -99,6 +99,20 @@ namespace Tests
         }
 
         [Fact]
+        public void Task_tree_reports_a_reply_that_does_not_parse()
+        {
+            Start();
+            // A server that answers every command with an empty body.
+            server.StopAsync().Wait();
+            server = WebApplication.Create(new[] { "--urls", "http://127.0.0.1:0" });
+            server.MapFallback(() => "");
+            server.StartAsync().Wait();
+            Preferences.Set("ServerURL", server.Urls.First());
+            CurentUser.authType = AuthType.Login;
+            Assert.Equal(Errors.UnableToParseServerResponse, Fails(s => WorkflowEnv.Instance().BuildTaskTree(s)));
+        }
+
+        [Fact]
         public void Contacts_online_list_units_detail_and_photo()
         {
             Start();

@@ -22,8 +22,8 @@ namespace Logic.DBContext
             // The connection string is built from DatabasePath alone. databaseName is not used
             // here.
             optionsBuilder.UseSqlite("Filename=" + DatabasePath);
-            // This puts entity values into EF Core logs and exceptions.
-            optionsBuilder.EnableSensitiveDataLogging();
+            // Entity values go into EF Core logs and exceptions only in debug mode.
+            optionsBuilder.EnableSensitiveDataLogging(Core.Config.isDebugMode);
         }
     }
 }

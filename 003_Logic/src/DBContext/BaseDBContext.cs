@@ -28,20 +28,22 @@ namespace Logic.DBContext
         /// </summary>
         protected AppDatabaseContext CrateContext()
         {
+            AppDatabaseContext db = null;
             try
             {
                 // This is equivalent to new AppDatabaseContext(). The context needs a
                 // parameterless constructor, because it reads its configuration from
                 // OnConfiguring.
-                AppDatabaseContext db = (AppDatabaseContext)Activator.CreateInstance(typeof(AppDatabaseContext));
+                db = (AppDatabaseContext)Activator.CreateInstance(typeof(AppDatabaseContext));
                 db.Database.Migrate();
                 return db;
             }
             catch
             {
 
-                // A fresh context is created here; the one that failed to migrate is not disposed.
-                AppDatabaseContext db = (AppDatabaseContext)Activator.CreateInstance(typeof(AppDatabaseContext));
+                // The context that failed to migrate is disposed and a fresh one is created.
+                db?.Dispose();
+                db = (AppDatabaseContext)Activator.CreateInstance(typeof(AppDatabaseContext));
                 db.Database.EnsureDeleted();
                 db.Database.Migrate();
                 return db;

@@ -30,16 +30,18 @@ namespace Logic.DBContext
         /// </summary>
         protected AppDatabaseContext CrateContext()
         {
+            AppDatabaseContext db = null;
             try
             {
-                AppDatabaseContext db = (AppDatabaseContext)Activator.CreateInstance(typeof(AppDatabaseContext));
+                db = (AppDatabaseContext)Activator.CreateInstance(typeof(AppDatabaseContext));
                 db.Database.Migrate();
                 return db;
             }
             catch
             {
 
-                AppDatabaseContext db = (AppDatabaseContext)Activator.CreateInstance(typeof(AppDatabaseContext));
+                db?.Dispose();
+                db = (AppDatabaseContext)Activator.CreateInstance(typeof(AppDatabaseContext));
                 db.Database.EnsureDeleted();
                 db.Database.Migrate();
                 return db;
@@ -48,8 +50,7 @@ namespace Logic.DBContext
         }
         /// <summary>
         /// Upsert by Rcd. When record.user is set, its fields take precedence over those copied
-        /// onto the record. Errors are written to the console and swallowed, so callers cannot tell
-        /// whether the save failed.
+        /// onto the record. Errors are written to the console and passed on to the caller.
         /// </summary>
         public async Task AddOrUpdateRecordsAsync(Autorize record)
         {
@@ -120,6 +121,7 @@ namespace Logic.DBContext
             catch (Exception ex)
             {
                 System.Console.WriteLine(ex.Message);
+                throw;
             }
         }
         /// <summary>

@@ -38,15 +38,17 @@ namespace Logic.DBContext
         /// </summary>
         protected AppDatabaseContext CrateContext()
         {
+            AppDatabaseContext context = null;
             try
             {
-                AppDatabaseContext context = (AppDatabaseContext)Activator.CreateInstance(typeof(AppDatabaseContext));
+                context = (AppDatabaseContext)Activator.CreateInstance(typeof(AppDatabaseContext));
                 context.Database.Migrate();
                 return context;
             }
             catch
             {
-                AppDatabaseContext context = (AppDatabaseContext)Activator.CreateInstance(typeof(AppDatabaseContext));
+                context?.Dispose();
+                context = (AppDatabaseContext)Activator.CreateInstance(typeof(AppDatabaseContext));
                 context.Database.EnsureDeleted();
                 context.Database.Migrate();
                 return context;
@@ -110,12 +112,11 @@ namespace Logic.DBContext
                     context.StoreItems.Add(recordDB);
                 }
 
-                // The callback gets false before SaveChangesAsync runs, so it fires even when the
-                // save later throws.
+                await context.SaveChangesAsync();
+
+                // The callback gets false once the save is done; a failed save throws instead.
                 if (callback != null)
                     callback(false);
-
-                await context.SaveChangesAsync();
             }
         }
 
@@ -162,10 +163,10 @@ namespace Logic.DBContext
                     context.SaveChanges();
                 }
 
+                await context.SaveChangesAsync();
+
                 if (callback != null)
                     callback(false);
-
-                await context.SaveChangesAsync();
             }
         }
 

@@ -198,12 +198,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -397,12 +397,12 @@ namespace Logic.Workflow
                             }
                             else
                             {
-                                string responceError = res.message;
-                                if (res.result == "-1002")
+                                string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                if (res?.result == "-1002")
                                 {
                                     responceError = Errors.UnknownWorker;
                                 }
-                                if (res.result == "-1001")
+                                if (res?.result == "-1001")
                                 {
                                     responceError = Errors.UnknownFirm;
                                 }
@@ -575,12 +575,12 @@ namespace Logic.Workflow
                             }
                             else
                             {
-                                string responceError = res.message;
-                                if (res.result == "-1002")
+                                string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                if (res?.result == "-1002")
                                 {
                                     responceError = Errors.UnknownWorker;
                                 }
-                                if (res.result == "-1001")
+                                if (res?.result == "-1001")
                                 {
                                     responceError = Errors.UnknownFirm;
                                 }
@@ -752,12 +752,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -878,12 +878,12 @@ namespace Logic.Workflow
                             }
                             else
                             {
-                                string responceError = res.message;
-                                if (res.result == "-1002")
+                                string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                if (res?.result == "-1002")
                                 {
                                     responceError = Errors.UnknownWorker;
                                 }
-                                if (res.result == "-1001")
+                                if (res?.result == "-1001")
                                 {
                                     responceError = Errors.UnknownFirm;
                                 }
@@ -1054,12 +1054,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -1227,12 +1227,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -1425,12 +1425,12 @@ namespace Logic.Workflow
                             }
                             else
                             {
-                                string responceError = res.message;
-                                if (res.result == "-1002")
+                                string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                if (res?.result == "-1002")
                                 {
                                     responceError = Errors.UnknownWorker;
                                 }
-                                if (res.result == "-1001")
+                                if (res?.result == "-1001")
                                 {
                                     responceError = Errors.UnknownFirm;
                                 }
@@ -1601,12 +1601,12 @@ namespace Logic.Workflow
                             }
                             else
                             {
-                                string responceError = res.message;
-                                if (res.result == "-1002")
+                                string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                if (res?.result == "-1002")
                                 {
                                     responceError = Errors.UnknownWorker;
                                 }
-                                if (res.result == "-1001")
+                                if (res?.result == "-1001")
                                 {
                                     responceError = Errors.UnknownFirm;
                                 }
@@ -1772,12 +1772,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -1946,12 +1946,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2065,12 +2065,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2213,12 +2213,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2382,12 +2382,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2488,12 +2488,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2594,12 +2594,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2698,12 +2698,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2801,12 +2801,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
@@ -2839,8 +2839,7 @@ namespace Logic.Workflow
         }
 
         /// <summary>
-        /// Loads the business-process stamps. Online and Local hand back the bare stamp list, while
-        /// Demo returns the BusinessProcessStamp wrapper itself.
+        /// Loads the business-process stamps. Every mode hands back the bare stamp list.
         /// </summary>
         public void GetProcessStamps(ModifyObjDelegate success)
         {
@@ -2855,7 +2854,7 @@ namespace Logic.Workflow
                         {
                             if (!ItemError)
                             {
-                                success?.Invoke(false, respDocument);
+                                success?.Invoke(false, respDocument.Result);
                             }
                             else
                             {
@@ -2977,12 +2976,12 @@ namespace Logic.Workflow
                                 }
                                 else
                                 {
-                                    string responceError = res.message;
-                                    if (res.result == "-1002")
+                                    string responceError = res?.message ?? Errors.UnableToParseServerResponse;
+                                    if (res?.result == "-1002")
                                     {
                                         responceError = Errors.UnknownWorker;
                                     }
-                                    if (res.result == "-1001")
+                                    if (res?.result == "-1001")
                                     {
                                         responceError = Errors.UnknownFirm;
                                     }
