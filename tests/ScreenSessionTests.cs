@@ -69,6 +69,8 @@ namespace Tests
             user.Do("tap ≡", "tap Вихід");
             user.Sees("Вхід", "[Логін: nedilia]", "[Пароль: ]", "(Увійти)");
             Assert.Contains("Сесію не знайдено", Post(user, "/api/sys/users/GetAvailableFirms", session: session, bearer: bearer));
+            // With no station left, a further Exit still answers its caller.
+            Assert.False(TestPlatform.Wait<bool>(done => Auth.Instance().Exit((e, r) => done(e))));
         }
 
         [Fact]

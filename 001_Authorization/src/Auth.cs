@@ -292,9 +292,8 @@ namespace Authorization
                                         if ( registerData.ConnectionSecurity != null && registerData.ConnectionSecurity.SecurityType == 1 )
                                         {
                                             var urlapi = Xamarin.Essentials.Preferences.Get( "ServerURL" , "" );
-                                            var uristr = new Uri( urlapi );
-                                            urlapi = urlapi.Replace( "http://" , "https://" );
-                                            urlapi = urlapi.Replace( uristr.Port.ToString() , registerData.ConnectionSecurity.SecurityPort.ToString() );
+                                            var uristr = new UriBuilder( urlapi ) { Scheme = "https" , Port = registerData.ConnectionSecurity.SecurityPort };
+                                            urlapi = uristr.Uri.AbsoluteUri;
                                             if ( !string.IsNullOrEmpty( urlapi ) )
                                                 if ( urlapi[ urlapi.Length - 1 ] == '/' )
                                                     urlapi = urlapi.Remove( urlapi.Length - 1 );
@@ -775,6 +774,7 @@ namespace Authorization
         {
             if ( CurentUser.stationId <= 0 )
             {
+                success?.Invoke( false , null );
                 return;
             }
             try
@@ -1089,10 +1089,6 @@ namespace Authorization
                     {
                         await Task.Delay( DelayPing );
                         Ping( loop , success );
-                    }
-                    else
-                    {
-                        success?.Invoke( error , res );
                     }
                 } );
             }
