@@ -68,7 +68,7 @@ namespace GalleVio.Droid
                     // ask nothing once the camera is granted.
                     if (requiredPermissions.Count > 0)
                     {
-                        RequestPermissions(requiredPermissions.ToArray(), 0);
+                        RequestPermissions(requiredPermissions.ToArray(), PERMISSION_REQUEST_CODE);
                     }
                 }
 
