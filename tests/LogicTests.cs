@@ -104,9 +104,10 @@ namespace Tests
             logins.AddOrUpdateRecordsAsync(new Autorize { Rcd = 4, Fio = "Четвер", DateSync = date }).Wait();
             logins.AddOrUpdateRecordsAsync(new Autorize { Rcd = 6, Fio = "П'ятниця", DateSync = date }).Wait();
             logins.AddOrUpdateRecordsAsync(new Autorize { Rcd = 4, Fio = "Четвер І. М.", DateSync = DateTime.MinValue }).Wait();
+            logins.AddOrUpdateRecords(new Autorize { Rcd = 9, Fio = "Субота" });
 
             var all = logins.getRecordsAsync().Result.OrderBy(a => a.Rcd).ToList();
-            Assert.Equal(new long[] { 4, 6 }, all.Select(a => a.Rcd));
+            Assert.Equal(new long[] { 4, 6, 9 }, all.Select(a => a.Rcd));
             Assert.Equal("Четвер І. М.", all[0].Fio);
             Assert.Equal(date, all[0].DateSync);
         }
