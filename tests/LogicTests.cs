@@ -164,6 +164,7 @@ namespace Tests
 
             var task = DemoTask.Instance();
             Filled(task.GetDemoTaskProjects(), task.GetDemoJobStatuses(), task.GetDemoJobPriority(), task.GetDemoTaskJobs(), task.GetShortInfoClient(), task.GetFullInfoClient());
+            Assert.All(task.GetDemoTaskJobs(), j => Assert.Contains(task.GetDemoTaskProjects(), p => p.Rcd == j.Project.Rcd));
         }
     }
 }

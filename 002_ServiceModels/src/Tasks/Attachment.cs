@@ -29,11 +29,11 @@ namespace Service.Models.Tasks
                 {
                     var extension = this.FileExtension;
                     // With no extension the trimmed FileName is used, which stays null when
-                    // FileName is null. Otherwise the extension is removed, so "report.pdf"
-                    // becomes "report".
+                    // FileName is null. Otherwise a trailing extension is removed, so "report.pdf"
+                    // becomes "report" and "a.pdf.pdf" becomes "a.pdf".
                     this._name = string.IsNullOrEmpty(extension)
                         ? this.FileName?.Trim()
-                        : this.FileName.Replace(extension, "").Trim();
+                        : (this.FileName.EndsWith(extension) ? this.FileName.Remove(this.FileName.Length - extension.Length) : this.FileName).Trim();
                 }
 
                 return this._name;

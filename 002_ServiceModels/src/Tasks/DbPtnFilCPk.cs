@@ -11,7 +11,6 @@ namespace Service.Models.Tasks
         /// <summary>
         /// Сетевой сегмент владельца
         /// </summary>
-        [Key]
         public long Ptn_Rcd { get; set; }
 
         /// <summary>
@@ -22,6 +21,7 @@ namespace Service.Models.Tasks
         /// <summary>
         /// Внутренний уникальный идентификатор Прочие ФИО и должностные лица контрагента
         /// </summary>
+        [Key]
         public long Piopl_Rcd { get; set; }
 
         /// <summary>

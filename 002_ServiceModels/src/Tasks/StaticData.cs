@@ -10,11 +10,11 @@ namespace Service.Models.Tasks
     public class DbPtnSchk
     {
         /// <summary>
-        /// The key is the owning Ptn_Rcd, not PtnSch_Rcd, so two accounts of one counterparty share
-        /// the key value.
+        /// The key is the account's own PtnSch_Rcd; Ptn_Rcd names the owning counterparty, which
+        /// several accounts share.
         /// </summary>
-        [Key]
         public long Ptn_Rcd { get; set; }
+        [Key]
         public long PtnSch_Rcd { get; set; }
         public string PtnSch_Nsc { get; set; }
         public string PtnSch_SSN { get; set; }
@@ -43,11 +43,11 @@ namespace Service.Models.Tasks
     public class DbPtnFilk
     {
         /// <summary>
-        /// The key is the owning Ptn_Rcd, not Filia_Rcd, so several branches of one counterparty
-        /// share the key value.
+        /// The key is the branch's own Filia_Rcd; Ptn_Rcd names the owning counterparty, which
+        /// several branches share.
         /// </summary>
-        [Key]
         public long Ptn_Rcd { get; set; }
+        [Key]
         public long Filia_Rcd { get; set; }
         public string Filia_Nm { get; set; }
         public long Filia_Cnt { get; set; }

@@ -119,7 +119,7 @@ namespace Service.Demo
             new UserBPM() { Id="2", FirstName = "Неля", LastName = "П'ятниця", Email = "pyatnytsia@mail.example" },
             new UserBPM() { Id="3", FirstName = "Іван", LastName = "Четвер", Email = "chetver@mail.example" },
             new UserBPM() { Id="4", FirstName = "Петро", LastName = "Середа", Email = "sereda@mail.example" },
-            new UserBPM() { Id="5", FirstName = "Олег", LastName = "Субота", Email = "nedilia@mail.example" },
+            new UserBPM() { Id="5", FirstName = "Олег", LastName = "Субота", Email = "subota@mail.example" },
         };
 
         /// <summary>
