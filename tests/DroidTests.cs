@@ -160,8 +160,8 @@ namespace Tests
         public void Entry_dims_when_disabled_takes_decimal_digits_and_mirrors_focus_until_the_keyboard_hides()
         {
             Start();
-            var entry = new ISEntry { IsDisabled = true, Keyboard = Keyboard.Numeric };
-            var (dim, keys, input, focused, enabled, hidden) = OnMain(() =>
+            var entry = new ISEntry { IsDisabled = true, Keyboard = Keyboard.Numeric, HorizontalTextAlignment = TextAlignment.End };
+            var (dim, keys, input, focused, enabled, hidden, gravity) = OnMain(() =>
             {
                 var field = Render<Entry, EditText>(entry).Control;
                 var dimColour = field.CurrentTextColor;
@@ -169,8 +169,9 @@ namespace Tests
                 var hasFocus = entry.IsSetFocus;
                 entry.IsDisabled = false;
                 platform.HideKeyboard();
-                return (dimColour, ((DigitsKeyListener)field.KeyListener).Accepted, field.InputType, hasFocus, field.CurrentTextColor, !entry.IsSetFocus);
+                return (dimColour, ((DigitsKeyListener)field.KeyListener).Accepted, field.InputType, hasFocus, field.CurrentTextColor, !entry.IsSetFocus, field.Gravity);
             });
+            Assert.Equal(GravityFlags.End | GravityFlags.CenterVertical, gravity);
             Assert.Equal((unchecked((int)0x9B0187AA), unchecked((int)0xFF0187AA)), (dim, enabled));
             Assert.Equal(("1234567890.", InputTypes.ClassNumber | InputTypes.NumberFlagDecimal), (keys, input));
             Assert.True(focused && hidden);
@@ -251,7 +252,7 @@ namespace Tests
         public void Platform_files_live_under_the_app_folder()
         {
             Start();
-            Assert.Equal((folder, Path.Combine(folder, "cert"), Path.Combine(folder, "sdcard", "Download")), (platform.AppFolder, platform.CertFolder, platform.sdcardCertFolderCanonical));
+            Assert.Equal((folder, Path.Combine(folder, "cert"), Path.Combine(folder, "sdcard", "Download"), "/mnt/sdcard/Download"), (platform.AppFolder, platform.CertFolder, platform.sdcardCertFolderCanonical, platform.sdcardCertFolder));
             var file = platform.PathCombine(platform.AppFolder, "a.bin");
             platform.FileWriteAllBytes(file, new byte[] { 1, 2 });
             Assert.Equal(new[] { file }, platform.DirectoryGetFiles(folder, "*.bin", false));

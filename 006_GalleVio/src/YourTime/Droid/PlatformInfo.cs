@@ -199,7 +199,7 @@ namespace YourTime.Droid
         {
             get
             {
-                return Path.Combine("mnt/sdcard", Android.OS.Environment.DirectoryDownloads);
+                return Path.Combine("/mnt/sdcard", Android.OS.Environment.DirectoryDownloads);
             }
         }
 
@@ -209,8 +209,8 @@ namespace YourTime.Droid
         }
 
         /// <summary>
-        /// Each call adds the callback again to the same GPS instance, so earlier callbacks stay
-        /// subscribed.
+        /// The callback is added to the shared GPS instance for this one request and removed after
+        /// it, so earlier callbacks are not raised again.
         /// </summary>
         public void GeoLoc(Obj callback)
         {
@@ -218,6 +218,7 @@ namespace YourTime.Droid
             gps.OnLocation += callback;
 
             gps.GetLoacation();
+            gps.OnLocation -= callback;
         }
 
         /// <summary>

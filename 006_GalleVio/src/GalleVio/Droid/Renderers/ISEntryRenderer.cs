@@ -43,8 +43,10 @@ namespace GalleVio.Droid.Renderers
             if (control != null && element != null)
             {
                 control.SetTextSize(ComplexUnitType.Dip, (float)element.FontSize);
-                // Casts the Forms alignment value directly to Android gravity flags.
-                control.Gravity = (Android.Views.GravityFlags)element.HorizontalTextAlignment;
+                // Maps the Forms alignment to the matching Android gravity, centred vertically as a
+                // Forms entry is.
+                control.Gravity = (element.HorizontalTextAlignment == TextAlignment.Center ? Android.Views.GravityFlags.CenterHorizontal
+                    : element.HorizontalTextAlignment == TextAlignment.End ? Android.Views.GravityFlags.End : Android.Views.GravityFlags.Start) | Android.Views.GravityFlags.CenterVertical;
             }
             // Disabled entries get the same colour at lower alpha, 155 instead of 255; plain Entry
             // elements get the enabled colour.
