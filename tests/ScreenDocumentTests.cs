@@ -7,6 +7,7 @@ using GalleVio.Pages.Documents;
 using GalleVio.Pages.Workflow;
 using GalleVio.ViewModels;
 using GalleVio.Views;
+using DevExpress.XamarinForms.DataGrid;
 using Service.Demo;
 using Xamarin.Forms;
 using Xunit;
@@ -55,7 +56,9 @@ namespace Tests
             using var user = Open("Службові записки", "СЗ-1");
             user.Do("swipe left");
             user.Sees("Вкладення", "Схема  scheme.png  .png");
-            user.Do("tap Схема");
+            // The type column is wider than the sign icon's 24; a header tap opens nothing.
+            Assert.True(OnPage(p => ((DataGridView)p.Carousel.Pages[1].FindByName<StackLayout>("GridContainer").Children[0]).Columns[2].Width) > 24);
+            user.Do("tap Тип", "tap Схема");
             var image = Assert.IsType<Image>(OnPage(p => ((AttachmentView)p.Carousel.Pages[1]) is var v && v.ViewModel.IsOpenAttach ? v.ContainerZoom.Content : null));
             using var shown = new MemoryStream();
             ((StreamImageSource)image.Source).Stream(default).Result.CopyTo(shown);
@@ -154,13 +157,16 @@ namespace Tests
         [Fact]
         public void Route_approval_is_sent_and_the_document_list_reloads()
         {
-            using var user = Open("Наказ", "Н-002", online: true);
+            // From the incoming folder, which the approved document leaves.
+            using var user = Open("Наказ  1", "Н-002", online: true);
             user.Do("swipe left", "swipe left", "swipe left", "swipe left");
             user.Sees("[off]  Погодити  (Відправити)", "ПІБ  Четвер Іван Миколайович  ПОСАДА  Керівник апарату  ПІДРОЗДІЛ  Підрозділ 1");
             user.Do("tap [off]", "tap Відправити");
             Assert.DoesNotContain("(Відправити)", user.Shown);
             Assert.True(OnPage(p => ((ProcessViewModel)p.Carousel.Pages[4].BindingContext).Items.Single().IsAgreement));
             user.Do("back");
+            Assert.DoesNotContain("Н-002", user.Shown);
+            user.Do("back", "tap Наказ");
             user.Sees("25.01.2025  Н-002  Наказ  Середа Петро Іванович  Погоджено");
         }
 

@@ -139,9 +139,9 @@ namespace GalleVio.ViewModels
             {
                 if (!error)
                 {
-                    try
+                    Device.BeginInvokeOnMainThread(() =>
                     {
-                        Device.BeginInvokeOnMainThread(() =>
+                        try
                         {
                             IsSign = Page.DocumentModel.DocumentStatus.Code != "false";
                             TextApprove = Page.DocumentModel.DocumentStatus.Name;
@@ -151,19 +151,18 @@ namespace GalleVio.ViewModels
                             Pages.Workflow.PostsList.IsReloadData = true;
                             Page.IsDissabledForm = false;
                             Page.HideMask();
-                        });
-                    }
-                    catch (Exception e)
-                    {
-                        Page.DocumentModel.DocumentStatus.Rcd = 0;
-                        var msg = Errors.UnableToParseServerResponse;
-                        Device.BeginInvokeOnMainThread(() =>
+                        }
+                        catch (Exception e)
                         {
+                            // The reply may have left no status to reset.
+                            if (Page.DocumentModel.DocumentStatus != null)
+                                Page.DocumentModel.DocumentStatus.Rcd = 0;
+                            var msg = Errors.UnableToParseServerResponse;
                             Page.IsDissabledForm = false;
                             Page.ShowMessage(Errors.Error, msg);
                             Page.HideMask();
-                        });
-                    }
+                        }
+                    });
                 }
                 else
                 {

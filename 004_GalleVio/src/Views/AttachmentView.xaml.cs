@@ -32,9 +32,9 @@ namespace GalleVio.Views
         double greedWidth;
         /// <summary>
         /// Column widths as fractions of greedWidth. On a 400-wide screen greedWidth is 380, so the
-        /// columns get 133, 152, 1.9 and 1.9.
+        /// columns get 133, 152, 57 and 38.
         /// </summary>
-        readonly double[] sizes = new double[] { 0.35, 0.40, 0.005, 0.005 };
+        readonly double[] sizes = new double[] { 0.35, 0.40, 0.15, 0.10 };
 
         PostDetailPage Page;
         public Views.Components.SignView signView;
@@ -207,6 +207,9 @@ namespace GalleVio.Views
         public void _grid_TapPress(object sender, DataGridGestureEventArgs e)
         {
             AttachData obj = e.Item as AttachData;
+            // A header tap carries no row.
+            if (obj == null)
+                return;
 
             // "DetailIcon" must match column4's FieldName. A tap on the icon opens the sign panel
             // instead of the image preview and returns early.
@@ -297,8 +300,8 @@ namespace GalleVio.Views
             if (attach != null)
             {
                 // Only jpg, png and gif open in the popup. The comparison is case-insensitive
-                // through ToLower, and any other type gets a warning instead.
-                if (attach.FileExtension.ToLower() == ".jpg" || attach.FileExtension.ToLower() == ".png" || attach.FileExtension.ToLower() == ".gif")
+                // through ToLower, and any other type, or none, gets a warning instead.
+                if (attach.FileExtension?.ToLower() == ".jpg" || attach.FileExtension?.ToLower() == ".png" || attach.FileExtension?.ToLower() == ".gif")
                 {
                     // The placeholder stays visible when Content is null or empty, or when
                     // decoding fails.
@@ -316,15 +319,15 @@ namespace GalleVio.Views
                             // the decoded bytes before they are read as an image.
                             if (attach.Res > 0)
                             {
-                                Stream stream = new MemoryStream(Crypto.GetWithOutSignData(Convert.FromBase64String(attach.Content)));
-                                // The factory returns the same MemoryStream each time it is
-                                // called, not a new one.
-                                imgCont.Source = ImageSource.FromStream(() => stream);
+                                byte[] data = Crypto.GetWithOutSignData(Convert.FromBase64String(attach.Content));
+                                // The factory returns a new MemoryStream over the bytes each time
+                                // it is called, so the image can be loaded again.
+                                imgCont.Source = ImageSource.FromStream(() => new MemoryStream(data));
                             }
                             else
                             {
-                                Stream stream = new MemoryStream(Convert.FromBase64String(attach.Content));
-                                imgCont.Source = ImageSource.FromStream(() => stream);
+                                byte[] data = Convert.FromBase64String(attach.Content);
+                                imgCont.Source = ImageSource.FromStream(() => new MemoryStream(data));
                             }
                         }
                         catch (Exception ex)

@@ -225,10 +225,11 @@ namespace GalleVio.Pages.Desktop
                                     }
                                     else
                                     {
-                                        // On a failed logout the form is unlocked and the error
-                                        // shown; the user stays logged in.
+                                        // On a failed logout the mask is hidden, the form unlocked and
+                                        // the error shown; the user stays logged in.
                                         Device.BeginInvokeOnMainThread(() =>
                                         {
+                                            HideMask();
                                             IsDissabledForm = false;
                                             ShowMessage(Errors.Error, resExit.ToString());
                                         });
@@ -359,7 +360,7 @@ namespace GalleVio.Pages.Desktop
                 this.SlideMenu.View.StructUnitButton.IsVisible = true;
                 this.SlideMenu.View.StructUnitButton.Descr = Core.Common.CurentUser.CdSteName;
             }
-            else
+            else if (SlideMenu.View.StructUnitButton != null)
                 this.SlideMenu.View.StructUnitButton.IsVisible = false;
 
             ViewMainMenu.OnAppearing();

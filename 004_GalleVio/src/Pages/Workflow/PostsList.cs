@@ -62,7 +62,7 @@ namespace GalleVio.Pages.Workflow
 
             OrderDetailTable = new DataTable();
             // One DataColumn slot per visible field, filled by position. A field type other than
-            // the four handled leaves its slot null and adds no grid column.
+            // the four handled gets an untyped slot and adds no grid column.
             DataColumn[] columns = new DataColumn[Resp.VisibleFields.Count];
 
             int i = 0;
@@ -112,6 +112,9 @@ namespace GalleVio.Pages.Workflow
                         grid.Columns.Add(c4);
                         columns[i] = new DataColumn(rf.AliasName, typeof(DateTime));
                         break;
+                    default:
+                        columns[i] = new DataColumn(rf.AliasName, typeof(object));
+                        break;
                 }
                 // The index advances for every field, including unhandled types, so slots stay
                 // aligned with VisibleFields.
@@ -128,8 +131,9 @@ namespace GalleVio.Pages.Workflow
 
         void SetGrid()
         {
-            // An empty or missing response leaves the grid's earlier source and rows unchanged.
-            if (Resp != null && Resp.Records.Count > 0)
+            // A missing response leaves the grid's earlier source and rows unchanged; an empty one
+            // clears the rows.
+            if (Resp != null)
             {
                 OrderDetailTable.Rows.Clear();
 
