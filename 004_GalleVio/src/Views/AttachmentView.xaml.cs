@@ -134,10 +134,9 @@ namespace GalleVio.Views
                 GridContainer.IsVisible = true;
                 foreach (var item in Page.DocumentModel.AttachmentLinks)
                 {
-                    // The extension is stripped from the display name. Replace removes every
-                    // occurrence of the extension text, not only the trailing one. "a.jpg" with
-                    // ".jpg" gives "a".
-                    string name = string.IsNullOrEmpty(item.FileExtension) ? item.Name : item.Name.Replace(item.FileExtension, "");
+                    // A trailing extension is stripped from the display name. "a.jpg" with ".jpg"
+                    // gives "a", "a.jpg.jpg" gives "a.jpg".
+                    string name = string.IsNullOrEmpty(item.FileExtension) || !item.Name.EndsWith(item.FileExtension) ? item.Name : item.Name.Remove(item.Name.Length - item.FileExtension.Length);
                     le.Add(new AttachData { Item = item, Name = name, File = item.FileName, Type = item.FileExtension });
                 }
             }
