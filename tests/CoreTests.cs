@@ -42,6 +42,7 @@ namespace Tests
             Assert.Equal(42, Config.Values["PersonalProfileId"]);
             Assert.Equal(false, Config.Values["ShowSetupOnStart"]);
             Assert.Equal(date, Config.Values["LastUpdateDate"]);
+            Assert.Null(Config.Values["MyPhone"]);
         }
 
         [Fact]
@@ -50,8 +51,10 @@ namespace Tests
             Lang.Change(1);
             Assert.Equal("так", Lang.Text("так", "да"));
             Assert.Equal("Помилка!", Errors.Error);
+            Assert.Equal("Додано новий наказ", PushLang.NewOrder);
             Lang.Change(2);
             Assert.Equal("да", Lang.Text("так", "да"));
+            Assert.Equal("Добавлен новый приказ", PushLang.NewOrder);
             Assert.Equal("Ошибка!", Errors.Error);
             Lang.Change(1);
         }

@@ -56,6 +56,7 @@ namespace Core {
                     }
                 }
                 else
+                if (Value!=null)
                     Value=String.Empty;
                 // Anything read from the file is written back on the next save, even if its
                 // default was not storable.
@@ -81,6 +82,11 @@ namespace Core {
 
             public XElement ToNode() {
                 String S;
+                // A null Value (for example MyPhone or ServiceRegion before they are set) is
+                // written as empty text, which FromNode reads back as null.
+                if (Value==null)
+                    S=String.Empty;
+                else
                 if (Value is String)
                     S=(String)Value;
                 else
@@ -105,8 +111,6 @@ namespace Core {
                 if (Value is Boolean)
                     S=((Boolean)Value).ToString();
                 else {
-                    // This branch also catches a null Value (for example MyPhone or ServiceRegion
-                    // before they are set), because null fails every type test above.
                     S=Convert.ToBase64String( Encoding.UTF8.GetBytes(Core.Common.JSON.Serialize( Value )) );
                 }
 
@@ -214,25 +218,28 @@ namespace Core {
         }
 
         /// <summary>
-        /// The write runs in the background and this method returns at once. The old file is
-        /// deleted first, so a crash before the write completes leaves no config file on disk.
+        /// The write runs in the background and this method returns at once; saves run one at a
+        /// time. The old file is deleted first, so a crash before the write completes leaves no
+        /// config file on disk.
         /// </summary>
         public void SaveSettings( string fname ) {
             Task.Run(() => {
+                lock (Settings) {
 
-                if (Config.PlatformInfo.FileExists( fname ))
-                    Config.PlatformInfo.FileDelete( fname );
+                    if (Config.PlatformInfo.FileExists( fname ))
+                        Config.PlatformInfo.FileDelete( fname );
 
-                // Only storable settings go into the root element "data", which is the element
-                // LoadSettings looks for.
-                XDocument a = new XDocument(
-                    new XElement( "data",
-                        from v in Settings.Values
-                        where v.Storebel == true
-                        select v.ToNode() ) );
+                    // Only storable settings go into the root element "data", which is the element
+                    // LoadSettings looks for.
+                    XDocument a = new XDocument(
+                        new XElement( "data",
+                            from v in Settings.Values
+                            where v.Storebel == true
+                            select v.ToNode() ) );
 
-                using (StreamWriter sw = Config.PlatformInfo.CreateWriter( fname, Encoding.UTF8 )) {
-                    a.Save( sw );
+                    using (StreamWriter sw = Config.PlatformInfo.CreateWriter( fname, Encoding.UTF8 )) {
+                        a.Save( sw );
+                    }
                 }
             });
         }

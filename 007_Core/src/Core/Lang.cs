@@ -38,11 +38,12 @@ namespace Core
 
         /// <summary>
         /// Returns argument currentId - 1, so UA (1) takes the first argument and RU (2) the
-        /// second. Too few arguments, or an id of 0 or below, gives an empty string.
+        /// second. Three arguments lead with English, as in Array, so UA takes the second and RU
+        /// the third. Too few arguments, or an id of 0 or below, gives an empty string.
         /// </summary>
         public static string Text(params string[] v)
         {
-            try { return v.Length >= currentId ? v[currentId - 1] : string.Empty; }
+            try { return v.Length >= currentId ? v[v.Length > 2 ? currentId : currentId - 1] : string.Empty; }
             catch { return string.Empty; }
         }
 
