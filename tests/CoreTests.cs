@@ -154,6 +154,22 @@ namespace Tests
         }
 
         [Fact]
+        public void Commands_that_wait_for_the_ones_before_them_all_complete()
+        {
+            TestPlatform.Init();
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Preferences.Set("ServerURL", "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+            listener.Stop();
+            int left = 2;
+            TestPlatform.Wait<bool>(done =>
+            {
+                for (int i = 0; i < 2; i++)
+                    ServerExchange.DoCmd(ServerCmd.GetSystemVersion, r => { if (System.Threading.Interlocked.Decrement(ref left) == 0) done(true); }, true);
+            });
+        }
+
+        [Fact]
         public void No_network_reports_the_error_and_sends_nothing()
         {
             TestPlatform.Init();

@@ -72,7 +72,7 @@ namespace Core.ServerIO
             catch (Exception ex)
             {
                 Logger.LogException("ThreadWorker.Exception", ex);
-                Logger.LogException("ThreadWorker.TaskException", _Task.Exception);
+                Logger.LogException("ThreadWorker.TaskException", _Task?.Exception);
             }
         }
     }

@@ -611,7 +611,13 @@ namespace Core.ServerIO
 			List<ServerResponce> results = new List<ServerResponce>();
 			foreach (Dictionary<string, object> parameter in parameters)
 			{
-				DoCmd(cmd, rtype, results.Add, parameter);
+				DoCmd(cmd, rtype, delegate(ServerResponce r)
+				{
+					lock (results)
+					{
+						results.Add(r);
+					}
+				}, parameter);
 			}
 			// Waits until threadPool is empty, not only for the commands queued above. Any other
 			// command still in flight delays this callback too.
@@ -720,31 +726,37 @@ namespace Core.ServerIO
 		}
 
 		/// <summary>
-		/// Detaches the handlers and removes the entry before calling back. This means waitAll
-		/// loops see the pool shrink even when the callback is null because the command was
-		/// cancelled.
+		/// Detaches the handlers and removes the entry after calling back, so waitAll loops see
+		/// the pool shrink only once the callback has run, and also when the callback is null
+		/// because the command was cancelled.
 		/// </summary>
 		private static void wrk_RunWorkerCompleted(ActiveThread athr)
 		{
 			athr.wrk.RunWorkerCompleted = null;
 			athr.wrk.DoWork = null;
-			lock (threadPool)
+			try
 			{
-				threadPool.Remove(athr);
-			}
-			if (athr.callback != null)
-			{
-				if (Config.isDebugMode)
+				if (athr.callback != null)
 				{
-					// reqRes is read unconditionally here, so it must have been set by DoCmdThr
-					// before completion.
-					Logger.Write(LogLevel.TRACE, "Complite CMD " + athr.cmd.ToString() + ": isError:" + athr.reqRes.isError + " errorCode:" + athr.reqRes.errorCode + " errorMsg:" + athr.reqRes.errorMsg);
+					if (Config.isDebugMode)
+					{
+						// reqRes is read unconditionally here, so it must have been set by DoCmdThr
+						// before completion.
+						Logger.Write(LogLevel.TRACE, "Complite CMD " + athr.cmd.ToString() + ": isError:" + athr.reqRes.isError + " errorCode:" + athr.reqRes.errorCode + " errorMsg:" + athr.reqRes.errorMsg);
+					}
+					athr.callback(athr.reqRes);
 				}
-				athr.callback(athr.reqRes);
+				else
+				{
+					Logger.Write(LogLevel.TRACE, "Cancel CMD: " + athr.cmd.ToString());
+				}
 			}
-			else
+			finally
 			{
-				Logger.Write(LogLevel.TRACE, "Cancel CMD: " + athr.cmd.ToString());
+				lock (threadPool)
+				{
+					threadPool.Remove(athr);
+				}
 			}
 		}
 
@@ -759,10 +771,10 @@ namespace Core.ServerIO
 			if (athr.waitAll)
 			{
 				using EventWaitHandle eventWaitHandle = new ManualResetEvent(initialState: false);
-				// With waitAll set, this worker polls every millisecond until it is the only entry
-				// left in threadPool. Because it counts itself, it starts only after every earlier
-				// queued command has completed.
-				while (threadPool.Count > 1)
+				// With waitAll set, this worker polls every millisecond until it is the first entry
+				// left in threadPool, so it starts only after every earlier queued command has
+				// completed; commands queued after it do not hold it back.
+				while (PoolIndex(athr) > 0)
 				{
 					eventWaitHandle.WaitOne(1);
 				}
@@ -781,6 +793,14 @@ namespace Core.ServerIO
 				}
 			});
 			Task.WaitAll(task);
+		}
+
+		private static int PoolIndex(ActiveThread athr)
+		{
+			lock (threadPool)
+			{
+				return threadPool.IndexOf(athr);
+			}
 		}
 
 		private static void VerifyTimeOut()
