@@ -113,6 +113,21 @@ namespace Tests
             Assert.Equal(data, Crypto.GetWithOutSignData(again));
         }
 
+        [Fact]
+        public void Envelope_blocks_read_back_what_they_encode()
+        {
+            byte[] a = { 1, 2, 3 }, b = { 4, 5 };
+            var tb = new TransportableBlock(a, b);
+            a[0] = 9;
+            tb = new TransportableBlock(tb.Encode());
+            Assert.Equal(new byte[] { 1, 2, 3 }, tb.header);
+            Assert.Equal(b, tb.data);
+            var sb = new StampBlock(new StampBlock(a, b, new byte[] { 6 }, a).Encode());
+            Assert.Equal(new byte[] { 6 }, sb.hash);
+            Assert.Equal(b, sb.ts);
+            Assert.Equal(a, sb.data);
+        }
+
         static void AssertSigners(byte[] cms, X509Certificate cert, int count)
         {
             var signers = new CmsSignedData(cms).GetSignerInfos().GetSigners().ToList();

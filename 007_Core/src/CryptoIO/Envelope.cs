@@ -337,6 +337,7 @@ namespace CryptoIO
 				using (EnvelopeOutputStream eos = new EnvelopeOutputStream(stream))
 				{
 					eos.Write(Envelope.QLB_STAMP);
+					eos.WriteIntValue(4 + 1 + 1 + hash.Length + 4 + cert.Length + 4 + ts.Length + 4 + data.Length); // size
 					eos.WriteIntValue(0);  // tfl
 					eos.Write(Envelope.CSP_LIB_VER); // version
 					eos.WriteBufByteSize(hash);
@@ -388,6 +389,7 @@ namespace CryptoIO
 				using (EnvelopeOutputStream eos = new EnvelopeOutputStream(stream))
 				{
 					eos.Write(GetSignature());
+					eos.Write(Envelope.CSP_LIB_VER); // version
 					eos.WriteBufIntSize(header);
 					eos.Write(data);
 

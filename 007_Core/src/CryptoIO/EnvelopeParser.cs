@@ -37,6 +37,7 @@ namespace CryptoIO
 			this.certsSigns = certsSigns;
 			verifySign = true;
 			verifyTS = true;
+			lastSignCert = null;
 
 			var clearData = takeOffEnvelope(data);
 

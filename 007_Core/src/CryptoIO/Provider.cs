@@ -310,8 +310,7 @@ namespace CryptoIO
 				if (data == null || key == null || pass == null || certRecipient == null) {
 					throw new Exception ("Wrong input parameter");
 				}
-				// Unlike the other signing and encrypting methods, this one does not convert the
-				// container first, so a BZ-format container is passed through unchanged.
+				key.ConvertContToQL (pass);
 				return CSP.EncryptData (data, key.ContBuf, pass, certRecipient, null, EncryptionSchemeDiaff);
 			} catch (Exception ex) {
 				ErrorLogger.Log (ex);

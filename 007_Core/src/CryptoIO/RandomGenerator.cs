@@ -50,10 +50,9 @@ namespace CryptoIO
 				}
 			} catch (Exception ex) {
 				ErrorLogger.Log (ex);
+				// The failure reaches the caller; no predictable buffer is handed out.
+				throw;
 			}
-			// On failure this returns an all-zero buffer of the requested length rather than
-			// throwing.
-			return new Byte[length];
 		}
 	}
 }

@@ -236,12 +236,9 @@ namespace CryptoIO
                                 {
                                     res = KeyItem.CheckResult.SUCCESS;
                                     password = pass;
-                                    // The entry as read from the file is stored, not the result of
-                                    // the password test.
-                                    Keys.Add(privkey);
 
-                                    // Keys has already grown here, so returning ERROR_DATA leaves
-                                    // one more key than identifier.
+                                    // Keys grows only together with SubjectKeyIdentifiers below, so
+                                    // returning ERROR_DATA here leaves the lists paired.
                                     try
                                     {
                                         byte[] keyid = CSPLibNET.CSP.PfxGetId(key, curPassWArray, 2, i);
@@ -253,6 +250,9 @@ namespace CryptoIO
                                         return KeyItem.CheckResult.ERROR_DATA;
                                     }
 
+                                    // The entry as read from the file is stored, not the result of
+                                    // the password test.
+                                    Keys.Add(privkey);
                                     SubjectKeyIdentifiers.Add(publicKeyId);
                                 }
 

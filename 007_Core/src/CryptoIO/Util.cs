@@ -8,7 +8,7 @@ namespace CryptoIO
 
         public static byte[] GetClone(byte[] src)
         {
-            return src;
+            return src != null ? (byte[])src.Clone() : null;
         }
 
         public static string GetClone(string src)
