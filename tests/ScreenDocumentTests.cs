@@ -69,22 +69,36 @@ namespace Tests
         public void Discussion_adds_replies_edits_and_deletes_on_the_server()
         {
             using var user = Open("Службова записка", "СЗ-001", online: true);
+            // The shown messages' texts (part 2) or authors (part 0).
+            string[] Rows(int part = 2) => user.Shown.Split(Environment.NewLine).Where(l => l.Contains("Відповісти")).Select(l => l.Split("  ")[part]).ToArray();
             // Opens the discussion again, as the server has it; the messages load without a mask.
             string[] Reopen(int count)
             {
                 user.Do("back", "tap СЗ-001");
                 TestPlatform.Until(() => OnPage(p => ((DiscussionViewModel)p.Carousel.Pages[2].BindingContext).Items.Count) == count);
-                return user.Do("swipe left", "swipe left").Split(Environment.NewLine).Where(l => l.Contains("Відповісти")).Select(l => l.Split("  ")[2]).ToArray();
+                user.Do("swipe left", "swipe left");
+                return Rows();
             }
             TestPlatform.Until(() => OnPage(p => ((DiscussionViewModel)p.Carousel.Pages[2].BindingContext).Items.Count) == 2);
             user.Do("swipe left", "swipe left");
             user.Sees("Додав рахунок постачальника", "Чи є інші пропозиції?");
-            user.Do("tap icon1", "type =Нове повідомлення", "tap icon1", "tap Відповісти", "type =Відповідь", "tap icon1",
-                "tap Редагувати", "type =Змінено", "tap icon1");
+            // A comment sent after a declined delete is a row of its own; a reply, even after a second tap, sits under its message.
+            user.Do("tap icon1", "type =Нове повідомлення", "tap Видалити", "tap Ні", "tap icon1",
+                "tap Відповісти", "tap Відповісти", "type =Відповідь", "tap icon1");
+            Assert.Equal(new[] { "Додав рахунок постачальника", "Відповідь", "Чи є інші пропозиції?", "Нове повідомлення" }, Rows());
+            user.Do("tap Редагувати", "type =Змінено", "tap icon1");
             Assert.Equal(new[] { "Змінено", "Відповідь", "Чи є інші пропозиції?", "Нове повідомлення" }, Reopen(4));
             user.Do("tap Видалити", "tap Так");
             Assert.DoesNotContain("Змінено", user.Shown);
             Assert.Equal(new[] { "Чи є інші пропозиції?", "Нове повідомлення" }, Reopen(2));
+            // In demo mode new messages take ids no deleted message had, so an edit keeps the author.
+            user.Do("back", "back", "tap ≡", "tap Вихід", "tap Демо-режим", "tap Службові записки", "tap СЗ-1");
+            TestPlatform.Until(() => OnPage(p => ((DiscussionViewModel)p.Carousel.Pages[2].BindingContext).Items.Count) == 2);
+            user.Do("swipe left", "swipe left", "tap Видалити", "tap Так", "tap Видалити", "tap Так",
+                "tap icon1", "type =Нове", "tap icon1", "tap Редагувати", "type =Змінено", "tap icon1");
+            Assert.Equal(new[] { "Demo" }, Rows(0));
+            user.Do("tap Відповісти", "type =Відповідь", "tap icon1", "tap Видалити", "tap Так", "tap Редагувати", "type =Ще раз", "tap icon1");
+            Assert.Equal(new[] { "Demo" }, Rows(0));
         }
 
         // The file picker returns the files given.
@@ -119,14 +133,15 @@ namespace Tests
             using var user = new User(online: true);
             TestKeys.Write(Config.PlatformInfo.CertFolder, "signer", "secret");
             user.Login();
-            // Popups stack in the order Actions, Information, Sign; "Закрити" closes the first one open. The sign view
-            // drops its mask while the server answers, so the answer's message is awaited.
+            // Popups stack in the order Actions, Information, Sign; "Закрити" closes the first one open. The answer's
+            // message is awaited.
             user.Do("tap Демо Підприємство", "tap Підрозділ 1", "tap Службова записка", "tap СЗ-001", "swipe left", "tap icon1", "tap Підписати", "tap Закрити");
             user.Do("tap Test Signer", "tap signer.zs2", "type =secret", "tap Підписати");
             Answered("Вкладення підписано");
             user.Do("tap OK", "tap icon1", "tap Інформація про підпис");
             user.Sees("ПІБ  ЄДРПОУ  Тіп  Організація  ЄДРПОУ організації", "Test Signer signer  Test  signer");
-            user.Do("tap Закрити", "tap Закрити", "tap icon1", "tap Зняти підпис", "tap Закрити", "tap Test Signer", "tap Зняти підпис", "tap Закрити");
+            // A tap on the grid's header marks nothing.
+            user.Do("tap Закрити", "tap Закрити", "tap icon1", "tap Зняти підпис", "tap Закрити", "tap ПІБ", "tap Test Signer", "tap Зняти підпис", "tap Закрити");
             user.Do("tap Test Signer", "tap signer.zs2", "type =secret", "tap Зняти підпис");
             Answered("Підпис знятий");
             user.Do("tap OK", "tap icon1", "tap Інформація про підпис");

@@ -99,8 +99,7 @@ namespace GalleVio.ViewModels
                                 if (groupList != null && groupList.Find(f => f.Key == 0) != null)
                                     BuildListForParrentKey(0, groupList);
 
-                                // Iterator must match each row's position in Items, because a
-                                // reply is inserted at its parent's Iterator.
+                                // Iterator numbers each row by its position in Items.
                                 SetIterator();
                             }
                         });
@@ -324,8 +323,10 @@ namespace GalleVio.ViewModels
                     return;
                 }
 
-                // Changes the cached server object before the request, so the cache keeps the new
-                // text even if the update fails.
+                // Changes the cached server object before the request; a failed update puts the
+                // old text and time back.
+                var oldText = editMsg.CommentText;
+                var oldTime = editMsg.CommentDataTime;
                 editMsg.CommentDataTime = DateTime.Now;
                 editMsg.CommentText = msg;
 
@@ -389,6 +390,8 @@ namespace GalleVio.ViewModels
                                 {
                                     Device.BeginInvokeOnMainThread(() =>
                                     {
+                                        editMsg.CommentText = oldText;
+                                        editMsg.CommentDataTime = oldTime;
                                         Page.HideMask();
                                         Page.IsDissabledForm = false;
                                         Page.ShowMessage(Errors.Error,
@@ -403,9 +406,9 @@ namespace GalleVio.ViewModels
             //ответ
             if (IsAnswer)
             {
-                // Captured before the request so the reply goes into the slot the parent held when
-                // the user tapped it.
-                var iterator = CurrentAnswer.Iterator;
+                // Captured before the request: the slot right under the parent, which the reply
+                // takes.
+                var iterator = Items.IndexOf(CurrentAnswer) + 1;
 
                 var answers = new MessageDiscuss()
                 {
@@ -455,10 +458,8 @@ namespace GalleVio.ViewModels
                                                 else
                                                     CurrentAnswer.Photo = ImageSource.FromResource("GalleVio.Images.user_photo.png");
 
-                                                // DiscussionView.AddAnswer has set the parent's
-                                                // Iterator to its index plus one, so the reply goes
-                                                // right under its parent, e.g. parent at 3 gives
-                                                // row 4.
+                                                // The reply goes right under its parent, e.g.
+                                                // parent at 3 gives row 4.
                                                 Items.Insert(iterator, CurrentAnswer);
                                                 if (_requestList == null)
                                                     _requestList = new List<MessageDiscuss>();
@@ -466,12 +467,13 @@ namespace GalleVio.ViewModels
                                                 _requestList.Add(responceAnswer);
 
                                                 // In demo mode the echo carries no Id, so the new row
-                                                // and its request get the highest Id in Items plus
-                                                // one, e.g. ids {5, 9, 12} give 13.
+                                                // and its request get the highest cached Id plus one,
+                                                // e.g. ids {5, 9, 12} give 13; deleted rows stay
+                                                // cached, so their ids are not given again.
                                                 if (Core.Common.CurentUser.authType == Core.Common.AuthType.Demo)
                                                 {
-                                                    CurrentAnswer.Id = Items != null && Items.Count > 0
-                                                            ? Items.Max(o => o.Id) + 1
+                                                    CurrentAnswer.Id = _requestList != null && _requestList.Count > 0
+                                                            ? _requestList.Max(o => o.Id) + 1
                                                             : 1;
                                                     responceAnswer.Id = CurrentAnswer.Id;
                                                 }
@@ -552,6 +554,9 @@ namespace GalleVio.ViewModels
 
                                         if (responce is MessageDiscuss responceComment)
                                         {
+                                            // A fresh model, so the row last tapped is not
+                                            // overwritten by the new comment.
+                                            CurrentAnswer = new DiscussionModel();
                                             CurrentAnswer.Id = responceComment.Id;
                                             CurrentAnswer.FIO = responceComment.UserName;
                                             CurrentAnswer.Date = responceComment.CommentDataTime.ToString("dd.MM.yyyy, HH:mm");
@@ -562,10 +567,8 @@ namespace GalleVio.ViewModels
                                             else
                                                 CurrentAnswer.Photo = ImageSource.FromResource("GalleVio.Images.user_photo.png");
 
-                                            // A new DiscussionModel gets the Iterator default set
-                                            // in its model; the row is appended only when that
-                                            // value is negative, otherwise CurrentAnswer is
-                                            // updated in place.
+                                            // The fresh model keeps the Iterator default of -1,
+                                            // so the row is appended.
                                             if (CurrentAnswer.Iterator < 0)
                                                 Items.Add(CurrentAnswer);
 
@@ -576,8 +579,8 @@ namespace GalleVio.ViewModels
 
                                             if (Core.Common.CurentUser.authType == Core.Common.AuthType.Demo)
                                             {
-                                                CurrentAnswer.Id = Items != null && Items.Count > 0
-                                                        ? Items.Max(o => o.Id) + 1
+                                                CurrentAnswer.Id = _requestList != null && _requestList.Count > 0
+                                                        ? _requestList.Max(o => o.Id) + 1
                                                         : 1;
                                                 responceComment.Id = CurrentAnswer.Id;
                                             }

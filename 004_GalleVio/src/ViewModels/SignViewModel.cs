@@ -683,13 +683,14 @@ namespace GalleVio.ViewModels
                                 }
                             });
                         }
-                        
+                        // The mask stays until a response path hides it.
+                        return;
                     }
                     catch (Exception e)
                     {
-                        // An exception thrown while starting either request is only logged at Info
-                        // level, and no message is shown to the user.
+                        // An exception thrown while starting either request is logged and shown.
                         Core.Logger.Write(Core.LogLevel.INFO, e.Message);
+                        Page.ShowMessage(Core.Errors.Error, e.Message);
                     }
                 }
                 else
@@ -701,8 +702,8 @@ namespace GalleVio.ViewModels
             {
                 Page.ShowMessage(Core.Errors.Error, Text("Невірний пароль секретного ключа", "Неверный пароль секретного ключа"));
             }
-            // This runs straight after the requests are started, not when they finish. Each
-            // response path hides the mask again on the main thread.
+            // Reached only when no request was started; each response path hides the mask on the
+            // main thread.
             Page.HideMask();
         }
 
@@ -738,7 +739,7 @@ namespace GalleVio.ViewModels
                         }
                         catch (Exception e)
                         {
-                            var er = e.Message;
+                            Page.ShowMessage(Core.Errors.Error, e.Message);
                         }
                     });
                 }
@@ -771,7 +772,7 @@ namespace GalleVio.ViewModels
                         }
                         catch (Exception e)
                         {
-                            var er = e.Message;
+                            Page.ShowMessage(Core.Errors.Error, e.Message);
                         }
                     });
                 }
@@ -828,7 +829,7 @@ namespace GalleVio.ViewModels
                     }
                 }catch(Exception e)
                 {
-                    var f = e.Message;
+                    Page.ShowMessage(Core.Errors.Error, e.Message);
                 }
             });
             
@@ -872,7 +873,7 @@ namespace GalleVio.ViewModels
                 }
                 catch (Exception e)
                 {
-                    var f = e.Message;
+                    Page.ShowMessage(Core.Errors.Error, e.Message);
                 }
             });
 

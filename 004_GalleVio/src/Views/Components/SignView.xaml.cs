@@ -257,19 +257,21 @@ namespace GalleVio.Views.Components
         }
 
         /// <summary>
-        /// Allows one marked signature at a time: all rows are cleared, then the tapped row is
-        /// toggled. Tapping the marked row again unmarks it. The tapped signature becomes SignCert
+        /// Allows one marked signature at a time: the other rows are cleared, then the tapped row
+        /// is toggled. Tapping the marked row again unmarks it. A tap outside the rows (the
+        /// header) gives no row and changes nothing. The tapped signature becomes SignCert
         /// either way, so the enable flag, not SignCert, shows whether anything is marked.
         /// </summary>
         void KeyCheck(object sender, DataGridGestureEventArgs e)
         {
-            if (!ViewModel.IsDeleteSign) return;
+            if (!ViewModel.IsDeleteSign || !(e.Item is Key)) return;
 
             // All() is used only to visit every row; returning true makes it walk the whole
             // collection.
             dataKeys.All(o =>
             {
-                o.Check = false;
+                if (o != e.Item)
+                    o.Check = false;
 
                 return true;
             });
