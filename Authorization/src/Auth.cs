@@ -21,7 +21,7 @@ namespace Authorization
         /// <summary>
         /// Хранимый объект
         /// </summary>
-        private static Auth _EnvrService;
+        private static Auth _Instance;
 
         /// <summary>
         /// Авторизованный пользователь
@@ -55,12 +55,12 @@ namespace Authorization
         /// </summary>
         public static Auth Instance()
         {
-            if ( _EnvrService == null )
+            if ( _Instance == null )
             {
-                _EnvrService = new Auth();
+                _Instance = new Auth();
             }
 
-            return _EnvrService;
+            return _Instance;
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace Authorization
                 CurentUser.IsDemo = true;
                 CurentUser.isSet = true;
                 CurentUser.name = "Демо";
-                success.Invoke( false , _EnvrService.AutorizeUser );
+                success.Invoke( false , _Instance.AutorizeUser );
             } ) );
         }
 
@@ -125,7 +125,7 @@ namespace Authorization
                     AutorizeUser = autorize;
                     CurentUser.name = AutorizeUser.user != null ? AutorizeUser.user.Fio : "";
                     CurentUser.isSet = true;
-                    success.Invoke( false , _EnvrService.AutorizeUser );
+                    success.Invoke( false , _Instance.AutorizeUser );
                 } );
             } );
         }
