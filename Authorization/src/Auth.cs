@@ -265,9 +265,7 @@ namespace Authorization
                 #region В установленных параметрах debug для использования cert
                 Core.Crypto.SetDemoCert();
                 #endregion
-                var previousLogin = CurentUser.userid;
                 CurentUser.userid = login;
-                var pPwd = CurentUser.pwd;
                 CurentUser.pwd = pwd;
                 CurentUser.DeviceUUID = Core.Config.PlatformInfo.DeviceUUID;
                 Dictionary<string , object> parameters = new Dictionary<string , object>()
