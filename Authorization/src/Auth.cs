@@ -136,12 +136,12 @@ namespace Authorization
         /// <param name="success">Событие ответа сервиса</param>
         public async Task GetLoginOffline( ModifyObjDelegate success )
         {
-            Autorize un = null;
+            Autorize autorize = null;
             //Получим записи из локального хранилища
             List<Autorize> list = await LoginsDBContext.Instance().getRecordsAsync();
             //Сравним рекорды по названию рекорда
-            un = list.FirstOrDefault( m => m.WorkerRcd == Core.Common.CurentUser.KpuRcd );
-            success?.Invoke( false , un );
+            autorize = list.FirstOrDefault( m => m.WorkerRcd == Core.Common.CurentUser.KpuRcd );
+            success?.Invoke( false , autorize );
         }
 
         /// <summary>
@@ -290,8 +290,8 @@ namespace Authorization
                                         if ( registerData.ConnectionSecurity != null && registerData.ConnectionSecurity.SecurityType == 1 )
                                         {
                                             var urlapi = Xamarin.Essentials.Preferences.Get( "ServerURL" , "" );
-                                            var uristr = new UriBuilder( urlapi ) { Scheme = "https" , Port = registerData.ConnectionSecurity.SecurityPort };
-                                            urlapi = uristr.Uri.AbsoluteUri;
+                                            var uriBuilder = new UriBuilder( urlapi ) { Scheme = "https" , Port = registerData.ConnectionSecurity.SecurityPort };
+                                            urlapi = uriBuilder.Uri.AbsoluteUri;
                                             if ( !string.IsNullOrEmpty( urlapi ) )
                                                 if ( urlapi[ urlapi.Length - 1 ] == '/' )
                                                     urlapi = urlapi.Remove( urlapi.Length - 1 );
