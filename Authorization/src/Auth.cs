@@ -206,8 +206,7 @@ namespace Authorization
             }
             catch ( Exception )
             {
-                string errMsg = Errors.DataProcessingError;
-                success.Invoke( true , errMsg );
+                success.Invoke( true , Errors.DataProcessingError );
             }
         }
 
@@ -243,8 +242,7 @@ namespace Authorization
             }
             catch ( Exception )
             {
-                string errMsg = Errors.DataProcessingError;
-                success.Invoke( true , errMsg );
+                success.Invoke( true , Errors.DataProcessingError );
             }
         }
 
@@ -393,8 +391,7 @@ namespace Authorization
             }
             catch ( Exception )
             {
-                string errMsg = Errors.DataProcessingError;
-                success.Invoke( true , errMsg );
+                success.Invoke( true , Errors.DataProcessingError );
             }
         }
 
@@ -600,8 +597,7 @@ namespace Authorization
             }
             catch ( Exception )
             {
-                string errMsg = Errors.DataProcessingError;
-                success.Invoke( true , errMsg );
+                success.Invoke( true , Errors.DataProcessingError );
             }
         }
 
@@ -703,8 +699,7 @@ namespace Authorization
             }
             catch ( Exception )
             {
-                string errMsg = Errors.DataProcessingError;
-                success.Invoke( true , errMsg );
+                success.Invoke( true , Errors.DataProcessingError );
             }
         }
 
@@ -759,8 +754,7 @@ namespace Authorization
             }
             catch ( Exception )
             {
-                string errMsg = Errors.DataProcessingError;
-                success.Invoke( true , errMsg );
+                success.Invoke( true , Errors.DataProcessingError );
             }
         }
 
@@ -829,8 +823,7 @@ namespace Authorization
             }
             catch ( Exception )
             {
-                string errMsg = Errors.DataProcessingError;
-                success?.Invoke( true , errMsg );
+                success?.Invoke( true , Errors.DataProcessingError );
             }
         }
 
@@ -878,8 +871,7 @@ namespace Authorization
             }
             catch ( Exception )
             {
-                string errMsg = Errors.DataProcessingError;
-                success.Invoke( true , errMsg );
+                success.Invoke( true , Errors.DataProcessingError );
             }
         }
 
@@ -919,8 +911,7 @@ namespace Authorization
             }
             catch ( Exception )
             {
-                string errMsg = Errors.DataProcessingError;
-                success.Invoke( true , errMsg );
+                success.Invoke( true , Errors.DataProcessingError );
             }
         }
 
@@ -968,8 +959,7 @@ namespace Authorization
             }
             catch ( Exception )
             {
-                string errMsg = Errors.DataProcessingError;
-                success.Invoke( true , errMsg );
+                success.Invoke( true , Errors.DataProcessingError );
             }
         }
 
@@ -1017,8 +1007,7 @@ namespace Authorization
             }
             catch ( Exception )
             {
-                string errMsg = Errors.DataProcessingError;
-                success.Invoke( true , errMsg );
+                success.Invoke( true , Errors.DataProcessingError );
             }
         }
 
@@ -1060,8 +1049,7 @@ namespace Authorization
             }
             catch ( Exception )
             {
-                string errMsg = Errors.DataProcessingError;
-                success.Invoke( true , errMsg );
+                success.Invoke( true , Errors.DataProcessingError );
             }
         }
 
@@ -1294,8 +1282,7 @@ namespace Authorization
             }
             catch ( Exception )
             {
-                string errMsg = Errors.DataProcessingError;
-                success.Invoke( true , errMsg );
+                success.Invoke( true , Errors.DataProcessingError );
             }
         }
     }
