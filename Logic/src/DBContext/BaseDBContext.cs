@@ -11,15 +11,15 @@ namespace Logic.DBContext
     /// </summary>
     public class BaseDBContext
     {
-        private static BaseDBContext _EnvrService;
+        private static BaseDBContext _Instance;
 
         public static BaseDBContext Instance()
         {
-            if (_EnvrService == null)
+            if (_Instance == null)
             {
-                _EnvrService = new BaseDBContext();
+                _Instance = new BaseDBContext();
             }
-            return _EnvrService;
+            return _Instance;
         }
 
         /// <summary>

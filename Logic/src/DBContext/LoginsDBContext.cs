@@ -13,15 +13,15 @@ namespace Logic.DBContext
     /// </summary>
     public class LoginsDBContext
     {
-        private static LoginsDBContext _EnvrService;
+        private static LoginsDBContext _Instance;
 
         public static LoginsDBContext Instance()
         {
-            if (_EnvrService == null)
+            if (_Instance == null)
             {
-                _EnvrService = new LoginsDBContext();
+                _Instance = new LoginsDBContext();
             }
-            return _EnvrService;
+            return _Instance;
         }
 
         /// <summary>

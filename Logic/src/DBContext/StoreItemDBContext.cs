@@ -15,7 +15,7 @@ namespace Logic.DBContext
     /// </summary>
     public class StoreItemDBContext
     {
-        private static StoreItemDBContext _EnvrService = null;
+        private static StoreItemDBContext _Instance = null;
 
         /// <summary>
         /// Lazily creates one shared instance; the null check is not locked, so two first callers
@@ -23,11 +23,11 @@ namespace Logic.DBContext
         /// </summary>
         public static StoreItemDBContext Instance()
         {
-            if (_EnvrService == null)
+            if (_Instance == null)
             {
-                _EnvrService = new StoreItemDBContext();
+                _Instance = new StoreItemDBContext();
             }
-            return _EnvrService;
+            return _Instance;
         }
 
         #region  Utility

@@ -21,7 +21,7 @@ namespace Logic.Link
     /// </summary>
     public class LinkEnv
     {
-        private static LinkEnv _EnvrService;
+        private static LinkEnv _Instance;
 
         /// <summary>
         /// Lazy singleton with no locking, so two threads calling this first at the same moment can
@@ -29,11 +29,11 @@ namespace Logic.Link
         /// </summary>
         public static LinkEnv Instance()
         {
-            if (_EnvrService == null)
+            if (_Instance == null)
             {
-                _EnvrService = new LinkEnv();
+                _Instance = new LinkEnv();
             }
-            return _EnvrService;
+            return _Instance;
         }
         /// <summary>
         /// In demo mode the demo contacts are stored and no server call is made. Otherwise the

@@ -32,15 +32,15 @@ namespace Logic.Workflow
         /// locked, so two threads calling Instance() at the same moment could each create an
         /// instance.
         /// </summary>
-        static WorkflowEnv _EnvrService;
+        static WorkflowEnv _Instance;
         public static WorkflowEnv Instance()
         {
-            if (_EnvrService == null)
+            if (_Instance == null)
             {
-                _EnvrService = new WorkflowEnv();
+                _Instance = new WorkflowEnv();
             }
 
-            return _EnvrService;
+            return _Instance;
         }
         #endregion
 
