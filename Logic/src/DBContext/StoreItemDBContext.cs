@@ -228,13 +228,11 @@ namespace Logic.DBContext
 
             try
             {
-                var records = await context.StoreItems.AsNoTracking().ToListAsync();
-                return records;
+                return await context.StoreItems.AsNoTracking().ToListAsync();
             }
             catch
             {
-                var records = new List<StoreItem>();
-                return records;
+                return new List<StoreItem>();
             }
         }
     }

@@ -181,8 +181,7 @@ namespace Logic.Link
             }
             catch (Exception e)
             {
-                String msg = Errors.DataProcessingError;
-                success.Invoke(true, msg);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
 
@@ -336,8 +335,7 @@ namespace Logic.Link
             }
             catch (Exception e)
             {
-                String msg = Errors.DataProcessingError;
-                success.Invoke(true, msg);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
 
@@ -445,8 +443,7 @@ namespace Logic.Link
             }
             catch (Exception e)
             {
-                String msg = Errors.DataProcessingError;
-                success.Invoke(true, msg);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
 
@@ -546,8 +543,7 @@ namespace Logic.Link
             }
             catch (Exception e)
             {
-                String msg = Errors.DataProcessingError;
-                success.Invoke(true, msg);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
     }

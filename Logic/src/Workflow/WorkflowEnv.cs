@@ -234,8 +234,7 @@ namespace Logic.Workflow
             {
                 // Anything thrown while the request is being set up is reported as a generic
                 // processing error. The exception text is not exposed.
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
 
 
@@ -429,8 +428,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
 
         }
@@ -607,8 +605,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
 
         }
@@ -784,8 +781,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
 
@@ -911,8 +907,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
 
@@ -1086,8 +1081,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
 
@@ -1259,8 +1253,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
         /// <summary>
@@ -1457,8 +1450,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
 
@@ -1633,8 +1625,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
 
@@ -1804,8 +1795,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
 
@@ -1978,8 +1968,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
 
@@ -2097,8 +2086,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
 
@@ -2245,8 +2233,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
 
@@ -2414,8 +2401,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
 
@@ -2520,8 +2506,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
         /// <summary>
@@ -2626,8 +2611,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
 
@@ -2730,8 +2714,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
 
@@ -2833,8 +2816,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
 
@@ -3008,8 +2990,7 @@ namespace Logic.Workflow
             }
             catch (Exception ex)
             {
-                string messageError = Errors.DataProcessingError;
-                success.Invoke(true, messageError);
+                success.Invoke(true, Errors.DataProcessingError);
             }
         }
 
