@@ -69,12 +69,12 @@ namespace Logic.DBContext
                 // counts as a separate row.
                 var recordDB = !context.StoreItems.Any(dbStore => dbStore.StoreItemId == record.StoreItemId && dbStore.RTYPE == record.RTYPE) ? record : null;
 
-                foreach (var items in context.StoreItems.Where(dbStore => record.StoreItemId == dbStore.StoreItemId && record.RTYPE == dbStore.RTYPE))
+                foreach (var dbItem in context.StoreItems.Where(dbStore => record.StoreItemId == dbStore.StoreItemId && record.RTYPE == dbStore.RTYPE))
                 {
-                    var item = record.StoreItemId == items.StoreItemId ? record : null;
+                    var item = record.StoreItemId == dbItem.StoreItemId ? record : null;
                     if (item != null)
                     {
-                        item.StoreItemId = items.StoreItemId;
+                        item.StoreItemId = dbItem.StoreItemId;
                         context.Update(item);
                     }
                 }
@@ -98,11 +98,11 @@ namespace Logic.DBContext
                 // StoreItemId onto the record so the update targets the existing row.
                 var recordDB = !context.StoreItems.Any(dbStore => dbStore.ID == record.ID && dbStore.RTYPE == record.RTYPE) ? record : null;
 
-                foreach (var items in context.StoreItems.Where(dbStore => record.ID == dbStore.ID && record.RTYPE == dbStore.RTYPE))
+                foreach (var dbItem in context.StoreItems.Where(dbStore => record.ID == dbStore.ID && record.RTYPE == dbStore.RTYPE))
                 {
-                    if (record.ID == items.ID)
+                    if (record.ID == dbItem.ID)
                     {
-                        record.StoreItemId = items.StoreItemId;
+                        record.StoreItemId = dbItem.StoreItemId;
                         context.Update(record);
                     }
                 }
