@@ -65,10 +65,10 @@ namespace Logic.Workflow
                         List<MenuNode> respDocument = Core.Common.JSON.Deserialize<List<MenuNode>>(response.data);
                         // The tree is wrapped with idData 1 so that each save overwrites one fixed
                         // store record rather than piling up copies.
-                        MenuNodeModel fl = new MenuNodeModel() { Children = respDocument, idData = 1 };
+                        MenuNodeModel menuTree = new MenuNodeModel() { Children = respDocument, idData = 1 };
                         // The demo data is written to the cache as well, so switching to Local
                         // afterwards returns it.
-                        await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(fl.Item, (bool ItemError) =>
+                        await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(menuTree.Item, (bool ItemError) =>
                         {
                             if (!ItemError)
                             {
@@ -154,11 +154,11 @@ namespace Logic.Workflow
                                 try
                                 {
                                     List<MenuNode> respDocument = Core.Common.JSON.Deserialize<List<MenuNode>>(res.data);
-                                    MenuNodeModel fl = new MenuNodeModel() { Children = respDocument, idData = 1 };
+                                    MenuNodeModel menuTree = new MenuNodeModel() { Children = respDocument, idData = 1 };
                                     // The fresh tree is cached before the callback fires, so an
                                     // offline session started later can read it back through the
                                     // Local branch.
-                                    await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(fl.Item, (bool ItemError) =>
+                                    await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(menuTree.Item, (bool ItemError) =>
                                     {
                                         if (!ItemError)
                                         {
@@ -926,8 +926,8 @@ namespace Logic.Workflow
                         List<DocumentRoute> documentRoutes = DemoWorkflow.Instance().GetHistoryProcess();
                         // Demo history is stored under id 0, not the requested document, so a
                         // later Local lookup by a real DocFlw_Rcd will not find it.
-                        DocumentRoutesStoreItem fl = new DocumentRoutesStoreItem(0, documentRoutes);
-                        await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(fl.Item, (bool ItemError) =>
+                        DocumentRoutesStoreItem routes = new DocumentRoutesStoreItem(0, documentRoutes);
+                        await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(routes.Item, (bool ItemError) =>
                         {
                             if (!ItemError)
                             {
@@ -1337,8 +1337,8 @@ namespace Logic.Workflow
                                                     // The whole list is written back under the same
                                                     // DocFlw_Rcd, so AddOrUpdateRecordsAsync replaces
                                                     // the earlier entry rather than adding a second one.
-                                                    MessageDiscussStoreItem messages_Save_fl = new MessageDiscussStoreItem(DocFlw_Rcd, messageDiscussStoreItem.Data);
-                                                    await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(messages_Save_fl.Item, (bool ItemError) =>
+                                                    MessageDiscussStoreItem messagesToSave = new MessageDiscussStoreItem(DocFlw_Rcd, messageDiscussStoreItem.Data);
+                                                    await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(messagesToSave.Item, (bool ItemError) =>
                                                     {
                                                         if (!ItemError)
                                                         {
@@ -1357,10 +1357,10 @@ namespace Logic.Workflow
                                                     // With no cache entry for this document yet, a new
                                                     // single-item list is started from the server's copy
                                                     // of the message.
-                                                    List<MessageDiscuss> messageDiscussStoreItem = new List<MessageDiscuss>();
-                                                    messageDiscussStoreItem.Add(messages);
-                                                    MessageDiscussStoreItem messages_Save_fl = new MessageDiscussStoreItem(DocFlw_Rcd, messageDiscussStoreItem);
-                                                    await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(messages_Save_fl.Item, (bool ItemError) =>
+                                                    List<MessageDiscuss> messageList = new List<MessageDiscuss>();
+                                                    messageList.Add(messages);
+                                                    MessageDiscussStoreItem messagesToSave = new MessageDiscussStoreItem(DocFlw_Rcd, messageList);
+                                                    await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(messagesToSave.Item, (bool ItemError) =>
                                                     {
                                                         if (!ItemError)
                                                         {
@@ -1512,8 +1512,8 @@ namespace Logic.Workflow
                                                             messageDiscussStoreItem.Data.Add(messages);
                                                         }
 
-                                                        MessageDiscussStoreItem messages_Save_fl = new MessageDiscussStoreItem(DocFlw_Rcd, messageDiscussStoreItem.Data);
-                                                        await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(messages_Save_fl.Item, (bool ItemError) =>
+                                                        MessageDiscussStoreItem messagesToSave = new MessageDiscussStoreItem(DocFlw_Rcd, messageDiscussStoreItem.Data);
+                                                        await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(messagesToSave.Item, (bool ItemError) =>
                                                         {
                                                             if (!ItemError)
                                                             {
@@ -1532,10 +1532,10 @@ namespace Logic.Workflow
                                                     {
                                                         // No cached discussion exists for this document yet,
                                                         // so a list holding just the new message is created.
-                                                        List<MessageDiscuss> messageDiscussStoreItem = new List<MessageDiscuss>();
-                                                        messageDiscussStoreItem.Add(messages);
-                                                        MessageDiscussStoreItem messages_Save_fl = new MessageDiscussStoreItem(DocFlw_Rcd, messageDiscussStoreItem);
-                                                        await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(messages_Save_fl.Item, (bool ItemError) =>
+                                                        List<MessageDiscuss> messageList = new List<MessageDiscuss>();
+                                                        messageList.Add(messages);
+                                                        MessageDiscussStoreItem messagesToSave = new MessageDiscussStoreItem(DocFlw_Rcd, messageList);
+                                                        await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(messagesToSave.Item, (bool ItemError) =>
                                                         {
                                                             if (!ItemError)
                                                             {
@@ -1683,8 +1683,8 @@ namespace Logic.Workflow
                                                             messageDiscussStoreItem.Data.Remove(messageDiscuss);
                                                         }
 
-                                                        MessageDiscussStoreItem messages_Save_fl = new MessageDiscussStoreItem(DocFlw_Rcd, messageDiscussStoreItem.Data);
-                                                        await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(messages_Save_fl.Item, (bool ItemError) =>
+                                                        MessageDiscussStoreItem messagesToSave = new MessageDiscussStoreItem(DocFlw_Rcd, messageDiscussStoreItem.Data);
+                                                        await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(messagesToSave.Item, (bool ItemError) =>
                                                         {
                                                             if (!ItemError)
                                                             {
@@ -1703,9 +1703,9 @@ namespace Logic.Workflow
                                                         // With no cache entry, an empty list is stored, so a
                                                         // later cached read for this document finds an entry
                                                         // with no messages.
-                                                        List<MessageDiscuss> messageDiscussStoreItem = new List<MessageDiscuss>();
-                                                        MessageDiscussStoreItem messages_Save_fl = new MessageDiscussStoreItem(DocFlw_Rcd, messageDiscussStoreItem);
-                                                        await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(messages_Save_fl.Item, (bool ItemError) =>
+                                                        List<MessageDiscuss> messageList = new List<MessageDiscuss>();
+                                                        MessageDiscussStoreItem messagesToSave = new MessageDiscussStoreItem(DocFlw_Rcd, messageList);
+                                                        await DBContext.StoreItemDBContext.Instance().AddOrUpdateRecordsAsync(messagesToSave.Item, (bool ItemError) =>
                                                         {
                                                             if (!ItemError)
                                                             {
