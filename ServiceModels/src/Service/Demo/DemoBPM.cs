@@ -12,7 +12,7 @@ namespace Service.Demo
     /// </summary>
     public class DemoBPM
     {
-        private static DemoBPM _EnvrService;
+        private static DemoBPM _Instance;
 
         /// <summary>
         /// Lazily creates one shared instance. The null check is not locked, so two threads calling
@@ -21,11 +21,11 @@ namespace Service.Demo
         /// </summary>
         public static DemoBPM Instance()
         {
-            if (_EnvrService == null)
+            if (_Instance == null)
             {
-                _EnvrService = new DemoBPM();
+                _Instance = new DemoBPM();
             }
-            return _EnvrService;
+            return _Instance;
         }
 
         /// <summary>

@@ -18,14 +18,14 @@ namespace Service.Demo
         /// Lazily created on the first Instance() call and reused afterwards. The constructor is
         /// public, so other instances can still be created directly.
         /// </summary>
-        private static DemoCabinet _EnvrService;
+        private static DemoCabinet _Instance;
         public static DemoCabinet Instance()
         {
-            if (_EnvrService == null)
+            if (_Instance == null)
             {
-                _EnvrService = new DemoCabinet();
+                _Instance = new DemoCabinet();
             }
-            return _EnvrService;
+            return _Instance;
         }
         #endregion
 

@@ -10,15 +10,15 @@ namespace Service.Demo
     /// </summary>
     public class DemoLink
     {
-        private static DemoLink _EnvrService;
+        private static DemoLink _Instance;
 
         public static DemoLink Instance()
         {
-            if (_EnvrService == null)
+            if (_Instance == null)
             {
-                _EnvrService = new DemoLink();
+                _Instance = new DemoLink();
             }
-            return _EnvrService;
+            return _Instance;
         }
 
         /// <summary>

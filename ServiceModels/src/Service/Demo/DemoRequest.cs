@@ -17,7 +17,7 @@ namespace Service.Demo
             /// Created lazily by Instance and never reset, so all callers share one DemoRequest for
             /// the life of the process.
             /// </summary>
-            private static DemoRequest _EnvrService;
+            private static DemoRequest _Instance;
 
             // Returns our singleton.
             public static DemoRequest Instance()
@@ -25,12 +25,12 @@ namespace Service.Demo
                 // The check and the assignment are not locked, so two threads calling Instance for
                 // the first time at once can each create an instance. Nothing in this class holds
                 // state, so either one behaves the same.
-                if (DemoRequest._EnvrService == null)
+                if (DemoRequest._Instance == null)
                 {
-                    DemoRequest._EnvrService = new DemoRequest();
+                    DemoRequest._Instance = new DemoRequest();
                 }
 
-                return DemoRequest._EnvrService;
+                return DemoRequest._Instance;
             }
         
             public List<OrderGroup> GetOrderGroups() {

@@ -14,7 +14,7 @@ namespace Service.Demo
         /// <summary>
         /// Filled lazily by Instance(). After that, every caller shares the same object.
         /// </summary>
-        private static DemoStock _EnvrService;
+        private static DemoStock _Instance;
         /// <summary>
         /// Returns the shared instance and creates it on the first call. The class has no state
         /// besides this field. Each getter builds fresh lists, so callers can change the returned
@@ -23,11 +23,11 @@ namespace Service.Demo
         public static DemoStock Instance()
         {
             // Lazy creation: nothing is built until demo data is first asked for.
-            if (_EnvrService == null)
+            if (_Instance == null)
             {
-                _EnvrService = new DemoStock();
+                _Instance = new DemoStock();
             }
-            return _EnvrService;
+            return _Instance;
         }
 
 

@@ -13,18 +13,18 @@ namespace Service.Demo
         /// <summary>
         /// Holds the one shared instance, created by Instance on its first call.
         /// </summary>
-        private static DemoTask _EnvrService = null;
+        private static DemoTask _Instance = null;
 
         /// <summary>
         /// Creates the instance on the first call and returns that same object on every later call.
         /// </summary>
         public static DemoTask Instance()
         {
-            if (_EnvrService == null)
+            if (_Instance == null)
             {
-                _EnvrService = new DemoTask();
+                _Instance = new DemoTask();
             }
-            return _EnvrService;
+            return _Instance;
         }
 
         /// <summary>

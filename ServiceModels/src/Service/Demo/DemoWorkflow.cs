@@ -13,7 +13,7 @@ namespace Service.Demo
     /// </summary>
     public class DemoWorkflow
     {
-        private static DemoWorkflow _EnvrService;
+        private static DemoWorkflow _Instance;
 
         /// <summary>
         /// Lazy singleton without locking: two threads calling this at once can each create an
@@ -21,12 +21,12 @@ namespace Service.Demo
         /// </summary>
         public static DemoWorkflow Instance()
         {
-            if (_EnvrService == null)
+            if (_Instance == null)
             {
-                _EnvrService = new DemoWorkflow();
+                _Instance = new DemoWorkflow();
             }
 
-            return _EnvrService;
+            return _Instance;
         }
 
         public ApiResponce GetDocuments()
