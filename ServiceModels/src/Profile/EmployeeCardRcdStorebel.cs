@@ -25,14 +25,12 @@ namespace Service.Models.Profile
             // into this getter.
             get
             {
-                var res = new StoreItem
+                return new StoreItem
                 {
                     data = JSON.Serialize(this),
                     ID = this.idData,
                     RTYPE = StoreType.MOL_MBP
                 };
-
-                return res;
             }
         }
     }

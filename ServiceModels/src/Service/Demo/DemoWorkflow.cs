@@ -39,10 +39,9 @@ namespace Service.Demo
 
             using (var reader = new System.IO.StreamReader(stream))
             {
-                var result = reader.ReadToEnd();
                 // Every method reads the whole resource and deserializes it on each call, so
                 // callers get a fresh object graph every time.
-                return JSON.Deserialize<ApiResponce>(result);
+                return JSON.Deserialize<ApiResponce>(reader.ReadToEnd());
             }
         }
 
@@ -53,8 +52,7 @@ namespace Service.Demo
 
             using (var reader = new System.IO.StreamReader(stream))
             {
-                var result = reader.ReadToEnd();
-                return JSON.Deserialize<ApiResponce>(result);
+                return JSON.Deserialize<ApiResponce>(reader.ReadToEnd());
             }
         }
 
@@ -65,8 +63,7 @@ namespace Service.Demo
 
             using (var reader = new System.IO.StreamReader(stream))
             {
-                var result = reader.ReadToEnd();
-                return JSON.Deserialize<DocumentModel>(result);
+                return JSON.Deserialize<DocumentModel>(reader.ReadToEnd());
             }
         }
 
@@ -77,9 +74,8 @@ namespace Service.Demo
 
             using (var reader = new System.IO.StreamReader(stream))
             {
-                var result = reader.ReadToEnd();
                 // The routes resource holds a bare JSON array, not an ApiResponce envelope.
-                return JSON.Deserialize<List<DocumentRoute>>(result);
+                return JSON.Deserialize<List<DocumentRoute>>(reader.ReadToEnd());
             }
         }
 
@@ -90,8 +86,7 @@ namespace Service.Demo
 
             using (var reader = new System.IO.StreamReader(stream))
             {
-                var result = reader.ReadToEnd();
-                return JSON.Deserialize<List<MessageDiscuss>>(result);
+                return JSON.Deserialize<List<MessageDiscuss>>(reader.ReadToEnd());
             }
         }
 
@@ -102,8 +97,7 @@ namespace Service.Demo
 
             using (var reader = new System.IO.StreamReader(stream))
             {
-                var result = reader.ReadToEnd();
-                return JSON.Deserialize<BlankModel>(result);
+                return JSON.Deserialize<BlankModel>(reader.ReadToEnd());
             }
         }
 
@@ -114,8 +108,7 @@ namespace Service.Demo
 
             using (var reader = new System.IO.StreamReader(stream))
             {
-                var result = reader.ReadToEnd();
-                return JSON.Deserialize<DocumentFormModel>(result);
+                return JSON.Deserialize<DocumentFormModel>(reader.ReadToEnd());
             }
         }
 
@@ -126,8 +119,7 @@ namespace Service.Demo
 
             using (var reader = new System.IO.StreamReader(stream))
             {
-                var result = reader.ReadToEnd();
-                return JSON.Deserialize<AttachmentLink>(result);
+                return JSON.Deserialize<AttachmentLink>(reader.ReadToEnd());
             }
         }
 
@@ -138,10 +130,9 @@ namespace Service.Demo
 
             using (var reader = new System.IO.StreamReader(stream))
             {
-                var result = reader.ReadToEnd();
                 // The stamps resource is a bare array, so it is wrapped here in
                 // BusinessProcessStamp to match the shape the other calls return.
-                return new BusinessProcessStamp() { Result = JSON.Deserialize<List<BusinessProcessStampModel>>(result)}; 
+                return new BusinessProcessStamp() { Result = JSON.Deserialize<List<BusinessProcessStampModel>>(reader.ReadToEnd())}; 
             }
         }
 
