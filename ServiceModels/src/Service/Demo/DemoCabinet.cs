@@ -339,7 +339,7 @@ namespace Service.Demo
         /// </summary>
         public TPCabOrdersInfo Orders()
         {
-            var x = new TPCabOrdersInfo()
+            var ordersInfo = new TPCabOrdersInfo()
             {
                 orders = new List<TPCabOrder>
                 {
@@ -731,7 +731,7 @@ namespace Service.Demo
             };
             // rewards and penaltis are empty lists rather than null, so consumers can iterate them
             // without checks.
-            return x;
+            return ordersInfo;
         }
 
         /// <summary>
@@ -843,15 +843,15 @@ namespace Service.Demo
         /// </summary>
         public OsnKrtSelModelDTOStorebel MOL_OS()
         {
-            var x = new List<OsnKrtSelModelDTO>();
-            x.Add(new OsnKrtSelModelDTO { Name = Lang.Text("Будівля", "Здание"),InvNum = "101300015", KolO = 1.0M });
-            x.Add(new OsnKrtSelModelDTO { Name = Lang.Text("Автомобіль Mazda","Автомобиль Mazda"), InvNum = "101501012", KolO = 1.0M });
-            x.Add(new OsnKrtSelModelDTO { Name = Lang.Text("Автомобіль Volkswagen", "Автомобиль Volkswagen"), InvNum = "101501013", KolO = 1.0M });
-            x.Add(new OsnKrtSelModelDTO { Name = Lang.Text("Термінальна станція","Терминальная станция"), InvNum = "101401236", KolO = 3.0M });
-            x.Add(new OsnKrtSelModelDTO { Name = Lang.Text("Сервер для системи","Сервер для системы"), InvNum = "101401232", KolO = 2.0M });
-            x.Add(new OsnKrtSelModelDTO { Name = Lang.Text("Комп'ютер","Компьютер"), InvNum = "101400001", KolO = 1.0M });
-            x.Add(new OsnKrtSelModelDTO { Name = Lang.Text("Кондиціонер","Кондиционер"), InvNum = "101405632", KolO = 1.0M });
-            return new OsnKrtSelModelDTOStorebel() { ListData = x };
+            var assets = new List<OsnKrtSelModelDTO>();
+            assets.Add(new OsnKrtSelModelDTO { Name = Lang.Text("Будівля", "Здание"),InvNum = "101300015", KolO = 1.0M });
+            assets.Add(new OsnKrtSelModelDTO { Name = Lang.Text("Автомобіль Mazda","Автомобиль Mazda"), InvNum = "101501012", KolO = 1.0M });
+            assets.Add(new OsnKrtSelModelDTO { Name = Lang.Text("Автомобіль Volkswagen", "Автомобиль Volkswagen"), InvNum = "101501013", KolO = 1.0M });
+            assets.Add(new OsnKrtSelModelDTO { Name = Lang.Text("Термінальна станція","Терминальная станция"), InvNum = "101401236", KolO = 3.0M });
+            assets.Add(new OsnKrtSelModelDTO { Name = Lang.Text("Сервер для системи","Сервер для системы"), InvNum = "101401232", KolO = 2.0M });
+            assets.Add(new OsnKrtSelModelDTO { Name = Lang.Text("Комп'ютер","Компьютер"), InvNum = "101400001", KolO = 1.0M });
+            assets.Add(new OsnKrtSelModelDTO { Name = Lang.Text("Кондиціонер","Кондиционер"), InvNum = "101405632", KolO = 1.0M });
+            return new OsnKrtSelModelDTOStorebel() { ListData = assets };
         }
         #endregion
 
@@ -862,10 +862,10 @@ namespace Service.Demo
         /// </summary>
         public EmployeeCardRcdStorebel MOL_MBP()
         {
-            var x = new List<EmployeeCardRcd>();
-            x.Add(new EmployeeCardRcd { Nomenclature = new ObjectModel { Name = Lang.Text("Стіл","Стол")},    InventoryNumber = "204521788", Quantity = 20 });
-            x.Add(new EmployeeCardRcd { Nomenclature = new ObjectModel { Name = Lang.Text("Стілець","Стул")}, InventoryNumber = "204587441", Quantity = 20 });
-            return new EmployeeCardRcdStorebel() { ListData = x };
+            var cards = new List<EmployeeCardRcd>();
+            cards.Add(new EmployeeCardRcd { Nomenclature = new ObjectModel { Name = Lang.Text("Стіл","Стол")},    InventoryNumber = "204521788", Quantity = 20 });
+            cards.Add(new EmployeeCardRcd { Nomenclature = new ObjectModel { Name = Lang.Text("Стілець","Стул")}, InventoryNumber = "204587441", Quantity = 20 });
+            return new EmployeeCardRcdStorebel() { ListData = cards };
         }
         #endregion
 
@@ -878,8 +878,8 @@ namespace Service.Demo
         /// </summary>
         public StorCardsBaseStorebel MOL_KSU()
         {
-            var x = new List<StorCardsBase>();
-            x.Add( new StorCardsBase 
+            var cards = new List<StorCardsBase>();
+            cards.Add( new StorCardsBase 
             { 
                 Rcd     = 1, 
                 Nom     = new SklNomShortSpr 
@@ -907,7 +907,7 @@ namespace Service.Demo
 
             // The second card's extra barcode equals its code. The same holds for the cards that
             // follow.
-            x.Add( new StorCardsBase 
+            cards.Add( new StorCardsBase 
             { 
                 Rcd     = 2, 
                 Nom     = new SklNomShortSpr 
@@ -933,7 +933,7 @@ namespace Service.Demo
                 Attrs   = new List<Attr> { new Attr { Name = "Країна", Values = "Україна" }, new Attr { Name = "Постачальник", Values = "ТОВ Соняшник" }, new Attr { Name = "Партія", Values = "23.05.2019" } } });
 
             // This card reuses Rcd 2 and StorRcd 2 from the previous card.
-            x.Add( new StorCardsBase 
+            cards.Add( new StorCardsBase 
             { 
                 Rcd     = 2, 
                 Nom     = new SklNomShortSpr 
@@ -958,7 +958,7 @@ namespace Service.Demo
                 StorRcd = 2, 
                 Attrs   = new List<Attr> { new Attr { Name = "Країна", Values = "Україна" }, new Attr { Name = "Постачальник", Values = "ТОВ Соняшник" }, new Attr { Name = "Партія", Values = "23.05.2019" } } });
 
-            x.Add( new StorCardsBase 
+            cards.Add( new StorCardsBase 
             { 
                 Rcd     = 2, 
                 Nom     = new SklNomShortSpr 
@@ -983,7 +983,7 @@ namespace Service.Demo
                 StorRcd = 2, 
                 Attrs   = new List<Attr> { new Attr { Name = "Країна", Values = "Україна" }, new Attr { Name = "Постачальник", Values = "ТОВ Соняшник" }, new Attr { Name = "Партія", Values = "23.05.2019" } } });
 
-            x.Add( new StorCardsBase 
+            cards.Add( new StorCardsBase 
             { 
                 Rcd     = 2, 
                 Nom     = new SklNomShortSpr 
@@ -1009,7 +1009,7 @@ namespace Service.Demo
                 Attrs   = new List<Attr> { new Attr { Name = "Країна", Values = "Україна" }, new Attr { Name = "Постачальник", Values = "ТОВ Соняшник" }, new Attr { Name = "Партія", Values = "23.05.2019" } } });
 
             // Wrapped in the Storebel container, whose ListData is what GetDemoData serializes.
-            return new StorCardsBaseStorebel() { ListData = x };
+            return new StorCardsBaseStorebel() { ListData = cards };
         }
         #endregion
 

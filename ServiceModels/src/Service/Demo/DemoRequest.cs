@@ -45,28 +45,28 @@ namespace Service.Demo
 
         public List<Order> GetOrders()
         {
-            var r = new List<Order>();
+            var orders = new List<Order>();
               
                     // Dates are taken from DateTime.Now at call time, so the orders keep the same
                     // distance from the present however late the list is built. The first one is 4
                     // h 2 min ahead: called at 10:00 it gets 14:02.
-                    r.Add(new Order() { Rcd = 1, Number = 123434, Date = DateTime.Now.AddHours(4).AddMinutes(2), Addr = "Київ,вулиця Тестова,1", Summ = 120, Status = OrdewrStatus.New });
+                    orders.Add(new Order() { Rcd = 1, Number = 123434, Date = DateTime.Now.AddHours(4).AddMinutes(2), Addr = "Київ,вулиця Тестова,1", Summ = 120, Status = OrdewrStatus.New });
                     // Every order shares Rcd 1 and Number 123434, so neither field tells these
                     // orders apart. Code that looks an order up or removes one by either value
                     // reaches the first match only.
-                    r.Add(new Order() { Rcd = 1, Number = 123434, Date = DateTime.Now.AddHours(2).AddMinutes(30), Addr = "Киев,просп.Примерный,10", Summ = 340, Status = OrdewrStatus.InProcess });
-                    r.Add(new Order() { Rcd = 1, Number = 123434, Date = DateTime.Now.AddHours(1).AddMinutes(12), Addr = "Киев,бульвар Зразковий, 20", Summ = 76, Status = OrdewrStatus.InProcess });
+                    orders.Add(new Order() { Rcd = 1, Number = 123434, Date = DateTime.Now.AddHours(2).AddMinutes(30), Addr = "Киев,просп.Примерный,10", Summ = 340, Status = OrdewrStatus.InProcess });
+                    orders.Add(new Order() { Rcd = 1, Number = 123434, Date = DateTime.Now.AddHours(1).AddMinutes(12), Addr = "Киев,бульвар Зразковий, 20", Summ = 76, Status = OrdewrStatus.InProcess });
                     // Both parts of the offset carry the sign, giving 1 h 7 min in the past. This
                     // order and the next two lie behind the call time, and only their statuses
                     // differ.
-                    r.Add(new Order() { Rcd = 1, Number = 123434, Date = DateTime.Now.AddHours(-1).AddMinutes(-7), Addr = "Киев,вулиця Умовна, 30", Summ = 160, Status = OrdewrStatus.Completed });
-                    r.Add(new Order() { Rcd = 1, Number = 123434, Date = DateTime.Now.AddHours(-4).AddMinutes(-12), Addr = "Киев,вулиця Вигадана, 40А", Summ = 300, Status = OrdewrStatus.Expired });
+                    orders.Add(new Order() { Rcd = 1, Number = 123434, Date = DateTime.Now.AddHours(-1).AddMinutes(-7), Addr = "Киев,вулиця Умовна, 30", Summ = 160, Status = OrdewrStatus.Completed });
+                    orders.Add(new Order() { Rcd = 1, Number = 123434, Date = DateTime.Now.AddHours(-4).AddMinutes(-12), Addr = "Киев,вулиця Вигадана, 40А", Summ = 300, Status = OrdewrStatus.Expired });
                     // The signs here are mixed, so this lands 4 h 35 min in the past, not 5 h 25
                     // min: at 10:00 that is 05:25.
-                    r.Add(new Order() { Rcd = 1, Number = 123434, Date = DateTime.Now.AddHours(-5).AddMinutes(25), Addr = "Киев,вулиця Пробна, 50А", Summ = 120, Status = OrdewrStatus.Completed });
+                    orders.Add(new Order() { Rcd = 1, Number = 123434, Date = DateTime.Now.AddHours(-5).AddMinutes(25), Addr = "Киев,вулиця Пробна, 50А", Summ = 120, Status = OrdewrStatus.Completed });
                     
 
-            return r;
+            return orders;
         }
 
         /// <summary>
