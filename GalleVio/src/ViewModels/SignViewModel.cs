@@ -236,11 +236,11 @@ namespace GalleVio.ViewModels
             set { SetProperty(ref isEnebledSign, value); }
         }
 
-        bool isEnebledPassSign;
+        bool isDisabledPassSign;
         public bool IsDisabledPassSign
         {
-            get { return isEnebledPassSign; }
-            set { SetProperty(ref isEnebledPassSign, value); }
+            get { return isDisabledPassSign; }
+            set { SetProperty(ref isDisabledPassSign, value); }
         }
 
         bool isVisibleAddCert;
@@ -471,10 +471,10 @@ namespace GalleVio.ViewModels
                     // check. If the conversion throws or returns nothing, the failure is only
                     // logged and the raw .jks bytes stay in use, so the password check below
                     // decides the outcome.
-                    var test = Core.Crypto.ConvertJks(PairKey.Value, Pass);
-                    if (test != null && test.Length > 0)
+                    var converted = Core.Crypto.ConvertJks(PairKey.Value, Pass);
+                    if (converted != null && converted.Length > 0)
                     {
-                        key = new SecretKey(test, PairKey.Key);
+                        key = new SecretKey(converted, PairKey.Key);
                     }
                 } catch(Exception e) {
                     Core.Logger.LogException("Pfx", e);
