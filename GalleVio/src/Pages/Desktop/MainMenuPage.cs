@@ -25,12 +25,12 @@ namespace GalleVio.Pages.Desktop
     public class MainMenuPage : ISBaseContentPage
     {
         public GalleVio.Views.MainMenuView ViewMainMenu;
-        public ImageButton ContactsIcon, StructUnitsIcon, SynchronizationIcon;
+        public ImageButton DiagramIcon, StructUnitsIcon, SynchronizationIcon;
         public MainMenuPage()
         {
             SetHeaderBackButton(false);
             SetHeaderMenuButton(true);
-            ContactsIcon = AddHeaderIcon(ImageSource.FromResource("GalleVio.Images.menu.process.png"), ContactsIcon_Click);
+            DiagramIcon = AddHeaderIcon(ImageSource.FromResource("GalleVio.Images.menu.process.png"), DiagramIcon_Click);
             StructUnitsIcon = AddHeaderIcon(ImageSource.FromResource("GalleVio.Images.menu.projects.png"), StructUnitsIcon_Click);
             SynchronizationIcon = AddHeaderIcon(ImageSource.FromResource("GalleVio.Images.icon.down.png"), SynchronizationIcon_Click);
             SetView();
@@ -374,9 +374,9 @@ namespace GalleVio.Pages.Desktop
         }
                 
         /// <summary>
-        /// Despite its name, this handler opens the diagram page.
+        /// Opens the process diagram page.
         /// </summary>
-        private void ContactsIcon_Click(object sender, EventArgs e)
+        private void DiagramIcon_Click(object sender, EventArgs e)
         {
             if (IsDissabledForm)
                 return;
