@@ -118,8 +118,7 @@ namespace GalleVio
         {
             // Only the top page of the navigation stack is checked; if it is not an
             // ISBaseContentPage, no mask is shown and the session is not checked at all.
-            Page page = Application.Current.MainPage.Navigation.NavigationStack.LastOrDefault();
-            ISBaseContentPage basePage = page as ISBaseContentPage;
+            ISBaseContentPage basePage = Application.Current.MainPage.Navigation.NavigationStack.LastOrDefault() as ISBaseContentPage;
             if (basePage != null)
             {
                 if (isShowMask)

@@ -140,8 +140,7 @@ namespace GalleVio.ViewModels
                     catch (Exception e)
                     {
                         Page.IsDissabledForm = false;
-                        var msg = Errors.UnableToParseServerResponse;
-                        Page.ShowMessage(Errors.Error, msg);
+                        Page.ShowMessage(Errors.Error, Errors.UnableToParseServerResponse);
                     }
                 }
                 else

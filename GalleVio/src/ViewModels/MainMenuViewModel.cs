@@ -180,9 +180,8 @@ namespace GalleVio.ViewModels
                         catch (Exception e)
                         {
                             Page.IsDissabledForm = false;
-                            var msg = Errors.UnableToParseServerResponse;
                             Page.HideMask();
-                            Page.ShowMessage(Errors.Error, msg);
+                            Page.ShowMessage(Errors.Error, Errors.UnableToParseServerResponse);
                         }
                     }
                     else
@@ -224,9 +223,8 @@ namespace GalleVio.ViewModels
                         catch (Exception e)
                         {
                             Page.IsDissabledForm = false;
-                            var msg = Errors.UnableToParseServerResponse;
                             Page.HideMask();
-                            Page.ShowMessage(Errors.Error, msg);
+                            Page.ShowMessage(Errors.Error, Errors.UnableToParseServerResponse);
                         }
                     }
                     else

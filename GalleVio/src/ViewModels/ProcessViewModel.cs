@@ -83,9 +83,8 @@ namespace GalleVio.ViewModels
                         }
                         catch (Exception e)
                         {
-                            var msg = Errors.UnableToParseServerResponse;
                             Page.IsDissabledForm = false;
-                            Page.ShowMessage(Errors.Error, msg);
+                            Page.ShowMessage(Errors.Error, Errors.UnableToParseServerResponse);
                             Page.HideMask();
                         }
                     }
@@ -157,9 +156,8 @@ namespace GalleVio.ViewModels
                             // The reply may have left no status to reset.
                             if (Page.DocumentModel.DocumentStatus != null)
                                 Page.DocumentModel.DocumentStatus.Rcd = 0;
-                            var msg = Errors.UnableToParseServerResponse;
                             Page.IsDissabledForm = false;
-                            Page.ShowMessage(Errors.Error, msg);
+                            Page.ShowMessage(Errors.Error, Errors.UnableToParseServerResponse);
                             Page.HideMask();
                         }
                     });

@@ -78,8 +78,6 @@ namespace GalleVio.Views
             layout.HeightRequest = StyleSize.ScreenSize.Height - 100;
             layout.WidthRequest = StyleSize.ScreenSize.Width - 50;
 
-            RelativeLayout container = layout;
-
 
             ContainerZoom = new ISPinchToZoomContainer()
             {
@@ -103,7 +101,7 @@ namespace GalleVio.Views
             });
             // The zoom container fills the whole popup layout. The close icon is added afterwards
             // so it draws on top.
-            container.Children.Add(
+            layout.Children.Add(
                ContainerZoom,
                Constraint.Constant(0),
                Constraint.Constant(0),
@@ -111,14 +109,14 @@ namespace GalleVio.Views
                Constraint.RelativeToParent(l => l.Height));
             // The close icon sits 10 from the top and right edges. In a 350-wide layout its x is
             // 350 - 40 - 10 = 300.
-            container.Children.Add(
+            layout.Children.Add(
                cardImage,
                Constraint.RelativeToParent((l) => { return l.Width - cardImage.WidthRequest - 10; }),
                Constraint.Constant(10),
                Constraint.Constant(cardImage.WidthRequest),
                Constraint.Constant(cardImage.HeightRequest));
 
-            AttachStack.Children.Add(container);
+            AttachStack.Children.Add(layout);
 
             greedWidth = StyleSize.ScreenSize.Width - 20;
 

@@ -116,9 +116,7 @@ namespace GalleVio.Pages.Desktop
             ISSlideButton slideButton = sender as ISSlideButton;
             if (slideButton != null)
             {
-                string typeStr = slideButton.TypeStr;
-
-                switch (typeStr)
+                switch (slideButton.TypeStr)
                 {
                     case "Settings":
                         Navigation.PushAsync(ISBaseContentPage.SettingsPage, true);

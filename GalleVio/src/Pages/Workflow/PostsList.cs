@@ -267,7 +267,6 @@ namespace GalleVio.Pages.Workflow
 
                 if (!error)
                 {
-                    string msg;
                     try
                     {
                         Resp = responce as RespDocumentModel;
@@ -281,10 +280,9 @@ namespace GalleVio.Pages.Workflow
                     catch (Exception)
                     {
                         IsDissabledForm = false;
-                        msg = Errors.UnableToParseServerResponse;
 
                         HideMask();
-                        ShowMessage(Errors.Error, msg, null);
+                        ShowMessage(Errors.Error, Errors.UnableToParseServerResponse, null);
                     }
                 }
                 else
