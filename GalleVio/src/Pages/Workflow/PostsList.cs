@@ -40,7 +40,7 @@ namespace GalleVio.Pages.Workflow
         ISGridControl grid;
         RespDocumentModel Resp;
         ListViewItemModel Item;
-        DataTable OrderDetailTable;
+        DataTable DocumentsTable;
         #endregion
 
         #region Constructors
@@ -60,7 +60,7 @@ namespace GalleVio.Pages.Workflow
             searchBar = new ISSearchBar();
             grid = new ISGridControl();
 
-            OrderDetailTable = new DataTable();
+            DocumentsTable = new DataTable();
             // One DataColumn slot per visible field, filled by position. A field type other than
             // the four handled gets an untyped slot and adds no grid column.
             DataColumn[] columns = new DataColumn[Resp.VisibleFields.Count];
@@ -121,7 +121,7 @@ namespace GalleVio.Pages.Workflow
                 i++;
             }
 
-            OrderDetailTable.Columns.AddRange(columns);
+            DocumentsTable.Columns.AddRange(columns);
             SetGrid();
 
             StackLayout parentStack = new StackLayout { VerticalOptions = LayoutOptions.FillAndExpand };
@@ -135,7 +135,7 @@ namespace GalleVio.Pages.Workflow
             // clears the rows.
             if (Resp != null)
             {
-                OrderDetailTable.Rows.Clear();
+                DocumentsTable.Rows.Clear();
 
                 foreach (List<object> posts in Resp.Records)
                 {
@@ -150,9 +150,9 @@ namespace GalleVio.Pages.Workflow
                         i++;
 					}
 
-                    OrderDetailTable.Rows.Add(postData);
+                    DocumentsTable.Rows.Add(postData);
                 }
-                grid.ItemsSource = OrderDetailTable;
+                grid.ItemsSource = DocumentsTable;
             }
         }
 
