@@ -123,7 +123,7 @@ namespace GalleVio.Views
             _grid = new ISGridControl();
 
 
-            var le = new List<AttachData>();
+            var rows = new List<AttachData>();
             // With no links the empty message is shown and the grid hidden. The grid still
             // receives an empty list.
             if (Page.DocumentModel.AttachmentLinks != null && Page.DocumentModel.AttachmentLinks.Count > 0)
@@ -135,7 +135,7 @@ namespace GalleVio.Views
                     // A trailing extension is stripped from the display name. "a.jpg" with ".jpg"
                     // gives "a", "a.jpg.jpg" gives "a.jpg".
                     string name = string.IsNullOrEmpty(item.FileExtension) || !item.Name.EndsWith(item.FileExtension) ? item.Name : item.Name.Remove(item.Name.Length - item.FileExtension.Length);
-                    le.Add(new AttachData { Item = item, Name = name, File = item.FileName, Type = item.FileExtension });
+                    rows.Add(new AttachData { Item = item, Name = name, File = item.FileName, Type = item.FileExtension });
                 }
             }
             else
@@ -143,7 +143,7 @@ namespace GalleVio.Views
                 EmptyView.IsVisible = true;
                 GridContainer.IsVisible = false;
             }
-            _grid.ItemsSource = le;
+            _grid.ItemsSource = rows;
 
             column1 = new TextColumn()
             {
