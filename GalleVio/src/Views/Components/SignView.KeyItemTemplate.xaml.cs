@@ -21,7 +21,7 @@ namespace GalleVio.Views.Components
         /// </summary>
         void SpeedModel_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            var collectionView = sender as FixedSpeedDataScrollView;
+            var collectionView = sender as ListView;
             collectionView.SelectedItem = e.Item;
         }
 

@@ -1,6 +1,0 @@
-using Xamarin.Forms;
-
-namespace GalleVio.Views.Components
-{
-    public class FixedSpeedDataScrollView : ListView { }
-}
