@@ -55,7 +55,7 @@ namespace GalleVio.Droid
                 {
                     var requiredPermissions = new List<String>();
 
-                    foreach (var item in PermissionsLocation)
+                    foreach (var item in CameraPermissions)
                     {
                         if (CheckSelfPermission(item) == Permission.Denied)
                         {
@@ -85,7 +85,7 @@ namespace GalleVio.Droid
             }
         }
 
-        readonly string[] PermissionsLocation =
+        readonly string[] CameraPermissions =
         {
                 Manifest.Permission.Camera
             };
