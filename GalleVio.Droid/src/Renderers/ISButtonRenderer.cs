@@ -21,7 +21,7 @@ namespace GalleVio.Droid.Renderers
         protected void setFontSizeAgain()
         {
             var control = Control;
-            var element = Element as Button;
+            var element = Element;
             if (control != null && element != null)
             {
                 control.SetTextSize(ComplexUnitType.Dip, element.Font.ToScaledPixel());

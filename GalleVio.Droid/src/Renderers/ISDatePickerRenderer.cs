@@ -16,8 +16,8 @@ namespace GalleVio.Droid.Renderers
         }
         protected void setFontSizeAgain()
         {
-            var control = Control as Android.Widget.EditText;
-            var element = Element as DatePicker;
+            var control = Control;
+            var element = Element;
             if (control != null && element != null)
             {
                 control.SetTextSize(ComplexUnitType.Dip, (float)element.FontSize);

@@ -39,7 +39,7 @@ namespace YourTime.Droid
             if (inputMethodManager != null && context is Activity)
             {
                 var activity = context as Activity;
-                var token = ((Activity)context).CurrentFocus?.WindowToken;
+                var token = activity.CurrentFocus?.WindowToken;
                 inputMethodManager.HideSoftInputFromWindow(token, HideSoftInputFlags.None);
 
                 // Clearing focus too stops a focused entry from reopening the keyboard.
