@@ -57,8 +57,8 @@ namespace GalleVio.Droid.Renderers
         {
             base.OnElementChanged(e);
             setFontSizeAgain();
-            var mask = Element as ISEntry;
-            if (mask?.Keyboard == Keyboard.Numeric)
+            var iselement = Element as ISEntry;
+            if (iselement?.Keyboard == Keyboard.Numeric)
                 if (Control != null)
                 {
                     // Numeric ISEntry fields accept digits plus the invariant decimal separator, a
