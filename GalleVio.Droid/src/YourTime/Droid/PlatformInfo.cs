@@ -407,12 +407,12 @@ namespace YourTime.Droid
             Launcher.OpenAsync(new Uri("tel:" + strNumbPhone));
         }
 
-        public void OpenURL(string strNumbPhone)
+        public void OpenURL(string url)
         {
-            if (strNumbPhone.IndexOf("://") <= 0)
-                strNumbPhone = "http://" + strNumbPhone;
+            if (url.IndexOf("://") <= 0)
+                url = "http://" + url;
 
-            Launcher.OpenAsync(new Uri(strNumbPhone, UriKind.RelativeOrAbsolute));
+            Launcher.OpenAsync(new Uri(url, UriKind.RelativeOrAbsolute));
         }
 
         public void GetMyPhoneNumber(Obj success)
