@@ -51,7 +51,7 @@ namespace GalleVio.Droid
                 // Runtime permissions exist only from API 23 (Marshmallow), and
                 // CheckSelfPermission needs that level; older devices get permissions at install
                 // time.
-                if ((int)Build.VERSION.SdkInt >= 23)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
                 {
                     var requiredPermissions = new List<String>();
 

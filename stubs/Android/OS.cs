@@ -12,7 +12,7 @@ namespace Android.OS
 
     public class Binder : Java.Lang.Object, IBinder { }
 
-    public enum BuildVersionCodes { R = 30 }
+    public enum BuildVersionCodes { Froyo = 8, M = 23, R = 30 }
 
     public static class Build
     {
