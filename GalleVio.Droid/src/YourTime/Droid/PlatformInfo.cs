@@ -74,7 +74,7 @@ namespace YourTime.Droid
         public Task<Theme> GetOperatingSystemTheme()
         {
             // Defaulting to the Light theme if not supported
-            if ((int)Build.VERSION.SdkInt < 8)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Froyo)
                 return Task.FromResult(Theme.Light);
 
             // Only the night bits of UiMode are compared. Any value other than NightNo or
