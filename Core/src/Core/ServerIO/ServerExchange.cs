@@ -45,8 +45,7 @@ namespace Core.ServerIO
 
 		static ServerExchange()
 		{
-			string mediaType = "application/json";
-			client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue(mediaType));
+			client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 		}
 
 		/// <summary>
@@ -91,8 +90,7 @@ namespace Core.ServerIO
 				// 204 No Content counts as success here and yields an empty body.
 				if (response.StatusCode != HttpStatusCode.OK && response.StatusCode != HttpStatusCode.NoContent)
 				{
-					string text = "";
-					text = Errors.ConnectionError;
+					string text = Errors.ConnectionError;
 					if (response.StatusCode == HttpStatusCode.BadRequest)
 					{
 						if (text.Contains("Signer certificate"))
@@ -196,8 +194,7 @@ namespace Core.ServerIO
 			}
 			catch (Exception ex)
 			{
-				string emsg4 = ex.Message;
-				res = new ServerResponce(HttpStatusCode.Conflict.ToString(), emsg4, ErrorLevel.ServerExternal);
+				res = new ServerResponce(HttpStatusCode.Conflict.ToString(), ex.Message, ErrorLevel.ServerExternal);
 			}
 			callback(res);
 		}
@@ -235,8 +232,7 @@ namespace Core.ServerIO
 				// Only 200 counts as success for GET.
 				if (response.StatusCode != HttpStatusCode.OK)
 				{
-					string text = "";
-					text = Errors.ConnectionError;
+					string text = Errors.ConnectionError;
 					if (response.StatusCode == HttpStatusCode.BadRequest)
 					{
 						if (text.Contains("Signer certificate"))
@@ -336,8 +332,7 @@ namespace Core.ServerIO
 			}
 			catch (Exception ex)
 			{
-				string emsg4 = ex.Message;
-				res = new ServerResponce(HttpStatusCode.Conflict.ToString(), emsg4, ErrorLevel.ServerExternal);
+				res = new ServerResponce(HttpStatusCode.Conflict.ToString(), ex.Message, ErrorLevel.ServerExternal);
 			}
 			callback(res);
 		}
@@ -381,8 +376,7 @@ namespace Core.ServerIO
 				// 204 No Content counts as success here and yields an empty body.
 				if (response.StatusCode != HttpStatusCode.OK && response.StatusCode != HttpStatusCode.NoContent)
 				{
-					string text = "";
-					text = Errors.ConnectionError;
+					string text = Errors.ConnectionError;
 					if (response.StatusCode == HttpStatusCode.BadRequest)
 					{
 						if (text.Contains("Signer certificate"))
@@ -482,8 +476,7 @@ namespace Core.ServerIO
 			}
 			catch (Exception ex)
 			{
-				string emsg4 = ex.Message;
-				res = new ServerResponce(HttpStatusCode.Conflict.ToString(), emsg4, ErrorLevel.ServerExternal);
+				res = new ServerResponce(HttpStatusCode.Conflict.ToString(), ex.Message, ErrorLevel.ServerExternal);
 			}
 			callback(res);
 		}
@@ -513,9 +506,8 @@ namespace Core.ServerIO
 			{
 				DoCmd(cmd, EncryptRequestType.scrypt, success, parameters);
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
-				string emsg = ex.Message;
 			}
 		}
 
@@ -899,8 +891,7 @@ namespace Core.ServerIO
 				// Only 200 counts as success for commands.
 				if (response.StatusCode != HttpStatusCode.OK)
 				{
-					string text = "";
-					text = Errors.ConnectionError;
+					string text = Errors.ConnectionError;
 					if (response.StatusCode == HttpStatusCode.BadRequest)
 					{
 						if (text.Contains("Signer certificate"))
@@ -1064,8 +1055,7 @@ namespace Core.ServerIO
 			}
 			catch (Exception)
 			{
-				string emsg4 = Errors.ConnectionError;
-				ret = new ServerResponce(HttpStatusCode.Conflict.ToString(), emsg4, ErrorLevel.ServerExternal);
+				ret = new ServerResponce(HttpStatusCode.Conflict.ToString(), Errors.ConnectionError, ErrorLevel.ServerExternal);
 			}
 			athr = null;
 			return ret;
