@@ -365,7 +365,7 @@ namespace CryptoIO
 		public static byte[] Symmetric (byte[] data, bool encryption, byte[] key, byte[] seed)
 		{
 			byte[] baseKey = null;
-			byte[] data1, data2, iv, mac, retData, ret, retData1;
+			byte[] iv, mac, retData, ret;
 			try {
 				if (data == null || key == null) {
 					throw new Exception ("Wrong input parameter");
@@ -401,23 +401,22 @@ namespace CryptoIO
 					Array.Copy (mac, 0, retData, iv.Length + data.Length, mac.Length);
 					ret = retData;
 				} else {
-					data1 = new Byte[8];
-					Array.Copy (data, 0, data1, 0, data1.Length);
+					iv = new Byte[8];
+					Array.Copy (data, 0, iv, 0, iv.Length);
 					// The length left after removing the IV and the trailing MAC is the ciphertext
 					// length.
-					data2 = new Byte[data.Length - data1.Length - 8]; // 8 - MAC length
-					Array.Copy (data, data1.Length, data2, 0, data2.Length);
-					Gost28147Gamming gost28147Gamming = new Gost28147Gamming (null, baseKey, data1);
-					gost28147Gamming.processBuffer (data2, 0, data2.Length);
+					retData = new Byte[data.Length - iv.Length - 8]; // 8 - MAC length
+					Array.Copy (data, iv.Length, retData, 0, retData.Length);
+					Gost28147Gamming gost28147Gamming = new Gost28147Gamming (null, baseKey, iv);
+					gost28147Gamming.processBuffer (retData, 0, retData.Length);
 					Gost28147MAC gost28147Mac = new Gost28147MAC (null, baseKey);
-					gost28147Mac.processBuffer (data2, 0, data2.Length);
+					gost28147Mac.processBuffer (retData, 0, retData.Length);
 					// The stored MAC starts right after the ciphertext; a mismatch means a wrong
 					// key or altered data, and null is returned through the catch.
-					if (!Utils.Equals (data, data1.Length + data2.Length, Utils.toByteArray (gost28147Mac.getMAC ()), 0, 8)) {
+					if (!Utils.Equals (data, iv.Length + retData.Length, Utils.toByteArray (gost28147Mac.getMAC ()), 0, 8)) {
 						throw new Exception ("Invalid MAC");
 					}
-					retData1 = data2;
-					ret = retData1;
+					ret = retData;
 				}
 				// On any failure the method logs and returns null rather than throwing.
 				return ret;

@@ -128,8 +128,7 @@ namespace CryptoIO
         {
             KeyItem.CheckResult res = KeyItem.CheckResult.WRONG_PASS;
 
-            Encoding UTF8Encoding = Encoding.UTF8;
-            byte[] curPassWArray = UTF8Encoding.GetBytes(pass);
+            byte[] curPassWArray = Encoding.UTF8.GetBytes(pass);
 
             if (key == null)
                 return KeyItem.CheckResult.ERROR_DATA;
@@ -144,14 +143,14 @@ namespace CryptoIO
                 try
                 {
 
-                    // s is the length of the matched header, skipped before the length-prefixed
+                    // The matched header is skipped before the length-prefixed
                     // fields are read.
-                    int s = 0;
+                    int headerLength = 0;
 
                     if (Envelope.CheckSignature(Envelope.QLB_PRIVATE_KEY, key))
-                        s = Envelope.QLB_PRIVATE_KEY.Length;
+                        headerLength = Envelope.QLB_PRIVATE_KEY.Length;
                     else if (Envelope.CheckSignature(Envelope.BZ_PRIVATE_KEY, key))
-                        s = Envelope.BZ_PRIVATE_KEY.Length;
+                        headerLength = Envelope.BZ_PRIVATE_KEY.Length;
                     else
                         return KeyItem.CheckResult.ERROR_DATA;
 
@@ -162,7 +161,7 @@ namespace CryptoIO
 
                             // After the header come a length-prefixed key blob and then a
                             // length-prefixed UTF-8 public key id, in that order.
-                            stream.SkipBytes(s);
+                            stream.SkipBytes(headerLength);
                             pkcs8key = stream.ReadBufIntSize();
                             buff = stream.ReadBufIntSize();
                             publicKeyId = Encoding.UTF8.GetString(buff, 0, buff.Length);
