@@ -1007,12 +1007,11 @@ namespace Core
             string fs_pk = Config.PlatformInfo.CertFolder + "/" + drfo + "FS_" + hashCode + ".PCK";
             string fc_pk = Config.PlatformInfo.CertFolder + "/" + drfo + "FC_" + hashCode + ".PCK";
 
-            List<string> files2 = new List<string>();
-            files2.Add(fs_zs2);
-            files2.Add(fs_pk);
-            files2.Add(fc_zs2);
-            files2.Add(fc_pk);
-            files = files2;
+            files = new List<string>();
+            files.Add(fs_zs2);
+            files.Add(fs_pk);
+            files.Add(fc_zs2);
+            files.Add(fc_pk);
 
             UARequestInfo fsInfo = new UARequestInfo
             {
@@ -1115,7 +1114,7 @@ namespace Core
                     .Append("Postal address=" + Util.GetStr(info.subject.address) + ";")
                     .Append("Serial number=" + Util.GetStr(info.subject.serialNumber) + ";")
                     .ToString();
-                output.WriteStrIntSize(subjectName.ToString());
+                output.WriteStrIntSize(subjectName);
             }
             catch (CryptoLibException) { }
 

@@ -338,7 +338,7 @@ namespace CryptoIO
 				{
 					eos.Write(Envelope.QLB_STAMP);
 					eos.WriteIntValue(4 + 1 + 1 + hash.Length + 4 + cert.Length + 4 + ts.Length + 4 + data.Length); // size
-					eos.WriteIntValue(0);  // tfl
+					eos.WriteIntValue(Envelope.IS_CTX_MODEL);  // tfl
 					eos.Write(Envelope.CSP_LIB_VER); // version
 					eos.WriteBufByteSize(hash);
 					eos.WriteBufIntSize(cert);

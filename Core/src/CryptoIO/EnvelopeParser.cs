@@ -175,8 +175,7 @@ namespace CryptoIO
 			clearCertSigns();
 
 			ZPostTransportableBlock tb = new ZPostTransportableBlock(buff);
-			byte[] data = takeOffEnvelope(tb.data);
-			return data;
+			return takeOffEnvelope(tb.data);
 		}
 
 		private byte[] takeOffCrypted(byte[] buff)

@@ -254,7 +254,7 @@ namespace CryptoIO
 							.Append ("P=" + Util.GetStr (ci.subject.province) + ";")
 							.Append ("Postal address=" + Util.GetStr (ci.subject.address) + ";")
 							.Append ("Serial number=" + Util.GetStr (ci.subject.serialNumber) + ";").ToString ();
-						els.WriteStrIntSize (certText.ToString ());
+						els.WriteStrIntSize (certText);
 					} catch (CryptoLibException) {
 						;
 					}
