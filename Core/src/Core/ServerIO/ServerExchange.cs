@@ -116,12 +116,12 @@ namespace Core.ServerIO
 					res = new ServerResponce(strOut, 1);
 				}
 			}
-			catch (HttpRequestException ex2)
+			catch (HttpRequestException httpEx)
 			{
-				string emsg2 = ex2.Message;
+				string emsg2 = httpEx.Message;
 				// Maps the transport status to a localized message. Status values that are not
 				// listed fall through to NoConnectionToINTERNET.
-				if (ex2.InnerException is WebException ex)
+				if (httpEx.InnerException is WebException ex)
 				{
 					switch (ex.Status)
 					{
@@ -159,20 +159,20 @@ namespace Core.ServerIO
 				}
 				res = new ServerResponce(Errors.ConnectionError, emsg2, ErrorLevel.ServerExternal);
 			}
-			catch (TimeoutException ex3)
+			catch (TimeoutException timeoutEx)
 			{
-				res = new ServerResponce((ex3.InnerException != null) ? ex3.InnerException.ToString() : ex3.ToString(), Errors.ConnectionError, ErrorLevel.ServerExternal);
+				res = new ServerResponce((timeoutEx.InnerException != null) ? timeoutEx.InnerException.ToString() : timeoutEx.ToString(), Errors.ConnectionError, ErrorLevel.ServerExternal);
 			}
-			catch (WebException ex4)
+			catch (WebException webEx)
 			{
 				string emsg3 = Errors.ConnectionError;
 				string serTxt = "";
 				// When the response is absent or unreadable, serTxt stays empty.
 				try
 				{
-					using Stream sr = ex4.Response.GetResponseStream();
-					using StreamReader streamReader2 = new StreamReader(sr);
-					serTxt = streamReader2.ReadToEnd();
+					using Stream sr = webEx.Response.GetResponseStream();
+					using StreamReader streamReader = new StreamReader(sr);
+					serTxt = streamReader.ReadToEnd();
 				}
 				catch (Exception)
 				{
@@ -184,8 +184,8 @@ namespace Core.ServerIO
 				}
 				else
 				{
-					emsg3 = ex4.Message;
-					if (!string.IsNullOrEmpty(ex4.Message) && ex4.Message == "The request timed out.")
+					emsg3 = webEx.Message;
+					if (!string.IsNullOrEmpty(webEx.Message) && webEx.Message == "The request timed out.")
 					{
 						emsg3 = Errors.ConnectionError;
 					}
@@ -258,10 +258,10 @@ namespace Core.ServerIO
 					res = new ServerResponce(strOut, 1);
 				}
 			}
-			catch (HttpRequestException ex2)
+			catch (HttpRequestException httpEx)
 			{
-				string emsg2 = ex2.Message;
-				if (ex2.InnerException is WebException ex)
+				string emsg2 = httpEx.Message;
+				if (httpEx.InnerException is WebException ex)
 				{
 					switch (ex.Status)
 					{
@@ -297,20 +297,20 @@ namespace Core.ServerIO
 				}
 				res = new ServerResponce(Errors.ConnectionError, emsg2, ErrorLevel.ServerExternal);
 			}
-			catch (TimeoutException ex3)
+			catch (TimeoutException timeoutEx)
 			{
-				res = new ServerResponce((ex3.InnerException != null) ? ex3.InnerException.ToString() : ex3.ToString(), Errors.ConnectionError, ErrorLevel.ServerExternal);
+				res = new ServerResponce((timeoutEx.InnerException != null) ? timeoutEx.InnerException.ToString() : timeoutEx.ToString(), Errors.ConnectionError, ErrorLevel.ServerExternal);
 			}
-			catch (WebException ex4)
+			catch (WebException webEx)
 			{
 				string emsg3 = Errors.ConnectionError;
 				string serTxt = "";
 				// When the response is absent or unreadable, serTxt stays empty.
 				try
 				{
-					using Stream sr = ex4.Response.GetResponseStream();
-					using StreamReader streamReader2 = new StreamReader(sr);
-					serTxt = streamReader2.ReadToEnd();
+					using Stream sr = webEx.Response.GetResponseStream();
+					using StreamReader streamReader = new StreamReader(sr);
+					serTxt = streamReader.ReadToEnd();
 				}
 				catch (Exception)
 				{
@@ -322,8 +322,8 @@ namespace Core.ServerIO
 				}
 				else
 				{
-					emsg3 = ex4.Message;
-					if (!string.IsNullOrEmpty(ex4.Message) && ex4.Message == "The request timed out.")
+					emsg3 = webEx.Message;
+					if (!string.IsNullOrEmpty(webEx.Message) && webEx.Message == "The request timed out.")
 					{
 						emsg3 = Errors.ConnectionError;
 					}
@@ -402,10 +402,10 @@ namespace Core.ServerIO
 					res = new ServerResponce(strOut, 1);
 				}
 			}
-			catch (HttpRequestException ex2)
+			catch (HttpRequestException httpEx)
 			{
-				string emsg2 = ex2.Message;
-				if (ex2.InnerException is WebException ex)
+				string emsg2 = httpEx.Message;
+				if (httpEx.InnerException is WebException ex)
 				{
 					switch (ex.Status)
 					{
@@ -441,20 +441,20 @@ namespace Core.ServerIO
 				}
 				res = new ServerResponce(Errors.ConnectionError, emsg2, ErrorLevel.ServerExternal);
 			}
-			catch (TimeoutException ex3)
+			catch (TimeoutException timeoutEx)
 			{
-				res = new ServerResponce((ex3.InnerException != null) ? ex3.InnerException.ToString() : ex3.ToString(), Errors.ConnectionError, ErrorLevel.ServerExternal);
+				res = new ServerResponce((timeoutEx.InnerException != null) ? timeoutEx.InnerException.ToString() : timeoutEx.ToString(), Errors.ConnectionError, ErrorLevel.ServerExternal);
 			}
-			catch (WebException ex4)
+			catch (WebException webEx)
 			{
 				string emsg3 = Errors.ConnectionError;
 				string serTxt = "";
 				// When the response is absent or unreadable, serTxt stays empty.
 				try
 				{
-					using Stream sr = ex4.Response.GetResponseStream();
-					using StreamReader streamReader2 = new StreamReader(sr);
-					serTxt = streamReader2.ReadToEnd();
+					using Stream sr = webEx.Response.GetResponseStream();
+					using StreamReader streamReader = new StreamReader(sr);
+					serTxt = streamReader.ReadToEnd();
 				}
 				catch (Exception)
 				{
@@ -466,8 +466,8 @@ namespace Core.ServerIO
 				}
 				else
 				{
-					emsg3 = ex4.Message;
-					if (!string.IsNullOrEmpty(ex4.Message) && ex4.Message == "The request timed out.")
+					emsg3 = webEx.Message;
+					if (!string.IsNullOrEmpty(webEx.Message) && webEx.Message == "The request timed out.")
 					{
 						emsg3 = Errors.ConnectionError;
 					}
@@ -780,8 +780,8 @@ namespace Core.ServerIO
 				athr.reqRes = arg.Result;
 				if (athr.reqRes.isError && (athr.reqRes.errLvl == ErrorLevel.Internal || athr.reqRes.errLvl == ErrorLevel.ServerExternal))
 				{
-					using EventWaitHandle eventWaitHandle2 = new ManualResetEvent(initialState: false);
-					eventWaitHandle2.WaitOne(500);
+					using EventWaitHandle eventWaitHandle = new ManualResetEvent(initialState: false);
+					eventWaitHandle.WaitOne(500);
 				}
 			});
 			Task.WaitAll(task);
@@ -797,7 +797,7 @@ namespace Core.ServerIO
 
 		private static void VerifyTimeOut()
 		{
-			DateTime syng = SyncDate.SyncNow();
+			DateTime now = SyncDate.SyncNow();
 			lock (threadPool)
 			{
 				for (int i = 0; i < threadPool.Count; i++)
@@ -805,7 +805,7 @@ namespace Core.ServerIO
 					// TimeOut is in milliseconds and the limit here is twice that, in whole
 					// seconds. Integer division truncates, so 30000 gives 30000 * 2 / 1000 = 60
 					// seconds, and 700 gives 1400 / 1000 = 1 second.
-					if ((syng - threadPool[i].TimeCreate).TotalSeconds > (double)(threadPool[i].TimeOut * 2 / 1000))
+					if ((now - threadPool[i].TimeCreate).TotalSeconds > (double)(threadPool[i].TimeOut * 2 / 1000))
 					{
 						Logger.Write(LogLevel.WARNING, "Запрос завершон по истечению второго таймаута:" + threadPool[i].cmd.ToString());
 						threadPool.Remove(threadPool[i]);
@@ -872,20 +872,20 @@ namespace Core.ServerIO
 					}
 					else
 					{
-						using StreamWriter streamWriter2 = new StreamWriter(request.GetRequestStream());
-						streamWriter2.Write(JsonConvert.SerializeObject(athr.reqParams));
-						streamWriter2.Flush();
-						streamWriter2.Close();
+						using StreamWriter streamWriter = new StreamWriter(request.GetRequestStream());
+						streamWriter.Write(JsonConvert.SerializeObject(athr.reqParams));
+						streamWriter.Flush();
+						streamWriter.Close();
 					}
 				}
 				else
 				{
 					request.ContentType = "application/octet-stream";
-					using StreamWriter streamWriter3 = new StreamWriter(request.GetRequestStream());
+					using StreamWriter streamWriter = new StreamWriter(request.GetRequestStream());
 					ByteArrayContent baContent = new ByteArrayContent(Convert.FromBase64String(Crypto.SignP7S_1251(JsonConvert.SerializeObject(athr.reqParams))));
-					streamWriter3.Write(baContent);
-					streamWriter3.Flush();
-					streamWriter3.Close();
+					streamWriter.Write(baContent);
+					streamWriter.Flush();
+					streamWriter.Close();
 				}
 				using HttpWebResponse response = (HttpWebResponse)(await request.GetResponseAsync());
 				// Only 200 counts as success for commands.
@@ -917,54 +917,54 @@ namespace Core.ServerIO
 					{
 						if (CurentUser.IsCript)
 						{
-							string strOut4 = "";
-							using (Stream stream4 = response.GetResponseStream())
+							string strOut = "";
+							using (Stream stream = response.GetResponseStream())
 							{
-								using StreamReader streamReader4 = new StreamReader(stream4);
-								strOut4 = streamReader4.ReadToEnd();
+								using StreamReader streamReader = new StreamReader(stream);
+								strOut = streamReader.ReadToEnd();
 							}
 							response.Close();
 							// The reply body is an envelope whose crdata holds ciphertext bytes.
 							// These are turned back into Base64 because SymmetricDecrypt takes a
 							// Base64 string.
-							ApiCryptoEnvelope aan = JSON.Deserialize<ApiCryptoEnvelope>(strOut4);
+							ApiCryptoEnvelope aan = JSON.Deserialize<ApiCryptoEnvelope>(strOut);
 							ret = new ServerResponce(Crypto.SymmetricDecrypt(Convert.ToBase64String(aan.crdata, 0, aan.crdata.Length)), 1);
 						}
 						else
 						{
-							string strOut3 = "";
-							using (Stream stream3 = response.GetResponseStream())
+							string strOut = "";
+							using (Stream stream = response.GetResponseStream())
 							{
-								using StreamReader streamReader3 = new StreamReader(stream3);
-								strOut3 = streamReader3.ReadToEnd();
+								using StreamReader streamReader = new StreamReader(stream);
+								strOut = streamReader.ReadToEnd();
 							}
 							response.Close();
-							ret = new ServerResponce(strOut3, 1);
+							ret = new ServerResponce(strOut, 1);
 						}
 					}
 					else
 					{
-						byte[] buff2 = null;
-						using (Stream stream2 = response.GetResponseStream())
+						byte[] buff = null;
+						using (Stream stream = response.GetResponseStream())
 						{
-							using StreamReader streamReader2 = new StreamReader(stream2);
+							using StreamReader streamReader = new StreamReader(stream);
 							using MemoryStream stream_r = new MemoryStream();
-							streamReader2.BaseStream.CopyTo(stream_r);
-							buff2 = stream_r.ToArray();
+							streamReader.BaseStream.CopyTo(stream_r);
+							buff = stream_r.ToArray();
 						}
 						response.Close();
 						// The signed reply is a PKCS#7 structure. Only the embedded content is
 						// kept, and it is decoded as windows-1251 to match the encoding used when
 						// signing.
-						Crypto.ParseP7S(buff2, out var _, out var d_content);
+						Crypto.ParseP7S(buff, out var _, out var d_content);
 						ret = new ServerResponce(Encoding.GetEncoding("windows-1251").GetString(d_content, 0, d_content.Length), 1);
 					}
 				}
 			}
-			catch (HttpRequestException ex4)
+			catch (HttpRequestException httpEx)
 			{
 				string emsg2 = Errors.ConnectionError;
-				if (ex4.InnerException is WebException ex)
+				if (httpEx.InnerException is WebException ex)
 				{
 					switch (ex.Status)
 					{
@@ -1000,11 +1000,11 @@ namespace Core.ServerIO
 				}
 				ret = new ServerResponce(Errors.ConnectionError, emsg2, ErrorLevel.ServerExternal);
 			}
-			catch (TimeoutException exTE)
+			catch (TimeoutException timeoutEx)
 			{
-				ret = new ServerResponce((exTE.InnerException != null) ? exTE.InnerException.ToString() : exTE.ToString(), Errors.NoConnectionServerTryAgain, ErrorLevel.ServerExternal);
+				ret = new ServerResponce((timeoutEx.InnerException != null) ? timeoutEx.InnerException.ToString() : timeoutEx.ToString(), Errors.NoConnectionServerTryAgain, ErrorLevel.ServerExternal);
 			}
-			catch (WebException ex3)
+			catch (WebException webEx)
 			{
 				string emsg3 = Errors.ConnectionError;
 				string serTxt = "";
@@ -1012,7 +1012,7 @@ namespace Core.ServerIO
 				// failure while reading it leaves serTxt empty, so the checks below still run.
 				try
 				{
-					using Stream sr = ex3.Response.GetResponseStream();
+					using Stream sr = webEx.Response.GetResponseStream();
 					using StreamReader streamReader = new StreamReader(sr);
 					serTxt = streamReader.ReadToEnd();
 				}
@@ -1034,10 +1034,10 @@ namespace Core.ServerIO
 					ret = new ServerResponce("ErrorClientSSLCertificate", emsg3, ErrorLevel.ServerExternal);
 					return ret;
 				}
-				emsg3 = ex3.Message;
+				emsg3 = webEx.Message;
 				// Timeouts are recognised from the exception text, from a gateway timeout in the
 				// body, or from a connection timeout, and all of them map to TimeOutError.
-				if ((!string.IsNullOrEmpty(ex3.Message) && ex3.Message == "The request timed out.") || serTxt.ToLower().Contains("Gateway Time-out".ToLower()) || emsg3.ToLower().Contains("Connection timed out".ToLower()))
+				if ((!string.IsNullOrEmpty(webEx.Message) && webEx.Message == "The request timed out.") || serTxt.ToLower().Contains("Gateway Time-out".ToLower()) || emsg3.ToLower().Contains("Connection timed out".ToLower()))
 				{
 					emsg3 = Errors.TimeOutError;
 				}
@@ -1049,9 +1049,9 @@ namespace Core.ServerIO
 				}
 				ret = new ServerResponce(serTxt, emsg3, ErrorLevel.ServerExternal);
 			}
-			catch (TaskCanceledException exTE2)
+			catch (TaskCanceledException canceledEx)
 			{
-				ret = new ServerResponce(exTE2.Message, Errors.NoConnectionServerTryAgain, ErrorLevel.ServerExternal);
+				ret = new ServerResponce(canceledEx.Message, Errors.NoConnectionServerTryAgain, ErrorLevel.ServerExternal);
 			}
 			catch (Exception)
 			{
