@@ -263,9 +263,9 @@ namespace Core {
         public void LoadSettings( XDocument doc ) {
             // First() throws when there is no "data" element. Descendants() returns every nested
             // element, not only the direct children.
-            var z = doc.Descendants("data").First().Descendants();
-            if (z!=null)
-                foreach (XElement n in z) {
+            var elements = doc.Descendants("data").First().Descendants();
+            if (elements!=null)
+                foreach (XElement n in elements) {
                     switch( n.Name.LocalName ) {
                         case "DebugMode":
                         case "LogLevel":

@@ -55,7 +55,7 @@ namespace Core
         bool FileDeleteWithCheck(string fileName);
         void InvokeOnMainThread(Action proc, bool immediately = false);
         void CallNumberPhone(string strNumbPhone);
-        void OpenURL(string strNumbPhone);
+        void OpenURL(string url);
         void GetMyPhoneNumber(Events.Obj success);
         byte[] BitmapResize(byte[] data, int width, int height);
         byte[] BitmapResize(byte[] data, int size);

@@ -62,13 +62,12 @@ namespace Core
         /// </summary>
         public static string PadLeft(string s, int cnt, string filler)
         {
-            string res = s;
-            string res1 = "";
+            string padding = "";
             for (int i = s.Length; i < cnt; i++)
             {
-                res1 = res1 + filler;
+                padding = padding + filler;
             }
-            return res1 + res;
+            return padding + s;
         }
     }
 }

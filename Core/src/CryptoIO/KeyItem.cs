@@ -385,12 +385,12 @@ namespace CryptoIO
 		public string NormalizedFileName {
 			get {
 				string ret = "";
-				int ind = certFileName.IndexOf("FC_", StringComparison.OrdinalIgnoreCase);
-				int ind1 = certFileName.IndexOf("FS_", StringComparison.OrdinalIgnoreCase);
-				if (ind >= 0) {
-					ret = certFileName.Substring(0, ind) + "_" + certFileName.Substring(ind + 3);
-				} else if (ind1 >= 0) {
-					ret = certFileName.Substring(0, ind1) + "_" + certFileName.Substring(ind1 + 3);
+				int fcPos = certFileName.IndexOf("FC_", StringComparison.OrdinalIgnoreCase);
+				int fsPos = certFileName.IndexOf("FS_", StringComparison.OrdinalIgnoreCase);
+				if (fcPos >= 0) {
+					ret = certFileName.Substring(0, fcPos) + "_" + certFileName.Substring(fcPos + 3);
+				} else if (fsPos >= 0) {
+					ret = certFileName.Substring(0, fsPos) + "_" + certFileName.Substring(fsPos + 3);
 				}
 				return ret;
 			}
