@@ -506,7 +506,7 @@ namespace Core
         public static KeyItem.CheckResult KeyChek(KeyItem item, string pass)
         {
             KeyItem.CheckResult result = KeyItem.CheckResult.ERROR_DATA;
-            byte[] byteSrc = Encoding.UTF8.GetBytes(pass);
+            byte[] passBytes = Encoding.UTF8.GetBytes(pass);
 
             foreach (KeyValuePair<string, byte[]> pair in UserKeys)
             {
@@ -541,18 +541,18 @@ namespace Core
                     case pkContainerType.pkASN:
                         try
                         {
-                            int count = CSP.PfxGetFileCount(keyBytes, byteSrc, 2);
+                            int count = CSP.PfxGetFileCount(keyBytes, passBytes, 2);
                             for (int i = 0; i < count; i++)
                             {
-                                byte[] keyFile = CSP.PfxGetFile(keyBytes, byteSrc, 2, i);
+                                byte[] keyFile = CSP.PfxGetFile(keyBytes, passBytes, 2, i);
                                 // A key in the container that does not pair with the certificate
                                 // ends the whole check as WRONG_PASS, even if later keys in the
                                 // container might pair.
-                                if (!CSP.CheckKeyPair(item.CertBuf, keyFile, byteSrc))
+                                if (!CSP.CheckKeyPair(item.CertBuf, keyFile, passBytes))
                                     return KeyItem.CheckResult.WRONG_PASS;
 
                                 item.SetContBuf(keyFile, pair.Key);
-                                result = item.Check(byteSrc);
+                                result = item.Check(passBytes);
                                 if (result != KeyItem.CheckResult.SUCCESS)
                                     continue;
 
@@ -572,12 +572,12 @@ namespace Core
                             // converted key is checked.
                             try
                             {
-                                byte[][] converted = CSP.ConvertIITContainerToQL(keyBytes, byteSrc);
-                                if (!CSP.CheckKeyPair(item.CertBuf, converted[0], byteSrc))
+                                byte[][] converted = CSP.ConvertIITContainerToQL(keyBytes, passBytes);
+                                if (!CSP.CheckKeyPair(item.CertBuf, converted[0], passBytes))
                                     return KeyItem.CheckResult.WRONG_PASS;
 
                                 item.SetContBuf(converted[0], pair.Key);
-                                result = item.Check(byteSrc);
+                                result = item.Check(passBytes);
                                 if (result == KeyItem.CheckResult.SUCCESS)
                                 {
                                     Cert = item;
@@ -876,9 +876,9 @@ namespace Core
             byte[] result = null;
             try
             {
-                byte[][] columns = CSP.ConvertIITContainerToUC(key, Encoding.UTF8.GetBytes(pass), cert);
-                result = new byte[columns[0].Length];
-                Array.Copy(columns[0], result, columns[0].Length);
+                byte[][] converted = CSP.ConvertIITContainerToUC(key, Encoding.UTF8.GetBytes(pass), cert);
+                result = new byte[converted[0].Length];
+                Array.Copy(converted[0], result, converted[0].Length);
             }
             catch { }
             return result;

@@ -179,15 +179,15 @@ namespace CryptoIO
 				sb.hash = CSP.HashBlockData (sb.data, sb.cert);
 				sb.sign = CSP.SignExternalData (sb.data, key.ContBuf, pass, sb.cert);
 
-				var fb_data = CSP.SignData (data, key.ContBuf, pass, key.CertBuf);
+				var signedData = CSP.SignData (data, key.ContBuf, pass, key.CertBuf);
 				byte[] signDatat = null;
 				// The UA1 envelope is the UA1 marker, a 4-byte length and then the signed data.
 				// The detached signature block built above is not included in the output.
-				using (var ms = new MemoryStream (Envelope.UA1_SIGN.Length + 4 + fb_data.Length)) {
+				using (var ms = new MemoryStream (Envelope.UA1_SIGN.Length + 4 + signedData.Length)) {
 					using (var els = new EnvelopeOutputStream (ms)) {
 						els.Write (Envelope.UA1_SIGN);
-						els.WriteIntValue (fb_data.Length);
-						els.Write (fb_data);
+						els.WriteIntValue (signedData.Length);
+						els.Write (signedData);
 						signDatat = ms.ToArray ();
 					}
 				}

@@ -268,7 +268,7 @@ namespace CryptoIO
                         return KeyItem.CheckResult.ERROR_DATA;
                     }
                 }
-                catch (Exception cryptEx1)
+                catch (Exception pfxEx)
                 {
                     // Any exception in the PFX path leads here, even after some keys were added.
                     // The fallback takes privs[0] as the key and privs[1] as its identifier bytes.
@@ -296,7 +296,7 @@ namespace CryptoIO
                         Core.Logger.LogException("PfxGetFileCount", ex);
                     }
                     // The first exception is logged however the fallback ends.
-                    Core.Logger.LogException("PfxGetFileCount", cryptEx1);
+                    Core.Logger.LogException("PfxGetFileCount", pfxEx);
                 }
 
             }
