@@ -118,7 +118,7 @@ namespace Core.ServerIO
 			}
 			catch (HttpRequestException httpEx)
 			{
-				string emsg2 = httpEx.Message;
+				string emsg = httpEx.Message;
 				// Maps the transport status to a localized message. Status values that are not
 				// listed fall through to NoConnectionToINTERNET.
 				if (httpEx.InnerException is WebException ex)
@@ -126,38 +126,38 @@ namespace Core.ServerIO
 					switch (ex.Status)
 					{
 					case WebExceptionStatus.ConnectFailure:
-						emsg2 = Errors.NoConnectionServerTryAgain;
+						emsg = Errors.NoConnectionServerTryAgain;
 						break;
 					case WebExceptionStatus.MessageLengthLimitExceeded:
-						emsg2 = Errors.NoConnectionServerTryAgain;
+						emsg = Errors.NoConnectionServerTryAgain;
 						break;
 					case WebExceptionStatus.RequestCanceled:
-						emsg2 = Errors.RequestHasBeenCanceled;
+						emsg = Errors.RequestHasBeenCanceled;
 						break;
 					case WebExceptionStatus.SendFailure:
-						emsg2 = Errors.CouldNotSendRequestToServer;
+						emsg = Errors.CouldNotSendRequestToServer;
 						break;
 					case WebExceptionStatus.UnknownError:
-						emsg2 = Errors.ConnectionError;
+						emsg = Errors.ConnectionError;
 						break;
 					case WebExceptionStatus.ReceiveFailure:
 					case WebExceptionStatus.PipelineFailure:
 					default:
-						emsg2 = Errors.NoConnectionToINTERNET;
+						emsg = Errors.NoConnectionToINTERNET;
 						break;
 					}
 				}
 				// Platform messages in English are replaced with localized text. This only matches
 				// when no WebException mapping above has already replaced the message.
-				if (emsg2 == "The request timed out.")
+				if (emsg == "The request timed out.")
 				{
-					emsg2 = Lang.Text("Час запиту вичерпано.", "Время запроса истекло.");
+					emsg = Lang.Text("Час запиту вичерпано.", "Время запроса истекло.");
 				}
-				if (emsg2 == "Could not connect to the server.")
+				if (emsg == "Could not connect to the server.")
 				{
-					emsg2 = Lang.Text("Не вдалося підключитися до сервера.", "Не удалось установить соединение с сервером.");
+					emsg = Lang.Text("Не вдалося підключитися до сервера.", "Не удалось установить соединение с сервером.");
 				}
-				res = new ServerResponce(Errors.ConnectionError, emsg2, ErrorLevel.ServerExternal);
+				res = new ServerResponce(Errors.ConnectionError, emsg, ErrorLevel.ServerExternal);
 			}
 			catch (TimeoutException timeoutEx)
 			{
@@ -165,7 +165,7 @@ namespace Core.ServerIO
 			}
 			catch (WebException webEx)
 			{
-				string emsg3 = Errors.ConnectionError;
+				string emsg = Errors.ConnectionError;
 				string serTxt = "";
 				// When the response is absent or unreadable, serTxt stays empty.
 				try
@@ -179,17 +179,17 @@ namespace Core.ServerIO
 				}
 				if (serTxt.Contains("No required SSL certificate was sent"))
 				{
-					emsg3 = Lang.Text("Не надіслано необхідний сертифікат SSL", "Требуемый сертификат SSL не был отправлен");
-					res = new ServerResponce("NoClientSSLCertificate", emsg3, ErrorLevel.ServerExternal);
+					emsg = Lang.Text("Не надіслано необхідний сертифікат SSL", "Требуемый сертификат SSL не был отправлен");
+					res = new ServerResponce("NoClientSSLCertificate", emsg, ErrorLevel.ServerExternal);
 				}
 				else
 				{
-					emsg3 = webEx.Message;
+					emsg = webEx.Message;
 					if (!string.IsNullOrEmpty(webEx.Message) && webEx.Message == "The request timed out.")
 					{
-						emsg3 = Errors.ConnectionError;
+						emsg = Errors.ConnectionError;
 					}
-					res = new ServerResponce(serTxt, emsg3, ErrorLevel.ServerExternal);
+					res = new ServerResponce(serTxt, emsg, ErrorLevel.ServerExternal);
 				}
 			}
 			catch (Exception ex)
@@ -260,42 +260,42 @@ namespace Core.ServerIO
 			}
 			catch (HttpRequestException httpEx)
 			{
-				string emsg2 = httpEx.Message;
+				string emsg = httpEx.Message;
 				if (httpEx.InnerException is WebException ex)
 				{
 					switch (ex.Status)
 					{
 					case WebExceptionStatus.ConnectFailure:
-						emsg2 = Errors.NoConnectionServerTryAgain;
+						emsg = Errors.NoConnectionServerTryAgain;
 						break;
 					case WebExceptionStatus.MessageLengthLimitExceeded:
-						emsg2 = Errors.NoConnectionServerTryAgain;
+						emsg = Errors.NoConnectionServerTryAgain;
 						break;
 					case WebExceptionStatus.RequestCanceled:
-						emsg2 = Errors.RequestHasBeenCanceled;
+						emsg = Errors.RequestHasBeenCanceled;
 						break;
 					case WebExceptionStatus.SendFailure:
-						emsg2 = Errors.CouldNotSendRequestToServer;
+						emsg = Errors.CouldNotSendRequestToServer;
 						break;
 					case WebExceptionStatus.UnknownError:
-						emsg2 = Errors.ConnectionError;
+						emsg = Errors.ConnectionError;
 						break;
 					case WebExceptionStatus.ReceiveFailure:
 					case WebExceptionStatus.PipelineFailure:
 					default:
-						emsg2 = Errors.NoConnectionToINTERNET;
+						emsg = Errors.NoConnectionToINTERNET;
 						break;
 					}
 				}
-				if (emsg2 == "The request timed out.")
+				if (emsg == "The request timed out.")
 				{
-					emsg2 = Lang.Text("Час запиту вичерпано.", "Время запроса истекло.");
+					emsg = Lang.Text("Час запиту вичерпано.", "Время запроса истекло.");
 				}
-				if (emsg2 == "Could not connect to the server.")
+				if (emsg == "Could not connect to the server.")
 				{
-					emsg2 = Lang.Text("Не вдалося підключитися до сервера.", "Не удалось установить соединение с сервером.");
+					emsg = Lang.Text("Не вдалося підключитися до сервера.", "Не удалось установить соединение с сервером.");
 				}
-				res = new ServerResponce(Errors.ConnectionError, emsg2, ErrorLevel.ServerExternal);
+				res = new ServerResponce(Errors.ConnectionError, emsg, ErrorLevel.ServerExternal);
 			}
 			catch (TimeoutException timeoutEx)
 			{
@@ -303,7 +303,7 @@ namespace Core.ServerIO
 			}
 			catch (WebException webEx)
 			{
-				string emsg3 = Errors.ConnectionError;
+				string emsg = Errors.ConnectionError;
 				string serTxt = "";
 				// When the response is absent or unreadable, serTxt stays empty.
 				try
@@ -317,17 +317,17 @@ namespace Core.ServerIO
 				}
 				if (serTxt.Contains("No required SSL certificate was sent"))
 				{
-					emsg3 = Lang.Text("Не надіслано необхідний сертифікат SSL", "Требуемый сертификат SSL не был отправлен");
-					res = new ServerResponce("NoClientSSLCertificate", emsg3, ErrorLevel.ServerExternal);
+					emsg = Lang.Text("Не надіслано необхідний сертифікат SSL", "Требуемый сертификат SSL не был отправлен");
+					res = new ServerResponce("NoClientSSLCertificate", emsg, ErrorLevel.ServerExternal);
 				}
 				else
 				{
-					emsg3 = webEx.Message;
+					emsg = webEx.Message;
 					if (!string.IsNullOrEmpty(webEx.Message) && webEx.Message == "The request timed out.")
 					{
-						emsg3 = Errors.ConnectionError;
+						emsg = Errors.ConnectionError;
 					}
-					res = new ServerResponce(serTxt, emsg3, ErrorLevel.ServerExternal);
+					res = new ServerResponce(serTxt, emsg, ErrorLevel.ServerExternal);
 				}
 			}
 			catch (Exception ex)
@@ -404,42 +404,42 @@ namespace Core.ServerIO
 			}
 			catch (HttpRequestException httpEx)
 			{
-				string emsg2 = httpEx.Message;
+				string emsg = httpEx.Message;
 				if (httpEx.InnerException is WebException ex)
 				{
 					switch (ex.Status)
 					{
 					case WebExceptionStatus.ConnectFailure:
-						emsg2 = Errors.NoConnectionServerTryAgain;
+						emsg = Errors.NoConnectionServerTryAgain;
 						break;
 					case WebExceptionStatus.MessageLengthLimitExceeded:
-						emsg2 = Errors.NoConnectionServerTryAgain;
+						emsg = Errors.NoConnectionServerTryAgain;
 						break;
 					case WebExceptionStatus.RequestCanceled:
-						emsg2 = Errors.RequestHasBeenCanceled;
+						emsg = Errors.RequestHasBeenCanceled;
 						break;
 					case WebExceptionStatus.SendFailure:
-						emsg2 = Errors.CouldNotSendRequestToServer;
+						emsg = Errors.CouldNotSendRequestToServer;
 						break;
 					case WebExceptionStatus.UnknownError:
-						emsg2 = Errors.ConnectionError;
+						emsg = Errors.ConnectionError;
 						break;
 					case WebExceptionStatus.ReceiveFailure:
 					case WebExceptionStatus.PipelineFailure:
 					default:
-						emsg2 = Errors.NoConnectionToINTERNET;
+						emsg = Errors.NoConnectionToINTERNET;
 						break;
 					}
 				}
-				if (emsg2 == "The request timed out.")
+				if (emsg == "The request timed out.")
 				{
-					emsg2 = Lang.Text("Час запиту вичерпано.", "Время запроса истекло.");
+					emsg = Lang.Text("Час запиту вичерпано.", "Время запроса истекло.");
 				}
-				if (emsg2 == "Could not connect to the server.")
+				if (emsg == "Could not connect to the server.")
 				{
-					emsg2 = Lang.Text("Не вдалося підключитися до сервера.", "Не удалось установить соединение с сервером.");
+					emsg = Lang.Text("Не вдалося підключитися до сервера.", "Не удалось установить соединение с сервером.");
 				}
-				res = new ServerResponce(Errors.ConnectionError, emsg2, ErrorLevel.ServerExternal);
+				res = new ServerResponce(Errors.ConnectionError, emsg, ErrorLevel.ServerExternal);
 			}
 			catch (TimeoutException timeoutEx)
 			{
@@ -447,7 +447,7 @@ namespace Core.ServerIO
 			}
 			catch (WebException webEx)
 			{
-				string emsg3 = Errors.ConnectionError;
+				string emsg = Errors.ConnectionError;
 				string serTxt = "";
 				// When the response is absent or unreadable, serTxt stays empty.
 				try
@@ -461,17 +461,17 @@ namespace Core.ServerIO
 				}
 				if (serTxt.Contains("No required SSL certificate was sent"))
 				{
-					emsg3 = Lang.Text("Не надіслано необхідний сертифікат SSL", "Требуемый сертификат SSL не был отправлен");
-					res = new ServerResponce("NoClientSSLCertificate", emsg3, ErrorLevel.ServerExternal);
+					emsg = Lang.Text("Не надіслано необхідний сертифікат SSL", "Требуемый сертификат SSL не был отправлен");
+					res = new ServerResponce("NoClientSSLCertificate", emsg, ErrorLevel.ServerExternal);
 				}
 				else
 				{
-					emsg3 = webEx.Message;
+					emsg = webEx.Message;
 					if (!string.IsNullOrEmpty(webEx.Message) && webEx.Message == "The request timed out.")
 					{
-						emsg3 = Errors.ConnectionError;
+						emsg = Errors.ConnectionError;
 					}
-					res = new ServerResponce(serTxt, emsg3, ErrorLevel.ServerExternal);
+					res = new ServerResponce(serTxt, emsg, ErrorLevel.ServerExternal);
 				}
 			}
 			catch (Exception ex)
@@ -963,42 +963,42 @@ namespace Core.ServerIO
 			}
 			catch (HttpRequestException httpEx)
 			{
-				string emsg2 = Errors.ConnectionError;
+				string emsg = Errors.ConnectionError;
 				if (httpEx.InnerException is WebException ex)
 				{
 					switch (ex.Status)
 					{
 					case WebExceptionStatus.ConnectFailure:
-						emsg2 = Errors.NoConnectionServerTryAgain;
+						emsg = Errors.NoConnectionServerTryAgain;
 						break;
 					case WebExceptionStatus.MessageLengthLimitExceeded:
-						emsg2 = Errors.NoConnectionServerTryAgain;
+						emsg = Errors.NoConnectionServerTryAgain;
 						break;
 					case WebExceptionStatus.RequestCanceled:
-						emsg2 = Errors.RequestHasBeenCanceled;
+						emsg = Errors.RequestHasBeenCanceled;
 						break;
 					case WebExceptionStatus.SendFailure:
-						emsg2 = Errors.CouldNotSendRequestToServer;
+						emsg = Errors.CouldNotSendRequestToServer;
 						break;
 					case WebExceptionStatus.UnknownError:
-						emsg2 = Errors.ConnectionError;
+						emsg = Errors.ConnectionError;
 						break;
 					case WebExceptionStatus.ReceiveFailure:
 					case WebExceptionStatus.PipelineFailure:
 					default:
-						emsg2 = Errors.NoConnectionToINTERNET;
+						emsg = Errors.NoConnectionToINTERNET;
 						break;
 					}
 				}
-				if (emsg2 == "The request timed out.")
+				if (emsg == "The request timed out.")
 				{
-					emsg2 = Lang.Text("Час запиту вичерпано.", "Время запроса истекло.");
+					emsg = Lang.Text("Час запиту вичерпано.", "Время запроса истекло.");
 				}
-				if (emsg2 == "Could not connect to the server.")
+				if (emsg == "Could not connect to the server.")
 				{
-					emsg2 = Lang.Text("Не вдалося підключитися до сервера.", "Не удалось установить соединение с сервером.");
+					emsg = Lang.Text("Не вдалося підключитися до сервера.", "Не удалось установить соединение с сервером.");
 				}
-				ret = new ServerResponce(Errors.ConnectionError, emsg2, ErrorLevel.ServerExternal);
+				ret = new ServerResponce(Errors.ConnectionError, emsg, ErrorLevel.ServerExternal);
 			}
 			catch (TimeoutException timeoutEx)
 			{
@@ -1006,7 +1006,7 @@ namespace Core.ServerIO
 			}
 			catch (WebException webEx)
 			{
-				string emsg3 = Errors.ConnectionError;
+				string emsg = Errors.ConnectionError;
 				string serTxt = "";
 				// The response can be null, for example when the connection never completed. Any
 				// failure while reading it leaves serTxt empty, so the checks below still run.
@@ -1024,30 +1024,30 @@ namespace Core.ServerIO
 				// any generic message is chosen.
 				if (serTxt.Contains("No required SSL certificate was sent"))
 				{
-					emsg3 = Lang.Text("Не надіслано необхідний сертифікат SSL", "Требуемый сертификат SSL не был отправлен");
-					ret = new ServerResponce("NoClientSSLCertificate", emsg3, ErrorLevel.ServerExternal);
+					emsg = Lang.Text("Не надіслано необхідний сертифікат SSL", "Требуемый сертификат SSL не был отправлен");
+					ret = new ServerResponce("NoClientSSLCertificate", emsg, ErrorLevel.ServerExternal);
 					return ret;
 				}
 				if (serTxt.Contains("400 The SSL certificate error"))
 				{
-					emsg3 = Lang.Text("Сертифікат не задовільнює вимоги серверу. Перевірьте відповідність сертифікату.", "Сертификат не удовлетворяет требованиям сервера. Проверьте соответствие сертификата.");
-					ret = new ServerResponce("ErrorClientSSLCertificate", emsg3, ErrorLevel.ServerExternal);
+					emsg = Lang.Text("Сертифікат не задовільнює вимоги серверу. Перевірьте відповідність сертифікату.", "Сертификат не удовлетворяет требованиям сервера. Проверьте соответствие сертификата.");
+					ret = new ServerResponce("ErrorClientSSLCertificate", emsg, ErrorLevel.ServerExternal);
 					return ret;
 				}
-				emsg3 = webEx.Message;
+				emsg = webEx.Message;
 				// Timeouts are recognised from the exception text, from a gateway timeout in the
 				// body, or from a connection timeout, and all of them map to TimeOutError.
-				if ((!string.IsNullOrEmpty(webEx.Message) && webEx.Message == "The request timed out.") || serTxt.ToLower().Contains("Gateway Time-out".ToLower()) || emsg3.ToLower().Contains("Connection timed out".ToLower()))
+				if ((!string.IsNullOrEmpty(webEx.Message) && webEx.Message == "The request timed out.") || serTxt.ToLower().Contains("Gateway Time-out".ToLower()) || emsg.ToLower().Contains("Connection timed out".ToLower()))
 				{
-					emsg3 = Errors.TimeOutError;
+					emsg = Errors.TimeOutError;
 				}
 				// A secure channel failure is reported with the configured ServerURL and the
 				// ERR_SSL_PROTOCOL_ERROR marker.
-				if (!string.IsNullOrEmpty(emsg3) && emsg3.ToLower().Contains("SecureChannelFailure".ToLower()))
+				if (!string.IsNullOrEmpty(emsg) && emsg.ToLower().Contains("SecureChannelFailure".ToLower()))
 				{
-					emsg3 = Lang.Text($"Сервер {Preferences.Get("ServerURL", "")} надіслав недійсну відповідь.\nERR_SSL_PROTOCOL_ERROR", $"Сервер {Preferences.Get("ServerURL", "")} отправил недействительный ответ.\nERR_SSL_PROTOCOL_ERROR");
+					emsg = Lang.Text($"Сервер {Preferences.Get("ServerURL", "")} надіслав недійсну відповідь.\nERR_SSL_PROTOCOL_ERROR", $"Сервер {Preferences.Get("ServerURL", "")} отправил недействительный ответ.\nERR_SSL_PROTOCOL_ERROR");
 				}
-				ret = new ServerResponce(serTxt, emsg3, ErrorLevel.ServerExternal);
+				ret = new ServerResponce(serTxt, emsg, ErrorLevel.ServerExternal);
 			}
 			catch (TaskCanceledException canceledEx)
 			{
